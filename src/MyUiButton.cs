@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+public class MyUiButton : MonoBehaviour
+{
+    public GameObject guide;
+
+    public enum ButtonType
+    {
+        Commit,
+        Details,
+        ChangeMode,
+    }
+
+    public CardItem CurrentCard;
+    public int CurrentMode = 0;
+    public GameObject CurrentOb;
+    public bool HasCommit;
+    private UiEmbattle _uiEmbattle;
+
+    public UILabel MyLabel;
+
+    public int step; 
+
+    public ButtonType MyButtonType = ButtonType.Commit;
+
+
+    void Start()
+    {
+        // The guide highlight shows only on tutorial step 3; this throws if the role is not loaded
+        // yet.
+        step = UIDataManager.Instance.role.RoleInfo.TutorialStep;
+        _uiEmbattle = NGUITools.FindInParents<UiEmbattle>(transform.parent);      
+        int currentStep = step;
+        if(currentStep != 3)
+        {
+            return;
+        }
+        guide.SetActive(true);
+    }
+
+    private List<string> GetResMs()
+    {
+        var b = new List<string>();
+        foreach (HeroWaveConfig heroWaveConfig in DataSource.CurrentEnemyZhen.Waves)
+        {
+            b.AddRange(heroWaveConfig.Heros.Select(heroInfo => heroInfo.Value._id));
+        }
+        foreach (BattleConfig battleconfig in DataSource.CurrentPlyaerTeam)
+        {
+            string cardId = battleconfig.hero.CardId;
+            b.Add(cardId);
+        }
+        return b;
+    }
+
+    /// <summary>
+    /// The commit flag clears on every disable, so a commit has to happen again after the panel is
+    /// reopened.
+    /// </summary>
+    void OnDisable()
+    {
+        HasCommit = false;
+    }
+}
