@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Data.Scripts.Net;
-using Zenvirix;
 
 /// <summary>
 /// 挑战记录Item-Script

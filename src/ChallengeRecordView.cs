@@ -1,7 +1,5 @@
 using System.Linq;
 using Data.Scripts.Net;
-using ExitGames.Client.Photon;
-using HighlightingSystem;
 using PureMVC.Patterns;
 using UnityEngine;
 

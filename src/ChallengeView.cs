@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Card;
-using CardData;
 using Data.Scripts.Net;
-using Zenvirix;
 using PureMVC.Patterns;
 using UnityEngine;
 

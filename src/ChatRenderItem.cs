@@ -1,4 +1,3 @@
-using cn.sharesdk.unity3d;
 using gotye;
 using DordeFen;
 using UnityEngine;

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using Newtonsoft.Json;
 using ProtoBuf;
-using ExitGames.Client.Photon;
-using ProtocolTest;
 using BestHTTP;
 using System.Diagnostics;
 using UnityEngine;

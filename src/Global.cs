@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtocolTest;
-using SimpleDB;
 using Sollavio;
-using GeoPoint = ProtocolTest.GeoPoint;
 using Random = System.Random;
 /// <summary>
 /// 游戏的全局数据类

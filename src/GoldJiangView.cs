@@ -27,7 +27,7 @@ public class GoldJiangView:BaseView
 	protected override void InitStatic()
 	{
 		// Card is the large preview; it is filled with the first hero from the server list.
-		card =new CardItemView(mTrans.Find("Card").gameObject);
+		card =new CardItemView(mTrans.Find("Card").gameObject, null);
 		card.isGold = true;
 		Rule = mTrans.Find("Rule").gameObject;
 		RuleCloseBtn = mTrans.Find("Rule/Btn_Close").gameObject;

@@ -474,7 +474,7 @@ public class LoginMediator : BaseMediator
 					}
 				}                
                 isLogining = true;
-                Cmds.MakeNick(   view.registerNameView.name.value
+                Cmds1.MakeNick(   view.registerNameView.name.value
                                 ,sex ? "1" : "0"
                                 , 
                                 (nick) =>
@@ -519,7 +519,7 @@ public class LoginMediator : BaseMediator
                 _userCode.UserId = UIDataManager.Instance.user._id;
                 _userCode.Code = this.view.activationCodeView.inputLab.text;
                 isLogining = true;
-                Cmds.UseLoginActivationCode(_userCode,
+                Cmds1.UseLoginActivationCode(_userCode,
                     (callback) =>
                     {
                         CheckRoleInfo();
@@ -599,7 +599,7 @@ public class LoginMediator : BaseMediator
             UIDataManager.Instance.role = null;
             isLogining = true;
             Log.Cly(userName, string.Empty);
-            Cmds.LoginByDevice(userName, password, num,            
+            Cmds1.LoginByDevice(userName, password, num,            
             (user) =>
             {
                 LoginSuccess(user);
@@ -649,7 +649,7 @@ public class LoginMediator : BaseMediator
         if (UIDataManager.Instance.role == null)
         {
             isLogining = true;
-            Cmds.GetRoleInfo(UIDataManager.Instance.user._id,
+            Cmds1.GetRoleInfo(UIDataManager.Instance.user._id,
                 (role) =>
                 {
                     GetRoleInfoSuccess(role);
@@ -716,7 +716,7 @@ public class LoginMediator : BaseMediator
         }        
         else if (step < 3)
         {                                   
-            Cmds.GetFirstGetNewCardList((list) =>
+            Cmds1.GetFirstGetNewCardList((list) =>
             {
                 this.SendNotification("SHOWSELECT", list);
             });

@@ -7,25 +7,25 @@ public class MouseClickEvent : MonoBehaviour
 {
     public GameObjectDelegate onClick;
     /// <summary>Whether the minimum interval between two clicks is kept.</summary>
-    public bool needCheckTime;
+    public bool needCheckTime = true;
     /// <summary>The minimum interval between two clicks, in seconds.</summary>
-    public float setTime;
+    public float setTime = 0.5f;
     private float lastClickTime = float.MinValue;
 
     public static MouseClickEvent Get(GameObject go)
-    {
-        return Get(go, 0f);
-    }
-
-    public static MouseClickEvent Get(GameObject go, float interval)
     {
         MouseClickEvent listener = go.GetComponent<MouseClickEvent>();
         if (listener == null)
         {
             listener = go.AddComponent<MouseClickEvent>();
         }
+        return listener;
+    }
+
+    public static MouseClickEvent Get(GameObject go, float interval)
+    {
+        MouseClickEvent listener = Get(go);
         listener.setTime = interval;
-        listener.needCheckTime = interval > 0f;
         return listener;
     }
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PathologicalGames;
 using GameCmd;
-using DG.Tweening;
 using System;
 using Valnera.TaskSystem;
 

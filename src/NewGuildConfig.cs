@@ -1,5 +1,4 @@
 using UnityEngine;
-using SDATA;
 
 public class NewGuildConfig
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameCmd;
-using DG.Tweening;
 
 //NewActivityPanel 累计充值界面
 //2016年3月29日14:12:56

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using GameCmd;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameCmd;
-using DG.Tweening;
 using System;
 
 //NewActivityPanel 单笔充值界面

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClassLibrary1;
 
 /// <summary>
 /// Holder for battle setup data; every per-side array has six entries, indexed by the same slot for

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DG.Tweening;
 
 /// <summary>
 /// Tooltip that pops up over a tapped shop item and shrinks away after five seconds.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Markwardt;
 using UnityEngine;
 
 /// <summary>
@@ -45,6 +46,8 @@ public class UITool
         floatGO.transform.SetParent(panels[PanelType.Top].transform, false);
         floatMsg = floatGO.AddComponent<UILabel>();
         floatGO.SetActive(false);
+        chouZhuangBei = new ChouZhuangBei(FindUIGameObject("ChouZhuangBei", PanelType.Top));
+        chouZhuangBei.Show(false);
     }
 
     public static GameObject GetPanel(PanelType type)
@@ -158,5 +161,41 @@ public class UITool
             return true;
         }
         return false;
+    }
+
+    public static void SetCardIcon(UISprite sprite, string spriteName)
+    {
+        sprite.spriteName = spriteName;
+    }
+
+    public static void SetCardIcon(UISprite sprite, UIAtlas atlas, string heroName, int quality)
+    {
+        if (atlas != null)
+        {
+            sprite.atlas = atlas;
+        }
+        sprite.spriteName = heroName;
+    }
+
+    /// <summary>The equipment's icon, over the background of its quality.</summary>
+    public static void SetEquipIcon(UISprite icon, UISprite bg, EquipmentConfig config)
+    {
+        icon.spriteName = config.Name;
+        if (bg != null)
+        {
+            bg.spriteName = "EquipQuality" + config.EquipmentQuality;
+        }
+    }
+
+    /// <summary>The text of the hero's captain skill, with places for its values.</summary>
+    public static string GetSkillCaptainDesc(string heroName)
+    {
+        return Localization.Get(heroName + "队长技");
+    }
+
+    /// <summary>The text of the hero's vice skill, with places for its values.</summary>
+    public static string GetSkillViceDesc(string heroName)
+    {
+        return Localization.Get(heroName + "副将技");
     }
 }

@@ -111,7 +111,7 @@ public class VipRechargeView : BaseView
         if (GameStart.Instance.sdkControl != null)
         {
             TalkingDataFunc.RequestCharge(focusVO.Name, focusVO.money, focusVO.diamond);
-            GameStart.Instance.sdkControl.QuasaliaBuyItem(focusVO.money, focusVO._id, focusVO.ItemInfo, focusVO.Name, focusVO.LianXiangId.ToString());
+            GameStart.Instance.sdkControl.KkkBuyItem(focusVO.money, focusVO._id, focusVO.ItemInfo, focusVO.Name, focusVO.LianXiangId.ToString());
         }
         else
         {

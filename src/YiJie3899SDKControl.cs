@@ -157,7 +157,7 @@ public class YiJie3899SDKControl : BaseSDK
             Debug.Log("易接登出游戏收到回调");
             str = "login result = logout" + customParams;
             user = null;
-            quasaliaLogoutCallback();
+            kkkLogoutCallback();
         }
         else if ("1" == code)
         {
@@ -167,7 +167,7 @@ public class YiJie3899SDKControl : BaseSDK
                 DataSource.HasLoging = false;
                 Debug.Log("易接是切换账号");
                 Facade.Instance.SendNotification("OPEN_LOGIN", LoginView.Tab.LoginStart);
-                quasaliaLogoutCallback();
+                kkkLogoutCallback();
                 return;
             }
             else
@@ -194,7 +194,7 @@ public class YiJie3899SDKControl : BaseSDK
                 }
 
                 StatisticsManager.Instance.Plat_Id = Int32.Parse("203899");
-                DataSource.hasQUASALIALoginBack = true;
+                DataSource.hasKKKLoginBack = true;
                 StatisticsManager.Instance.UserId = channelUserId;
                 StatisticsManager.Instance.AccountLogin();
                 Facade.Instance.SendNotification("INITSEVERLIST");
@@ -212,7 +212,7 @@ public class YiJie3899SDKControl : BaseSDK
         Log.Cly(str);
     }
 
-    public override void QUASALIASendMsg(string severName, string roleId, string nike, int level, string severid)
+    public override void KKKSendMsg(string severName, string roleId, string nike, int level, string severid)
     {
         Debug.Log("QUASALIASendMsg : 登陆结束数据回调");
         string roleName = UIDataManager.Instance.role.Nick;
@@ -303,7 +303,7 @@ public class YiJie3899SDKControl : BaseSDK
     /// </summary>
     /// <returns></returns>
     /// 
-    public override bool ShowQUASALIALogin()
+    public override bool ShowKKKLogin()
     {
 
 
@@ -328,15 +328,15 @@ public class YiJie3899SDKControl : BaseSDK
         return true;
     }
 
-    public override void quasaliaLogoutCallback(string data = null)
+    public override void kkkLogoutCallback(string data = null)
     {
-        base.quasaliaLogoutCallback(data);
+        base.kkkLogoutCallback(data);
     }
 
     /// <summary>
     /// 支付接口
     /// </summary>
-    public override void QuasaliaBuyItem(int money, string id = "", string productDes = "", string productName = "", string levonId = "")
+    public override void KkkBuyItem(int money, string id = "", string productDes = "", string productName = "", string levonId = "")
     {
         float amount = money; //购买金额
         string commonCallbackInfo = UIDataManager.Instance.role._id; //cp用于辨别商品的自定义信息
@@ -384,7 +384,7 @@ public class YiJie3899SDKControl : BaseSDK
 
     public void PaySuccess(string msg)
     {
-        QUASALIAPayCallBack();
+        KKKPayCallBack();
         StopAllCoroutines();
         StartCoroutine(CheckRecharge(1.2f));
         StartCoroutine(Wait());

@@ -26,7 +26,7 @@ public class ZhuoDongSDKControl : BaseSDK
         }
     }
 
-    public override bool ShowQUASALIALogin()
+    public override bool ShowKKKLogin()
     {
         if (hasLoginSucess)
             //有卓动的账号信息，直接用卓动的账号信息来赋值登陆
@@ -63,7 +63,7 @@ public class ZhuoDongSDKControl : BaseSDK
     /// cp购买商品请求
     /// </summary>
     /// <param name="id">购买道具的代号Id</param>
-    public override void QuasaliaBuyItem(int _money, string id = "", string _productDes = "", string _productName = "", string levonId = "")
+    public override void KkkBuyItem(int _money, string id = "", string _productDes = "", string _productName = "", string levonId = "")
     {
         productDes = _productDes;
         productName = _productName;
@@ -167,7 +167,7 @@ public class ZhuoDongSDKControl : BaseSDK
         if ((int) json["state"]["code"] == 0)
         {
             StatisticsManager.Instance.Plat_Id = (int) json["PlatId"];
-            DataSource.hasQUASALIALoginBack = true;
+            DataSource.hasKKKLoginBack = true;
             StatisticsManager.Instance.AccountLogin();
             //拉去服务器列表
             Facade.Instance.SendNotification("INITSEVERLIST");

@@ -198,12 +198,6 @@ namespace Spine
     }
 }
 
-namespace Spine.Unity
-{
-    // Spine's Unity parts (SkeletonAnimation, SkeletonDataAsset) sit in the global namespace here, as
-    // the game's files use them both with and without `using Spine.Unity;`.
-}
-
 /// <summary>The skeleton data of an animated model (nothing is read).</summary>
 public class SkeletonDataAsset : UnityEngine.Object
 {

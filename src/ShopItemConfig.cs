@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+/// <summary>
+/// 商店里的一个商品 (an entry of ShopItemListConfig.ShopItemList; it carries only the id here)
+/// </summary>
+[ProtoContract]
+public class ShopItemConfig : ConfigBaseItem
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 阵法类型: the key of RoleInfo.FightZhenTiks.
+/// </summary>
+public enum ZhenType
+{
+}
