@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SDATA;
 /// <summary>
 /// List item for one daily top-up target; the claim state for the current NGDay is read from
 /// GetStartReward, where 0 means claimable, 1 claimed and 2 expired.

@@ -8,7 +8,6 @@ using System.Collections;
 using System.Security.Cryptography;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using TestDefine;
 
 
 public class OverseasSDKControl : BaseSDK

@@ -53,6 +53,7 @@ public class PureMVCConst
     public const string OPEN_EquipRefine = "OPEN_EquipRefine";
     public const string CLOSE_EquipRefine = "CLOSE_EquipRefine";
     public const string SELECT_EquipRefine = "SELECT_EquipRefine";
+    public const string OPEN_BAG_MULTI_SELECT = "OPEN_BAG_MULTI_SELECT";
 
     // Battles
     public const string OPEN_BATTLE = "OPEN_BATTLE";

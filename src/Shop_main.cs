@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using ClassLibrary1;
 
 public class Shop_main : MonoBehaviour
 {

@@ -163,6 +163,16 @@ public class UITool
         return false;
     }
 
+    /// <summary>
+    /// Opens the card bag to pick several cards for the type: the cards at the bag indexes of filterIndex
+    /// are left out, those of selectIndex start picked, the picks fill items, then callBack runs.
+    /// </summary>
+    public static void OpenBagMultiSelect(List<int> filterIndex, List<int> selectIndex, List<BaseItem> items, BagSelectMediator.Type type, VoidDelegate callBack)
+    {
+        PureMVC.Patterns.Facade.Instance.SendNotification(PureMVCConst.OPEN_BAG_MULTI_SELECT,
+            new BagSelectMediator.Selection(filterIndex, selectIndex, items, type, callBack));
+    }
+
     public static void SetCardIcon(UISprite sprite, string spriteName)
     {
         sprite.spriteName = spriteName;
