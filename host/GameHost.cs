@@ -1,6 +1,7 @@
 // The start: does the engine's part for GameStart (the scene's root object "Main" with its inspector
-// fields set, frames in real time) and stands in for the screen and touch with commands read from
-// standard input: click PATH, type PATH TEXT, show [PATH], wait SECONDS, quit.
+// fields set and the word filter the scene holds; frames in real time) and stands in for the screen
+// and touch with commands read from standard input: click PATH, type PATH TEXT, show [PATH],
+// wait SECONDS, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -18,6 +19,7 @@ public static class GameHost
         GameObject main = new GameObject("Main");
         main.SetActive(false);
         main.AddComponent<AudioSource>();
+        main.AddComponent<Filter>().txt = Resources.Load<TextAsset>("Res/Xml/filter");
         GameObject uiRoot = new GameObject("UIRoot");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();

@@ -1,0 +1,146 @@
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 5: the start, the server list and the sign-in through the platform.</summary>
+public class LoginTests
+{
+    private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";
+    private const string ServerLabel = Login + "LoginStart/Btn/Server/Label";
+    private const string GameEnter = Login + "LoginStart/Btn/GameEnter";
+
+    [Fact]
+    public void StartOpensLoginWithRecommendedServerThenTheLastChosen()
+    {
+        string prefs = Path.GetTempFileName();
+        Isolated.Run(typeof(LoginTests), nameof(ChooseSecondServerAndEnter), prefs);
+        Isolated.Run(typeof(LoginTests), nameof(StartShowsServer), prefs, "二区");
+        File.Delete(prefs);
+    }
+
+    private static void ChooseSecondServerAndEnter(string prefs)
+    {
+        using var game = new GameRun();
+        game.RunUntil(() => GameRun.Text(ServerLabel) == "一区");
+        EngineHost.Click(Login + "LoginStart/Btn/Server");
+        game.Run(0.1f);
+        EngineHost.Click(Login + "ServerList/ClipView/Item1");
+        game.RunUntil(() => GameRun.Text(ServerLabel) == "二区");
+        ServerHost.Activate("player1");
+        EngineHost.Click(GameEnter);
+        game.RunUntil(() => UIDataManager.Instance.role != null);
+        File.Copy(game.PrefsFile, prefs, true);
+    }
+
+    private static void StartShowsServer(string prefs, string server)
+    {
+        using var game = new GameRun(prefsFrom: prefs);
+        game.RunUntil(() => GameRun.Text(ServerLabel) == server);
+    }
+
+    [Fact]
+    public void EnterWithoutActivationShowsTheActivationCodeScreen() => Isolated.Run(typeof(LoginTests), nameof(EnterWithoutActivationBody));
+
+    private static void EnterWithoutActivationBody()
+    {
+        using var game = new GameRun();
+        game.RunUntil(() => GameRun.Text(ServerLabel) == "一区");
+        EngineHost.Click(GameEnter);
+        game.RunUntil(() => GameRun.Shown(Login + "ActivationCode"));
+        Assert.Null(UIDataManager.Instance.role);
+    }
+}
+
+public class EnterTests
+{
+    private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";
+
+    private static GameRun Enter(Action<Role> role = null)
+    {
+        var game = new GameRun();
+        game.RunUntil(() => GameRun.Text(Login + "LoginStart/Btn/Server/Label") == "一区");
+        GameServer.ServerHost.Activate("player1");
+        if (role != null) GameServer.ServerHost.EditRole("player1", role);
+        EngineHost.Click(Login + "LoginStart/Btn/GameEnter");
+        return game;
+    }
+
+    [Fact]
+    public void NewPlayerNamesTheRoleThenTheOpeningBattleIsSetUp() => Isolated.Run(typeof(EnterTests), nameof(NewPlayerBody));
+
+    private static void NewPlayerBody()
+    {
+        using var game = Enter();
+        game.RunUntil(() => GameRun.Shown(Login + "RegisterName"));
+        EngineHost.Type(Login + "RegisterName/Name/Input", "小明");
+        EngineHost.Click(Login + "RegisterName/Btn/Login");
+        game.RunUntil(() => Application.loadedLevelName == "Fight");
+        Assert.Equal("小明", UIDataManager.Instance.role.Nick);
+        Assert.Equal(GameManager.GameMODE.SHOWGAME, GameManager.GAMEMODE);
+    }
+
+    [Fact]
+    public void TutorialStepTwoOpensTheFirstCardChoice() => Isolated.Run(typeof(EnterTests), nameof(FirstCardBody));
+
+    private static void FirstCardBody()
+    {
+        using var game = Enter(role => { role.Nick = "小明"; role.RoleInfo.TutorialStep = 2; });
+        game.RunUntil(() => GameRun.Shown(Login + "Select"));
+    }
+
+    [Fact]
+    public void LaterTutorialStepsEnterTheMainScreen() => Isolated.Run(typeof(EnterTests), nameof(MainScreenBody));
+
+    private static void MainScreenBody()
+    {
+        using var game = Enter(role => { role.Nick = "小明"; role.RoleInfo.TutorialStep = 20; });
+        game.RunUntil(() => GameRun.Shown("UIRoot/Center/MainUI"));
+        Assert.Equal("MainScene", Application.loadedLevelName);
+    }
+}
+
+public class StartTests
+{
+    [Fact]
+    public void OnLocalNetworkTheUpdateCheckFetchesChangedFilesBeforeLogin() => Isolated.Run(typeof(StartTests), nameof(UpdateBody));
+
+    private static void UpdateBody()
+    {
+        const string list = "Res/Xml/ServerList.xml";
+        string changed = null;
+        using var game = new GameRun("lan", editServerData: folder =>
+        {
+            string file = Path.Combine(folder, list);
+            File.WriteAllText(file, File.ReadAllText(file).Replace("二区", "新二区"));
+            changed = File.ReadAllText(file);
+            string md5 = Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(File.ReadAllBytes(file)));
+            File.WriteAllText(Path.Combine(folder, "version.txt"), md5 + "  " + list + "\n");
+        });
+        game.RunUntil(() => File.ReadAllText(Path.Combine(game.Folder, "ResControl", list)) == changed);
+        game.RunUntil(() => GameRun.Shown("UIRoot/Center/LoginPanel(Clone)/Tab/LoginStart"));
+    }
+}
+
+public class ActivationTests
+{
+    private const string Code = "UIRoot/Center/LoginPanel(Clone)/Tab/ActivationCode/";
+
+    [Fact]
+    public void AnEmptyCodeIsAskedForAndARefusedCodeKeepsTheScreen() => Isolated.Run(typeof(ActivationTests), nameof(Body));
+
+    private static void Body()
+    {
+        using var game = new GameRun();
+        game.RunUntil(() => GameRun.Text("UIRoot/Center/LoginPanel(Clone)/Tab/LoginStart/Btn/Server/Label") == "一区");
+        EngineHost.Click("UIRoot/Center/LoginPanel(Clone)/Tab/LoginStart/Btn/GameEnter");
+        game.RunUntil(() => GameRun.Shown(Code));
+        EngineHost.Click(Code + "Btn/ActivationCodBtn");
+        Assert.Equal("请输入激活码", GameRun.Text("UIRoot/Top/FloatMsg"));
+        EngineHost.Type(Code + "Input_Description", "ABCD-1234");
+        game.Run(1f);
+        EngineHost.Click(Code + "Btn/ActivationCodBtn");
+        game.RunUntil(() => GameRun.Text("UIRoot/Top/MsgBox/Content") == "激活码无效");
+        Assert.True(GameRun.Shown(Code));
+        Assert.Null(UIDataManager.Instance.role);
+    }
+}
