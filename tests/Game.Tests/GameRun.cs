@@ -34,6 +34,33 @@ public sealed class GameRun : IDisposable
 
     public string PrefsFile => Path.Combine(Folder, "prefs.txt");
 
+    public const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";
+
+    /// <summary>Starts the program and enters with the sign-in user, activated by the test, whose
+    /// role the edit may change first (a role past the guide with a name unless it says otherwise).</summary>
+    public static GameRun Enter(Action<Role> role = null)
+    {
+        var game = new GameRun();
+        game.RunUntil(() => Text(Login + "LoginStart/Btn/Server/Label") == "一区");
+        GameServer.ServerHost.Activate("player1");
+        if (role != null) GameServer.ServerHost.EditRole("player1", role);
+        EngineHost.Click(Login + "LoginStart/Btn/GameEnter");
+        return game;
+    }
+
+    /// <summary>Enters as Enter does with a named role past the guide, and waits for the main screen.</summary>
+    public static GameRun EnterMain(Action<Role> role = null)
+    {
+        var game = Enter(r =>
+        {
+            r.Nick = "小明";
+            r.RoleInfo.TutorialStep = 20;
+            role?.Invoke(r);
+        });
+        game.RunUntil(() => Shown("UIRoot/Center/MainUI") && !Shown("UIRoot/Top/ProgressBar"));
+        return game;
+    }
+
     /// <summary>Runs frames, in real time too (the HTTP calls are), until the condition holds.</summary>
     public void RunUntil(Func<bool> condition, double seconds = 20)
     {

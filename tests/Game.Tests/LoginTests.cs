@@ -55,15 +55,7 @@ public class EnterTests
 {
     private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";
 
-    private static GameRun Enter(Action<Role> role = null)
-    {
-        var game = new GameRun();
-        game.RunUntil(() => GameRun.Text(Login + "LoginStart/Btn/Server/Label") == "一区");
-        GameServer.ServerHost.Activate("player1");
-        if (role != null) GameServer.ServerHost.EditRole("player1", role);
-        EngineHost.Click(Login + "LoginStart/Btn/GameEnter");
-        return game;
-    }
+    private static GameRun Enter(Action<Role> role = null) => GameRun.Enter(role);
 
     [Fact]
     public void NewPlayerNamesTheRoleThenTheOpeningBattleIsSetUp() => Isolated.Run(typeof(EnterTests), nameof(NewPlayerBody));
@@ -93,8 +85,7 @@ public class EnterTests
 
     private static void MainScreenBody()
     {
-        using var game = Enter(role => { role.Nick = "小明"; role.RoleInfo.TutorialStep = 20; });
-        game.RunUntil(() => GameRun.Shown("UIRoot/Center/MainUI"));
+        using var game = GameRun.EnterMain();
         Assert.Equal("MainScene", Application.loadedLevelName);
     }
 }
