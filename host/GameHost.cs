@@ -1,7 +1,7 @@
 // The start: does the engine's part for GameStart (the scene's root object "Main" with its inspector
-// fields set and the word filter the scene holds; frames in real time) and stands in for the screen
-// and touch with commands read from standard input: click PATH, type PATH TEXT, show [PATH],
-// wait SECONDS, quit.
+// fields set and the word filter the scene holds; the fight scene's objects; frames in real time)
+// and stands in for the screen and touch with commands read from standard input: click PATH,
+// type PATH TEXT, show [PATH], wait SECONDS, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -27,7 +27,20 @@ public static class GameHost
         gameStart.UiRoot = uiRoot;
         gameStart.LoginPrefabNormal = GameObject.CreateAsset("LoginPanel");
         main.SetActive(true);
+        EngineHost.Scenes["Fight"] = BuildFightScene;
+        GameObject dialogBox = (GameObject)Resources.Load("DialogBox");
+        DialogBox box = dialogBox.GetComponent<DialogBox>();
+        box.SkeletonAnimations = new System.Collections.Generic.List<SkeletonAnimation>();
+        for (int i = 0; i < 4; i++) box.SkeletonAnimations.Add(dialogBox.transform.Find("Clip" + i).GetComponent<SkeletonAnimation>());
         return gameStart;
+    }
+
+    /// <summary>The fight scene's own objects: the battle and the guide (the DialogBox prefab that the
+    /// guide shows lists its four cutscene clips, as Start sets them).</summary>
+    private static void BuildFightScene()
+    {
+        new GameObject("_GameManager").AddComponent<GameManager>();
+        new GameObject("GuideMananger").AddComponent<GuideMananger>();
     }
 
     public static int Main(string[] args)

@@ -6,8 +6,9 @@ using UnityEngine;
 /// </summary>
 public class ChouZhuangBei : BaseView
 {
-    /// <summary>The buy type of a draw paid in coins; the others are paid in diamonds.</summary>
+    /// <summary>The buy types of draws paid in coins (once, ten times); the others are paid in diamonds.</summary>
     private const int CoinBuyType = 6;
+    private const int Coin10BuyType = 7;
     private RewardSlotView rewardView;
     private UILabel priceLabel;
     private UISprite priceIcon;
@@ -43,7 +44,7 @@ public class ChouZhuangBei : BaseView
         this.onAgain = onAgain;
         rewardView.SetVO(message);
         priceLabel.text = price.ToString();
-        priceIcon.spriteName = buyType == CoinBuyType ? "Coin" : "Gold";
+        priceIcon.spriteName = buyType == CoinBuyType || buyType == Coin10BuyType ? "Coin" : "Gold";
         Show(true);
     }
 

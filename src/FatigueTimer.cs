@@ -30,7 +30,7 @@ public class FatigueTimer : MonoBehaviour
         // not the device clock.
         long nowTicks = System.DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks;
         DateTime now = new DateTime(nowTicks + UIDataManager.Instance.serverTicks);
-        DateTime recordTime = new DateTime(nowTicks + data.RecordFatigueTime);
+        DateTime recordTime = new DateTime(data.RecordFatigueTime);
         TimeSpan spTime = now - recordTime;
         // Whole minutes divided by 4: 9 minutes gives 2 points, and a negative gap is clamped to 0
         // below.

@@ -106,6 +106,16 @@ public class HeroConfig
         battle.Method *= talent;
         if (UseEquipment != null)
         {
+            // The worn items are the role's own: an item the role holds anew under the same id (the
+            // answer of a refine) takes the place of the one kept here.
+            foreach (EquipmentType slot in new List<EquipmentType>(UseEquipment.Keys))
+            {
+                EquipmentBag own = UIDataManager.Instance.role.AllEquipment.Find(e => e.Id == UseEquipment[slot].Id);
+                if (own != null)
+                {
+                    UseEquipment[slot] = own;
+                }
+            }
             foreach (EquipmentBag bag in UseEquipment.Values)
             {
                 AddEffect(battle, bag.GetAddEffect());

@@ -5,7 +5,7 @@ using UnityEngine;
 /// One chapter of the chapter map: its eight stages (Section1 to Section8), each named
 /// "chapter-stage" and showing the stars won on it, and a tip over the stage to play next. Stars
 /// come from UIDataManager.stageClearRecord, keyed by chapter id times 100 plus stage (hard chapter
-/// ids count from 51).
+/// ids count from 51). A stage clicked opens its information (OPEN_MAP_MESSAGE with that key).
 /// </summary>
 public class LevelChapterView : BaseView
 {
@@ -15,10 +15,12 @@ public class LevelChapterView : BaseView
     private List<UILabel> names;
     private List<List<UISprite>> stars;
     private GameObject tips;
+    private int chapter;
 
     /// <summary>chapter is the chapter's number, from 1.</summary>
     public LevelChapterView(GameObject go, int chapter) : base(go)
     {
+        this.chapter = chapter;
         cachedTrans = mTrans;
         for (int i = 0; i < names.Count; i++)
         {
@@ -44,6 +46,20 @@ public class LevelChapterView : BaseView
             stars.Add(sectionStars);
         }
         tips = mTrans.Find("Tips").gameObject;
+    }
+
+    protected override void AddEvent()
+    {
+        foreach (GameObject section in sections)
+        {
+            MouseClickEvent.Get(section).onClick = OnClickSection;
+        }
+    }
+
+    private void OnClickSection(GameObject section)
+    {
+        int chapterId = UIDataManager.Instance.Battle_Type == UIDataManager.BattleType.Hard ? chapter + 50 : chapter;
+        PureMVC.Patterns.Facade.Instance.SendNotification(PureMVCConst.OPEN_MAP_MESSAGE, chapterId * 100 + sections.IndexOf(section) + 1);
     }
 
     /// <summary>

@@ -1,7 +1,10 @@
+using System.Collections.Generic;
+using PureMVC.Interfaces;
+
 /// <summary>
 /// Mediator of the main menu: the bar of screen buttons that a full-screen view like the battle
-/// map pushes aside (through view) while it is open. Its opening comes with the screens that
-/// nothing opens yet.
+/// map pushes aside (through view) while it is open. It opens with the main UI (OPEN_MAIN_UI) and
+/// on OPEN_MAIN_MENU, on the main UI's layer, so the screens opened over it do not hide it.
 /// </summary>
 public class MainMenuMediator : BaseMediator
 {
@@ -12,5 +15,29 @@ public class MainMenuMediator : BaseMediator
     public MainMenuMediator() : base(MEDIATOR_NAME)
     {
         Instance = this;
+        _uiLayer = UIManager.Layer.MainUI;
+    }
+
+    public override IList<string> ListNotificationInterests()
+    {
+        return new List<string> { PureMVCConst.OPEN_MAIN_UI, PureMVCConst.OPEN_MAIN_MENU };
+    }
+
+    public override void HandleNotification(INotification notification)
+    {
+        switch (notification.Name)
+        {
+            case PureMVCConst.OPEN_MAIN_UI:
+            case PureMVCConst.OPEN_MAIN_MENU:
+                OpenView();
+                break;
+        }
+    }
+
+    protected override void Init()
+    {
+        go = UITool.FindUIGameObject("MainMenu", UITool.PanelType.Center);
+        baseView = view = new MainMenuView(go);
+        base.Init();
     }
 }

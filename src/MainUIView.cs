@@ -84,6 +84,8 @@ public class MainUIView : BasePanel
 
 		// The timer starts disabled; SetData turns it on only when stamina is below the maximum.
 		fatigueTimer = strengthLabel.cachedGameObject.GetComponent<FatigueTimer>();
+		// The timer writes the stamina label it sits on, as the prefab hands it.
+		fatigueTimer.FatigueLabel = strengthLabel;
 		fatigueTimer.enabled = false;
 		strengthGO = mTrans.Find("Data/Strength").gameObject;
 		goldGO = mTrans.Find("Data/Gold").gameObject;

@@ -18,6 +18,7 @@ public class PureMVCConst
     public const string OPEN_NOTICE = "OPEN_NOTICE";
     public const string OPEN_NOTICE_VIEW = "OPEN_NOTICE_VIEW";
     public const string OPEN_ACTIVITYNOTICE = "OPEN_ACTIVITYNOTICE";
+    public const string OPEN_CHAT = "OPEN_CHAT";
 
     // Store, shops and charges
     public const string OPEN_STORE = "OPEN_STORE";
@@ -59,6 +60,7 @@ public class PureMVCConst
     public const string OPEN_BATTLE = "OPEN_BATTLE";
     public const string CLOSE_BATTLE = "CLOSE_BATTLE";
     public const string UPDATE_BATTLE_LEVEL_STAR = "UPDATE_BATTLE_LEVEL_STAR";
+    public const string OPEN_MAP_MESSAGE = "OPEN_MAP_MESSAGE";
     public const string OPEN_EMBATTLE = "OPEN_EMBATTLE";
     public const string OPEN_DUP = "OPEN_DUP";
     public const string OPEN_CHALLENGE = "OPEN_CHALLENGE";

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 服务器: one entry of the server list (Config.ServerListXml), built from the attributes of its
 /// element, e.g. &lt;Server Server_id="1" name="一区" IP="http://..." ResURL="http://.../ResControl/"
-/// ChatId="1" Recommend="1"/&gt;.
+/// ChatId="750382,750386" Recommend="1"/&gt;.
 /// </summary>
 public class ServerVO
 {
@@ -28,7 +28,7 @@ public class ServerVO
     public string ResURL;
 
     /// <summary>
-    /// 聊天Id (Global.ChatId)
+    /// 聊天Id (Global.ChatId): the chat rooms of this server, world then guild, e.g. "750382,750386"
     /// </summary>
     public string ChatId;
 

@@ -77,6 +77,7 @@ public class StartupCommand : SimpleCommand
 
 	private void PreResLoaded(bool laodAll)
 	{
+		DordeFen.KeywordsFilterClass.Init();
 		// Menu music is not started if the preload finishes while a battle scene is active.
 		if(SceneControl.Instance.currLevel != "Fight")
 		{

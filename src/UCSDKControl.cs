@@ -77,7 +77,7 @@ public class UCSDKControl : BaseSDK
     public override IEnumerator LoginCallBack2(string sid)
     {
         Debug.Log("开协程UcLogin  sid:"+sid);
-        string url = string.Empty;
+        string url = string.Format("{0}/api/Sdk/UcLoginCheckSid?sid={1}", Global.ServerSource, sid);
         Debug.Log("Uc  登陆成功===========================");
         WWW getData = new WWW(url);
      

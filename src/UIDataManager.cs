@@ -95,7 +95,7 @@ public class UIDataManager
     /// <summary>
     /// 打开副本时移到最新的章节
     /// </summary>
-    public bool MoveToLastChapter;
+    public bool MoveToLastChapter = true;
 
     /// <summary>
     /// 困难副本双倍掉落: -1 unknown, 0 no, 1 yes

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// Mediator of the VIP screen (OPEN_VIP_VIEW). A payment's answer refreshes the recharge list
-/// through view. Its opening comes with the screens that nothing opens yet.
+/// Mediator of the VIP screen (OPEN_VIP_VIEW, whose body, a VipView.VipType, names the tab). A
+/// payment's answer refreshes the recharge list through view. It hears OPEN_VIP_VIEW; its opening
+/// comes with the screens that nothing opens yet.
 /// </summary>
 public class VipMediator : BaseMediator
 {
@@ -11,5 +14,12 @@ public class VipMediator : BaseMediator
     public VipMediator() : base(MEDIATOR_NAME)
     {
         Instance = this;
+    }
+
+    public override IList<string> ListNotificationInterests()
+    {
+        List<string> list = new List<string>();
+        list.Add(PureMVCConst.OPEN_VIP_VIEW);
+        return list;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for EasyTouch: the static swipe events and the Gesture they carry (there is no touch input here, so nothing raises them).
+// Stand-in for EasyTouch: the static swipe events and the Gesture they carry (there is no touch input here: only a test raises them, through Raise).
 using UnityEngine;
 
 /// <summary>What a gesture event reports.</summary>
@@ -21,10 +21,19 @@ public class EasyTouch : MonoBehaviour
     public delegate void SwipeHandler(Gesture gesture);
     public delegate void SwipeEndHandler(Gesture gesture);
 
-    // No touch input here, so nothing raises these: subscribers are only kept.
-#pragma warning disable CS0067
     public static event SwipeStartHandler On_SwipeStart;
     public static event SwipeHandler On_Swipe;
     public static event SwipeEndHandler On_SwipeEnd;
-#pragma warning restore CS0067
+
+    /// <summary>For the tests only (no touch input here): raises one event of a swipe as a finger would,
+    /// "start", "swipe" (each frame the finger moves) or "end".</summary>
+    public static void Raise(string phase, Gesture gesture)
+    {
+        switch (phase)
+        {
+            case "start": On_SwipeStart?.Invoke(gesture); break;
+            case "swipe": On_Swipe?.Invoke(gesture); break;
+            case "end": On_SwipeEnd?.Invoke(gesture); break;
+        }
+    }
 }

@@ -19,6 +19,10 @@ namespace UnityEngine
         internal static string pendingLevel;
         internal static int levelIndex;
 
+        /// <summary>For the host: builds the objects a scene holds, by the scene's name, when the level
+        /// loads (after the old scene's objects are gone, before OnLevelWasLoaded).</summary>
+        public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+
         /// <summary>Set by Application.Quit: the host stops running frames.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -113,6 +117,7 @@ namespace UnityEngine
             while (posted.TryDequeue(out _)) { }
             pendingLevel = null;
             levelIndex = 0;
+            Scenes.Clear();
             QuitRequested = false;
             Time.Reset();
             Application.Reset();
@@ -137,6 +142,7 @@ namespace UnityEngine
                 if (!root.keepOnLoad) root.DestroyHierarchy();
             Application.loadedLevelNameValue = level;
             levelIndex++;
+            if (Scenes.TryGetValue(level, out var build)) Run(build);
             foreach (var b in behaviours.ToArray())
                 if (b.isActiveAndEnabled) CallMethod(b, "OnLevelWasLoaded", levelIndex, false);
         }

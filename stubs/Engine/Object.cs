@@ -187,8 +187,33 @@ namespace UnityEngine
             if (destroyed) return null;
             foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
             if (isContent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                return AddComponent(type);
+            {
+                if (type == typeof(Transform)) return mTransform;
+                var made = (Component)Activator.CreateInstance(type, true);
+                SetInspectorReferences(made);
+                return Attach(made);
+            }
             return null;
+        }
+
+        /// <summary>
+        /// A game script made on asset content gets the references its prefab would set in the inspector:
+        /// each unset public or [SerializeField] field of an engine object type is the content child of
+        /// the field's name (or that child's component of the field's type).
+        /// </summary>
+        private void SetInspectorReferences(Component c)
+        {
+            var engine = typeof(GameObject).Assembly;
+            for (var t = c.GetType(); t != null && t.Assembly != engine; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var ft = f.FieldType;
+                    bool inspector = f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), false);
+                    if (!inspector || f.IsInitOnly || ft.Assembly != engine || ft.IsAbstract || f.GetValue(c) as Object != null) continue;
+                    if (ft == typeof(GameObject)) f.SetValue(c, mTransform.Find(f.Name).gameObject);
+                    else if (typeof(Component).IsAssignableFrom(ft) && ft != typeof(Component) && ft != typeof(Behaviour) && ft != typeof(MonoBehaviour))
+                        f.SetValue(c, mTransform.Find(f.Name).GetComponent(ft));
+                }
         }
         public Component GetComponent(string type)
         {

@@ -103,6 +103,12 @@ public sealed class GameState
         return File.Exists(file) ? JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(file)) : new List<T>();
     }
 
+    /// <summary>How far the server's clock is set from the real one (ServerHost.SetClock).</summary>
+    public static TimeSpan ClockOffset;
+
+    /// <summary>The server's clock (UTC).</summary>
+    public static DateTime Now => DateTime.UtcNow + ClockOffset;
+
     public static string NewId() => Guid.NewGuid().ToString("N")[..24];
 
     /// <summary>The user of this name, made (not activated) on first sight.</summary>
@@ -124,8 +130,8 @@ public sealed class GameState
         RoleInfo info = new RoleInfo
         {
             Fatigue = 60, MaxFatigue = 60, LvExp = 100, Level = 1, MaxBag = 50, LastChapter = 1, LastStage = 1,
-            TutorialStep = 0, Leadership = 10, MaxFriend = 20, VIP = 0, LastSiginTimeSpam = DateTime.UtcNow.Ticks,
-            RecordFatigueTime = DateTime.UtcNow.Ticks, VipGitList = new List<bool>(), SociatyName = "0",
+            TutorialStep = 0, Leadership = 10, MaxFriend = 20, VIP = 0, LastSiginTimeSpam = Now.Ticks,
+            RecordFatigueTime = Now.Ticks, VipGitList = new List<bool>(), SociatyName = "0",
             SaveNewBiGuide = new Dictionary<string, string>(),
             BuyTimesRecordsDic = new Dictionary<BuyShopItemType, BuyTimesRecord>
             {
@@ -146,7 +152,7 @@ public sealed class GameState
             NoticeTypeList = new List<int>(new int[42]), AllRewardList = new Dictionary<string, int>(),
             ZhuLingStone = new List<ZhuLingStoneConfig>(), AllEquipment = new List<EquipmentBag>(),
             AllEquipmentFragment = new List<EquipmentFragment>(), HolidayTask = new List<RoleHolidayTask>(),
-            CreateDate = DateTime.UtcNow.Ticks, jjcRank = Roles.Count + 1,
+            CreateDate = Now.Ticks, jjcRank = Roles.Count + 1,
             SevenTask = new RoleSevenTask { TaskList = new List<TaskSimpleConfig>(), TaskDay = 1 },
         };
         role.SevenTask.TaskList.AddRange(SevenTasks(d => true).Select(t => new TaskSimpleConfig { _id = t.Index.ToString(), IsFinish = TaskTypeEnuem.NoFinish }));
@@ -196,7 +202,7 @@ public sealed class GameState
         Data.Seven.Where(days).SelectMany(d => d.ActivityList ?? new List<SevenActivity>());
 
     /// <summary>The server's day: China time, as the client counts it.</summary>
-    public static DateTime Today() => Day(DateTime.UtcNow.Ticks);
+    public static DateTime Today() => Day(Now.Ticks);
 
     public static DateTime Day(long utcTicks) => new DateTime(utcTicks).AddHours(8).Date;
 

@@ -36,7 +36,7 @@ public static class Handlers
         [ExchangeMethod.GetNoticeList] = c => c.Me.Mails,
         [ExchangeMethod.SendInvite] = c => c.Me != null,
         [ExchangeMethod.GetMoreRewardInfo] = c => new Dictionary<DropMoreType, bool> { [DropMoreType.PuTong] = false },
-        [ExchangeMethod.IsShowWeekendDouble] = c => DateTime.UtcNow.AddHours(8).DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday,
+        [ExchangeMethod.IsShowWeekendDouble] = c => GameState.Now.AddHours(8).DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday,
         [ExchangeMethod.GetMapStarList] = c => c.Me.MapStars,
         [ExchangeMethod.GetRoleStarRewRec] = c => c.Me.StarRewards,
         [ExchangeMethod.GetRoleGetCardRec] = c => c.Me.CardRecord,
@@ -94,10 +94,12 @@ public static class Handlers
             header.method = ExchangeMethod.Error;
             body = ConvertHelper1.SerializeToBytes(e.Message);
         }
-        header.severTicks = DateTime.UtcNow.Ticks;
+        header.severTicks = GameState.Now.Ticks;
         if (call.Role != null)
         {
             state.Refresh(call.Role);
+            // The stamina tab lets a claim through only while this flag is up: a window is open and untaken.
+            call.Role.Role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.ManualTask] = Activities(call).Exists(a => a.Type == 3 && a.IsRewardCanGet == 2) ? 1 : 0;
             header.roleId = call.Role.Role._id;
             header.noticeTypeList = call.Role.Role.NoticeTypeList;
             header.LimitDic = call.Role.Role.LimitDic;
@@ -120,7 +122,7 @@ public static class Handlers
         {
             throw new Refused("密码错误");
         }
-        user.lastLogin = DateTime.UtcNow;
+        user.lastLogin = GameState.Now;
         c.Role = c.S.RoleOf(user._id);
         return user;
     }
@@ -131,7 +133,7 @@ public static class Handlers
         User user = c.S.Users.Values.FirstOrDefault(u => u._id == userId) ?? throw new Refused("用户不存在");
         Refused.If(!user.IsActivation, "账号未激活");
         c.Role = c.S.RoleOf(userId) ?? c.S.NewRole(user);
-        c.Role.Info.LastSiginTimeSpam = DateTime.UtcNow.Ticks;
+        c.Role.Info.LastSiginTimeSpam = GameState.Now.Ticks;
         return c.Role.Role;
     }
 
@@ -167,7 +169,8 @@ public static class Handlers
         LimitIdEum id = c.Req<LimitIdEum>();
         if (c.Me.Role.LimitDic.ContainsKey(id))
         {
-            c.Me.Role.LimitDic[id] = 0;
+            // 1 is "newly opened" (the client's badge and its report); above 1 is opened and seen.
+            c.Me.Role.LimitDic[id] = 2;
         }
         return true;
     }
@@ -180,7 +183,7 @@ public static class Handlers
         int count = type is GetNewCardType.Coin10 or GetNewCardType.ProbDiamond10 ? 10 : 1;
         CheckBag(me, count);
         RoleGetCardRecordConfig record = me.CardRecord;
-        long now = DateTime.UtcNow.Ticks;
+        long now = GameState.Now.Ticks;
         if (GameState.Day(record.LastGetCoinCardTick) < GameState.Today())
         {
             record.CurFreeDailyCoinCount = 0;
@@ -282,11 +285,11 @@ public static class Handlers
         string condition = row.GetForStr ?? "";
         int needed = int.TryParse(Regex.Match(condition, @"\d+").Value, out int n) ? n : 0;
         string[] window = (row.GetTime ?? "").Split('-');
-        TimeSpan now = DateTime.UtcNow.AddHours(8).TimeOfDay;
+        TimeSpan now = GameState.Now.AddHours(8).TimeOfDay;
         return row.Type == 7 ? me.ChargeRecord.IsCharge
             : row.Type == 3 ? window.Length == 2 && TimeSpan.TryParse(window[0], out TimeSpan from) && TimeSpan.TryParse(window[1], out TimeSpan to) && from <= now && now <= to
             : condition.StartsWith("等级") ? me.Info.Level >= needed
-            : condition.StartsWith("累计充值数") ? me.Info.TotalCharge >= needed
+            : condition.StartsWith("累计充值数") ? me.Info.TotalCharge / 10 >= needed
             : condition.StartsWith("单笔充值") && me.Info.SingleRechargeMoney >= needed;
     }
 

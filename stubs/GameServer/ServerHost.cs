@@ -1,4 +1,4 @@
-// Stands in for the game's server host: HTTP on 127.0.0.1 for the data exchange, the start check, the registration API and the ResControl files.
+// Stands in for the game's server host: HTTP on 127.0.0.1 for the data exchange, the start check, the registration API, the platform sign-in checks (SdkChecks) and the ResControl files.
 using System.Net;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
@@ -72,6 +72,36 @@ public sealed class ServerHost : IDisposable, IAsyncDisposable
             }
         }
     }
+
+    /// <summary>Test hook: changes the card draw record of the role of the user of this name (made if new) in every running stand-in.</summary>
+    public static void EditCardRecord(string userName, Action<RoleGetCardRecordConfig> edit)
+    {
+        foreach (ServerHost host in Running())
+        {
+            lock (host.state)
+            {
+                User user = host.state.UserByName(userName);
+                edit((host.state.RoleOf(user._id) ?? host.state.NewRole(user)).CardRecord);
+            }
+        }
+    }
+
+    /// <summary>Test hook: changes the stage stars (keyed by chapter id times 100 plus stage) and the chapters of claimed star rewards of the role of the user of this name (made if new) in every running stand-in.</summary>
+    public static void EditStars(string userName, Action<Dictionary<int, int>, List<int>> edit)
+    {
+        foreach (ServerHost host in Running())
+        {
+            lock (host.state)
+            {
+                User user = host.state.UserByName(userName);
+                RoleState role = host.state.RoleOf(user._id) ?? host.state.NewRole(user);
+                edit(role.MapStars, role.StarRewards);
+            }
+        }
+    }
+
+    /// <summary>Test hook: sets the stand-ins' clock to this UTC time, from which it runs on.</summary>
+    public static void SetClock(DateTime utc) => GameState.ClockOffset = utc - DateTime.UtcNow;
 
     /// <summary>
     /// Test hook: the platform reports this charge of the role paid, as its payment notice would: the
@@ -147,6 +177,11 @@ public sealed class ServerHost : IDisposable, IAsyncDisposable
             }
             response.ContentType = "application/json";
             await response.WriteAsync(string.IsNullOrEmpty(name) ? "{\"code\":400}" : added ? "{\"code\":201}" : "{\"code\":200}");
+        }
+        else if (SdkChecks.Answer(path, request.QueryString.Value) is string check)
+        {
+            response.ContentType = "application/json";
+            await response.WriteAsync(check);
         }
         else if (path.StartsWith("/ResControl/", StringComparison.OrdinalIgnoreCase))
         {

@@ -173,9 +173,10 @@ namespace gotye
             return list;
         }
 
-        /// <summary>Sends a text or audio message to an entered room: the sender hears onSendMessage,
-        /// and the room's listeners (the sender's own too) hear onReceiveMessage with the message as
-        /// the service sends it on.</summary>
+        /// <summary>Sends a text or audio message to an entered room and keeps it in the room's list:
+        /// the sender hears onSendMessage with the message as the service sends it on (sender, room,
+        /// date, id). onReceiveMessage is for other members' messages, and this process holds only
+        /// the one signed-in user, so the sender's own message does not come back through it.</summary>
         public GotyeStatusCode SendMessage(GotyeMessage message)
         {
             if (message == null || message.Receiver == null) return GotyeStatusCode.CodeInvalidArgument;
@@ -196,7 +197,6 @@ namespace gotye
                 rooms[sent.Receiver.ID].Add(sent);
             }
             Answer(l => l.onSendMessage(GotyeStatusCode.CodeOK, sent));
-            Answer(l => l.onReceiveMessage(sent));
             return GotyeStatusCode.CodeWaitingCallback;
         }
 

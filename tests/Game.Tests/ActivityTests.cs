@@ -1,0 +1,254 @@
+using GameServer;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 6, jobs 6 to 8: the activity panel, the level milestone rewards and the chat.</summary>
+public class ActivityTests
+{
+    private const string Main = "UIRoot/Center/MainUI/Btns_Right/UIgridOne/";
+    private const string Panel = "UIRoot/Center/NewActivity/";
+    private const string FloatMsg = "UIRoot/Top/FloatMsg";
+
+    private static void Run(string body) => Isolated.Run(typeof(ActivityTests), body);
+
+    private static RoleInfo Info => UIDataManager.Instance.role.RoleInfo;
+
+    private static float Alpha(string path) => EngineHost.Find(path).GetComponent<UISprite>().alpha;
+
+    /// <summary>Clicks a claim button and waits for the message it ends with.</summary>
+    private static void Claim(GameRun game, string button, string message)
+    {
+        EngineHost.Click(button);
+        game.RunUntil(() => GameRun.Text(FloatMsg) == message);
+        game.Run(2.5f);
+    }
+
+    /// <summary>Opens the panel from the main screen's first top-up button, on the first top-up tab.</summary>
+    private static void OpenPanel(GameRun game)
+    {
+        game.RunUntil(() => GameRun.Shown(Main + "FirstRecharge"));
+        EngineHost.Click(Main + "FirstRecharge");
+        game.RunUntil(() => GameRun.Text(Panel + "firstPunch/Rewards/Item1/Count") == "x100");
+    }
+
+    /// <summary>Opens the panel and shows a tab once its rows are in.</summary>
+    private static void OpenTab(GameRun game, string tab, string shown)
+    {
+        OpenPanel(game);
+        EngineHost.Click(Panel + "Panel/item_" + tab + "/Btn_" + tab);
+        game.RunUntil(() => GameRun.Shown(shown));
+    }
+
+    /// <summary>VipMediator as registered, noting what reaches it.</summary>
+    private sealed class HeardVip : VipMediator
+    {
+        public readonly List<string> Names = new List<string>();
+        public override void HandleNotification(INotification notification) => Names.Add(notification.Name);
+    }
+
+    [Fact]
+    public void FirstPurchaseTabOpensTheVipScreenBeforeAnyCharge() => Run(nameof(FirstPurchaseVipBody));
+
+    private static void FirstPurchaseVipBody()
+    {
+        using var game = GameRun.EnterMain();
+        var vip = new HeardVip();
+        Facade.Instance.RemoveMediator(VipMediator.MEDIATOR_NAME);
+        Facade.Instance.RegisterMediator(vip);
+        OpenPanel(game);
+        Assert.Equal(1, Alpha(Panel + "firstPunch/Button_firstPunch/Sprite"));
+        EngineHost.Click(Panel + "firstPunch/Button_firstPunch");
+        Assert.Equal(new[] { PureMVCConst.OPEN_VIP_VIEW }, vip.Names);
+        Assert.Equal(300, Info.Diamond);
+    }
+
+    [Fact]
+    public void AfterAChargeTheFirstPurchaseGiftIsClaimedOnce() => Run(nameof(FirstPurchaseClaimBody));
+
+    private static void FirstPurchaseClaimBody()
+    {
+        using var game = GameRun.EnterMain(r => ServerHost.MarkPaid(r._id, "1"));
+        OpenTab(game, "firstPunch", Panel + "firstPunch/Rewards/Item1");
+        Assert.Equal(0, Alpha(Panel + "firstPunch/Button_firstPunch/Sprite"));
+        Claim(game, Panel + "firstPunch/Button_firstPunch", "首充礼包领取成功");
+        Assert.Equal(300 + 60 + 100, Info.Diamond);
+        Assert.False(GameRun.Shown(Panel + "firstPunch/Button_firstPunch"));
+        Assert.False(GameRun.Shown(Main + "FirstRecharge"));
+    }
+
+    [Fact]
+    public void LevelPacksAreClaimedFromTheirLevel() => Run(nameof(LevelPackBody));
+
+    private static void LevelPackBody()
+    {
+        const string rows = Panel + "levelbg/ClipView/";
+        using var game = GameRun.EnterMain(r => r.RoleInfo.Level = 10);
+        OpenTab(game, "level", rows + "Item5");
+        Assert.Equal(new[] { "等级5", "等级10", "等级20" }, new[] { 0, 1, 2 }.Select(i => GameRun.Text(rows + "Item" + i + "/Label")));
+        Claim(game, rows + "Item1/Button", "奖励领取成功");
+        Assert.Equal(20000 + 10000, Info.Coin);
+        Assert.False(GameRun.Shown(rows + "Item1/Button"));
+        Assert.Equal(1, Alpha(rows + "Item1/Sprite_yijing"));
+        Claim(game, rows + "Item2/Button", "等级不够");
+        Assert.Equal(20000 + 10000, Info.Coin);
+    }
+
+    [Fact]
+    public void SevenDayTasksAreClaimedOnTheirOwnDayOnly() => Run(nameof(SevenDayBody));
+
+    private static void SevenDayBody()
+    {
+        const string qiri = Panel + "qiri/";
+        using var game = GameRun.EnterMain(r => r.CreateDate = GameState.Now.AddDays(-1).Ticks);
+        game.RunUntil(() => GameRun.Shown(Main + "FirstRecharge"));
+        EngineHost.Click(Main + "Qiri");
+        game.RunUntil(() => GameRun.Text(qiri + "ClipView/Item0/Label") == "第1天登录");
+        Assert.EndsWith("(该活动已过期)[-]", GameRun.Text(qiri + "Detail/Label_time"));
+        Assert.False(GameRun.Shown(qiri + "ClipView/Item0/Button"));
+        EngineHost.Click(qiri + "Sprite/SpriteBtn2");
+        Assert.Equal("第2天登录", GameRun.Text(qiri + "ClipView/Item0/Label"));
+        Claim(game, qiri + "ClipView/Item0/Button", "奖励领取成功");
+        Assert.Equal(320, Info.Diamond);
+        EngineHost.Click(qiri + "Sprite/SpriteBtn3");
+        Claim(game, qiri + "ClipView/Item0/Button", "未到领取时间");
+        Assert.Equal(20000, Info.Coin);
+    }
+
+    /// <summary>Today at this hour and minute of the server's (China) time, in UTC.</summary>
+    private static DateTime ServerTimeToday(int hour, int minute) => DateTime.UtcNow.AddHours(8).Date.AddHours(hour - 8).AddMinutes(minute);
+
+    private const string Stamina = Panel + "tili/Sprite/Sprite/SpriteBg/";
+
+    [Fact]
+    public void StaminaIsClaimedOnceInItsWindow() => Run(nameof(StaminaWindowBody));
+
+    private static void StaminaWindowBody()
+    {
+        ServerHost.SetClock(ServerTimeToday(12, 30));
+        using var game = GameRun.EnterMain(r => r.RoleInfo.Fatigue = 10);
+        OpenTab(game, "tili", Stamina + "Buttonbg");
+        game.RunUntil(() => GameRun.Text(Stamina + "Label_time") == "11:00-13:00");
+        Claim(game, Stamina + "Buttonbg", "体力领取成功");
+        Assert.Equal(60, Info.Fatigue);
+        Assert.False(GameRun.Shown(Stamina + "Buttonbg"));
+        Assert.Equal(1, Alpha(Stamina + "Sprite_Linqu"));
+    }
+
+    [Fact]
+    public void StaminaOutsideTheWindowsIsNotYetDue() => Run(nameof(StaminaOutsideBody));
+
+    private static void StaminaOutsideBody()
+    {
+        ServerHost.SetClock(ServerTimeToday(15, 30));
+        using var game = GameRun.EnterMain(r => r.RoleInfo.Fatigue = 10);
+        OpenTab(game, "tili", Stamina + "Buttonbg");
+        game.RunUntil(() => GameRun.Text(Stamina + "Label_time") == "17:00-19:00");
+        Claim(game, Stamina + "Buttonbg", "未到领取时间");
+        Assert.Equal(10, Info.Fatigue);
+    }
+
+    [Fact]
+    public void TopUpRowsCountTheTotalInTenthsAndTheLargestSingleTopUp() => Run(nameof(TopUpBody));
+
+    private static void TopUpBody()
+    {
+        using var game = GameRun.EnterMain(r => { r.RoleInfo.TotalCharge = 999; r.RoleInfo.SingleRechargeMoney = 30; });
+        OpenTab(game, "leiji", Panel + "leiji/ClipView/Item0/Button");
+        Claim(game, Panel + "leiji/ClipView/Item0/Button", "未达到要求");
+        EngineHost.Click(Panel + "Panel/item_single/Btn_single");
+        Claim(game, Panel + "single/ClipView/Item0/Button", "奖励领取成功");
+        Assert.Equal(330, Info.Diamond);
+        Assert.False(GameRun.Shown(Panel + "single/ClipView/Item0/Button"));
+        Assert.Equal(1, Alpha(Panel + "single/ClipView/Item0/Sprite_yijing"));
+    }
+
+    [Fact]
+    public void WishTreeGivesItsStagesInTurn() => Run(nameof(WishTreeBody));
+
+    private static void WishTreeBody()
+    {
+        const string tree = Panel + "wishTree/Sprite/Sprite/SpriteBg/";
+        using var game = GameRun.EnterMain();
+        OpenTab(game, "wishTree", tree + "Rewards/Item1");
+        game.RunUntil(() => GameRun.Text(tree + "Rewards/Item1/Count") == "x10000");
+        Assert.Equal(0, Alpha(tree + "Points/Point0"));
+        Claim(game, tree + "Buttonbg", "领取成功");
+        Assert.Equal(30000, Info.Coin);
+        game.RunUntil(() => Alpha(tree + "Points/Point0") == 1);
+        Assert.Equal(0, Alpha(tree + "Points/Point1"));
+        Assert.True(GameRun.Shown(tree + "Rewards/Item2"));
+    }
+
+    // Job 7: the level milestone panel.
+
+    private const string Level = "UIRoot/Center/LevelActivity/SpriteCon/";
+
+    [Fact]
+    public void LevelMilestoneSlotsAreClaimedByRoleLevel() => Run(nameof(LevelMilestoneBody));
+
+    private static void LevelMilestoneBody()
+    {
+        using var game = GameRun.EnterMain(r => r.RoleInfo.Level = 10);
+        EngineHost.Click(Main + "Level");
+        game.RunUntil(() => UIDataManager.Instance.activtyConfigList != null && GameRun.Shown(Level + "textureSprite6"));
+        Assert.Equal(0, Alpha(Level + "Sprite2"));
+        Claim(game, Level + "textureSprite2", "奖励领取成功");
+        Assert.Equal(1, Alpha(Level + "Sprite2"));
+        Assert.Equal(300 + 50, Info.Diamond);
+        Claim(game, Level + "textureSprite3", "达到指定的等级后可领取");
+        Assert.Equal(0, Alpha(Level + "Sprite3"));
+        Assert.Equal(300 + 50, Info.Diamond);
+    }
+
+    // Job 8: the chat. Nothing in the files sends OPEN_CHAT, so the test sends it as a button would.
+
+    private const string Chat = "UIRoot/Center/ChatView/Sprite_Bg/";
+
+    private static GameRun OpenChat()
+    {
+        var game = GameRun.EnterMain();
+        Facade.Instance.SendNotification(PureMVCConst.OPEN_CHAT);
+        var chat = (ChatMediator)Facade.Instance.RetrieveMediator(ChatMediator.MEDIATOR_NAME);
+        game.RunUntil(() => chat.view.chatServer.GetMessage);
+        return game;
+    }
+
+    private static void Say(GameRun game, string text)
+    {
+        EngineHost.Type(Chat + "Input", text);
+        EngineHost.Click(Chat + "Btn_Send");
+        game.Run(1f);
+    }
+
+    /// <summary>The texts of the shown message rows, top to bottom.</summary>
+    private static List<string> Rows() => EngineHost.Find(Chat + "Panel/ItemRoot").transform.Cast<Transform>()
+        .Where(t => t.gameObject.activeSelf).Select(t => t.Find("ContentLab").GetComponent<UILabel>().text).ToList();
+
+    [Fact]
+    public void ASentTextAppearsOnceInTheWorldChannel() => Run(nameof(WorldChatBody));
+
+    private static void WorldChatBody()
+    {
+        using var game = OpenChat();
+        Say(game, "大家好");
+        Assert.Equal(new[] { "小明:大家好" }, Rows());
+        Assert.Equal("", EngineHost.Find(Chat + "Input").GetComponent<UIInput>().value);
+    }
+
+    [Fact]
+    public void EachChannelShowsItsOwnMessages() => Run(nameof(ChannelsBody));
+
+    private static void ChannelsBody()
+    {
+        using var game = OpenChat();
+        Say(game, "世界");
+        EngineHost.Click(Chat + "Btn_Guild");
+        Assert.Empty(Rows());
+        Say(game, "公会");
+        Assert.Equal(new[] { "小明:公会" }, Rows());
+        EngineHost.Click(Chat + "Btn_World");
+        Assert.Equal(new[] { "小明:世界" }, Rows());
+    }
+}
