@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 
 /// <summary>
-/// Mediator of the card bag picker that other screens open to choose cards; Type says what the
-/// cards are chosen for. Its view comes with the screens that nothing opens yet.
+/// Mediator of the card bag picker that other screens open to choose cards (OPEN_BAG_MULTI_SELECT);
+/// Type says what the cards are chosen for. It opens over the screen that asks, which stays; the
+/// picks fill the asking screen's empty slots, as many as there are, and its callBack runs.
 /// </summary>
 public class BagSelectMediator : BaseMediator
 {
@@ -40,9 +41,11 @@ public class BagSelectMediator : BaseMediator
 
     /// <summary>The picker's current opening.</summary>
     public Selection selection;
+    private BagSelectView view;
 
     public BagSelectMediator() : base(MEDIATOR_NAME)
     {
+        _uiLayer = UIManager.Layer.Second;
     }
 
     public override IList<string> ListNotificationInterests()
@@ -58,6 +61,66 @@ public class BagSelectMediator : BaseMediator
         {
             case PureMVCConst.OPEN_BAG_MULTI_SELECT:
                 selection = notification.Body as Selection;
+                OpenView();
+                break;
+        }
+    }
+
+    protected override void Init()
+    {
+        go = UITool.FindUIGameObject("BagSelect", UITool.PanelType.Center);
+        baseView = view = new BagSelectView(go);
+        base.Init();
+    }
+
+    protected override void AddEvent()
+    {
+        view.onClickBtn = OnBtnClicked;
+    }
+
+    /// <summary>Lists the bag but the filtered cards, the selected ones picked, up to the empty slots.</summary>
+    protected override void Open()
+    {
+        base.Open();
+        List<HeroConfig> bag = UIDataManager.Instance.Bag;
+        List<HeroConfig> cards = new List<HeroConfig>();
+        List<HeroConfig> picked = new List<HeroConfig>();
+        for (int i = 0; i < bag.Count; i++)
+        {
+            if (selection.filterIndex == null || !selection.filterIndex.Contains(i))
+            {
+                cards.Add(bag[i]);
+            }
+            if (selection.selectIndex != null && selection.selectIndex.Contains(i))
+            {
+                picked.Add(bag[i]);
+            }
+        }
+        view.SetData(cards, picked, selection.items.FindAll(a => a.itemVO == null).Count);
+    }
+
+    private void OnBtnClicked(string btnName)
+    {
+        switch (btnName)
+        {
+            case "Btn_Confirm":
+                // The picks go into the empty slots in order.
+                int next = 0;
+                foreach (BaseItem slot in selection.items)
+                {
+                    if (slot.itemVO == null && next < view.picked.Count)
+                    {
+                        slot.ResetItemVO(view.picked[next++]);
+                    }
+                }
+                Close();
+                if (selection.callBack != null)
+                {
+                    selection.callBack();
+                }
+                break;
+            case "Btn_Close":
+                Close();
                 break;
         }
     }

@@ -24,4 +24,12 @@ public enum BuyShopItemType
     /// 刷新历练点数
     /// </summary>
     ShaoDanNum = 5,
+    /// <summary>
+    /// 南蛮入侵行军令
+    /// </summary>
+    XingJunLing = 6,
+    /// <summary>
+    /// 购买行军令
+    /// </summary>
+    BuyXingJunLing = 7,
 }

@@ -102,6 +102,7 @@ public class CardEquipemtView : BaseView
 			Cmds1.EquipmentChangeS (data, (EquipmentChangeSBack back) => {
 				UITool.ShowLoading(false, true);				
 				EquipmentChangeSBack (back);
+				SetVO (cardVO);
 				equipBag.UpdateInfo();
 			});
 		} else {

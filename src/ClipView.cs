@@ -64,6 +64,9 @@ public class ClipView : BaseView
                 itemGO.transform.SetParent(mTrans, false);
                 itemGO.SetActive(true);
                 item = createItem != null ? createItem(itemGO, vo) : new BaseItem(itemGO, vo);
+                // Shown again, so that what createItem sets on the item it made (such as
+                // EquipGridItem.GridType) shows from the start.
+                item.ResetItemVO(vo);
                 item.voIndex = i;
                 item.onClick = OnClickItem;
                 items.Add(item);

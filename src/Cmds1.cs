@@ -210,6 +210,33 @@ public class Cmds1
     }
     #endregion
 
+    #region 南蛮入侵
+    /// <summary>
+    /// 南蛮队伍 (the invaders' formations)
+    /// </summary>
+    public static void GetNanManZhenList(Action<List<ZhenConfig>> callback, Action<string> error = null)
+    {
+        ConvertHelper1.ExchangeData<string, List<ZhenConfig>>(Mono, ExchangeMethod.GetNanManZhenList, string.Empty, callback, error);
+    }
+
+    /// <summary>
+    /// 南蛮入侵活动信息
+    /// </summary>
+    public static void GetNanManInfo(Action<NanManCallBackConfig> callback, Action<string> error = null)
+    {
+        ConvertHelper1.ExchangeData<string, NanManCallBackConfig>(Mono, ExchangeMethod.GetNanManInfo, string.Empty, callback, error);
+    }
+
+    /// <summary>
+    /// 出征: spends a march token on the section (0 to 2) and answers the foe met there, with the
+    /// role info in Reward.
+    /// </summary>
+    public static void NanManAttack(int section, Action<NanManCallBackConfig> callback, Action<string> error = null)
+    {
+        ConvertHelper1.ExchangeData<int, NanManCallBackConfig>(Mono, ExchangeMethod.NanManAttack, section, callback, error);
+    }
+    #endregion
+
     #region 充值
     /// <summary>
     /// 充值 (no SDK): the server grants the ChargeConfig pack
@@ -230,6 +257,14 @@ public class Cmds1
     public static void IsResetChargeIconShow(Action<bool> callback, Action<string> error = null)
     {
         ConvertHelper1.ExchangeData<string, bool>(Mono, ExchangeMethod.IsResetChargeIconShow, string.Empty, callback, error);
+    }
+
+    /// <summary>
+    /// 购买VIP特权礼包: the gift of this id (a VIP level) for diamonds, once, from that VIP level on
+    /// </summary>
+    public static void BuyVipGift(string giftId, Action<RewardConfig> callback, Action<string> error = null)
+    {
+        ConvertHelper1.ExchangeData<string, RewardConfig>(Mono, ExchangeMethod.BuyVipGift, giftId, callback, error);
     }
     #endregion
 
@@ -308,6 +343,14 @@ public class Cmds1
     }
 
     /// <summary>
+    /// 碎片合成卡牌: the card of the fragments' name
+    /// </summary>
+    public static void CompoundCard(string name, Action<RewardConfig> callback, Action<string> error = null)
+    {
+        ConvertHelper1.ExchangeData<string, RewardConfig>(Mono, ExchangeMethod.CompoundCard, name, callback, error);
+    }
+
+    /// <summary>
     /// 装备进化; answers the evolved equipment
     /// </summary>
     public static void HandleEquipmentEvolution(EquipmentEvolution data, Action<EquipmentBag> callback, Action<string> error = null)
@@ -331,6 +374,14 @@ public class Cmds1
     public static void Revenge(Action<RevengeBack> callback, Action<string> error = null)
     {
         ConvertHelper1.ExchangeData<string, RevengeBack>(Mono, ExchangeMethod.Revenge, string.Empty, callback, error);
+    }
+
+    /// <summary>
+    /// 竞技场对手: the five roles nearest the player's rank, keyed by their rank
+    /// </summary>
+    public static void GetJjcRoles(Action<Dictionary<int, JjcRole>> callback, Action<string> error = null)
+    {
+        ConvertHelper1.ExchangeData<string, Dictionary<int, JjcRole>>(Mono, ExchangeMethod.GetJjcRoles, string.Empty, callback, error);
     }
     #endregion
 }

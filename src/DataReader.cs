@@ -49,6 +49,16 @@ public static class DataReader
 
     public static List<VIPConfig> vipConfig;
 
+    /// <summary>
+    /// VIP特权礼包, one per VIP level
+    /// </summary>
+    public static List<VIPGiftConfig> vipGiftConfig;
+
+    /// <summary>
+    /// 充值表: the packs of the recharge list
+    /// </summary>
+    public static List<ChargeConfig> chargeConfig;
+
     public static List<ShopConfig> shopConfig;
 
     public static List<EquipmentConfig> equipmentConfig;
@@ -135,6 +145,10 @@ public static class DataReader
         reading++;
         Read<VIPConfig>("Vip", delegate(List<VIPConfig> rows) { vipConfig = rows; done(); });
         reading++;
+        Read<VIPGiftConfig>("VIPGift", delegate(List<VIPGiftConfig> rows) { vipGiftConfig = rows; done(); });
+        reading++;
+        Read<ChargeConfig>("Charge", delegate(List<ChargeConfig> rows) { chargeConfig = rows; done(); });
+        reading++;
         Read<ShopConfig>("Shop", delegate(List<ShopConfig> rows) { shopConfig = rows; done(); });
         reading++;
         Read<EquipmentConfig>("Equipment", delegate(List<EquipmentConfig> rows)
@@ -215,8 +229,8 @@ public static class DataReader
     }
 
     /// <summary>
-    /// The equipment of this quality, in table order. It is the same list on every call, so a
-    /// caller's sorting stays.
+    /// The equipment of this quality, in table order (the same list on every call, so a caller's
+    /// sorting stays), each with the role's items of it in bagList and their number in count.
     /// </summary>
     public static List<EquipmentConfig> GetAllEquipByQuality(int quality)
     {
@@ -226,6 +240,7 @@ public static class DataReader
             list = equipmentConfig.FindAll(a => a.EquipmentQuality == quality);
             equipByQuality[quality] = list;
         }
+        CountOwned(list);
         return list;
     }
 
@@ -241,13 +256,18 @@ public static class DataReader
             list = equipmentConfig.FindAll(a => a.Type == type);
             equipByType[type] = list;
         }
+        CountOwned(list);
+        return list;
+    }
+
+    private static void CountOwned(List<EquipmentConfig> list)
+    {
         List<EquipmentBag> owned = UIDataManager.Instance.role.AllEquipment ?? new List<EquipmentBag>();
         foreach (EquipmentConfig config in list)
         {
             config.bagList = owned.FindAll(a => a.Name == config.Name);
             config.count = config.bagList.Count;
         }
-        return list;
     }
 
     /// <summary>

@@ -23,11 +23,11 @@ public class EquipRefineMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         var list = new List<string>();
-        list.Add("OPEN_EquipRefine");
+        list.Add(PureMVCConst.OPEN_EquipRefineMain);
         list.Add("CLOSE_EquipRefine");
         list.Add("UPDATE_EquipBag");
 
-        list.Add("SELECT_EquipRefine");
+        list.Add(PureMVCConst.SELECT_EquipRefineMain);
 
         return list;
     }
@@ -39,7 +39,7 @@ public class EquipRefineMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case "OPEN_EquipRefine":
+            case PureMVCConst.OPEN_EquipRefineMain:
                 OpenView();
                 break;
             case "CLOSE_EquipRefine":
@@ -49,7 +49,7 @@ public class EquipRefineMediator : BaseMediator
             case "UPDATE_EquipBag":
                 UpdateEquipBag();
                 break;
-            case "SELECT_EquipRefine":
+            case PureMVCConst.SELECT_EquipRefineMain:
                 // The body is expected to be a HeroConfig; the hero is assigned before switching
                 // tabs so the refine view has it when shown.
                 HeroConfig hero = notification.Body as HeroConfig;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The hero choice of the equipment refine screen: the heroes of the bag that wear equipment,
-/// strongest first. Picking one sends SELECT_EquipRefine with its HeroConfig.
+/// strongest first. Picking one sends SELECT_EquipRefineMain with its HeroConfig.
 /// </summary>
 public class EquipSelectView : BasePanel
 {
@@ -55,7 +55,7 @@ public class EquipSelectView : BasePanel
 		{
 			return;
 		}
-		Facade.Instance.SendNotification(PureMVCConst.SELECT_EquipRefine, hero);
+		Facade.Instance.SendNotification(PureMVCConst.SELECT_EquipRefineMain, hero);
 	}
 
 	public override void Show(bool isShow)

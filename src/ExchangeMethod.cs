@@ -46,6 +46,7 @@ public enum ExchangeMethod
     Charge,
     GetRoleChargeRec,
     IsResetChargeIconShow,
+    BuyVipGift,
 
     // 活动
     GetActivityList,
@@ -62,8 +63,15 @@ public enum ExchangeMethod
     HandleCallbackCards,
     EquipmentChangeS,
     HandleEquipmentEvolution,
+    CompoundCard,
 
     // 竞技场
     HandleGetPvpFightCDById,
     Revenge,
+    GetJjcRoles,
+
+    // 南蛮入侵
+    GetNanManZhenList,
+    GetNanManInfo,
+    NanManAttack,
 }

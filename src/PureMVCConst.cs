@@ -22,6 +22,7 @@ public class PureMVCConst
 
     // Store, shops and charges
     public const string OPEN_STORE = "OPEN_STORE";
+    public const string OPEN_NEWSHOP = "OPEN_NEWSHOP";
     public const string UPDATE_NEWSHOP = "UPDATE_NEWSHOP";
     public const string OPEN_VIP_VIEW = "OPEN_VIP_VIEW";
     public const string REFRESH_CHARGE = "REFRESH_CHARGE";
@@ -48,12 +49,16 @@ public class PureMVCConst
     // Cards and equipment
     public const string OPEN_CHARACTAR = "OPEN_CHARACTAR";
     public const string OPEN_ATLAS_VIEW = "OPEN_ATLAS_VIEW";
+    public const string OPEN_CARD_ATTRIBUTE = "OPEN_CARD_ATTRIBUTE";
     public const string OPEN_Equip = "OPEN_Equip";
     public const string OPEN_EquipBag = "OPEN_EquipBag";
     public const string UPDATE_EquipBag = "UPDATE_EquipBag";
     public const string OPEN_EquipRefine = "OPEN_EquipRefine";
     public const string CLOSE_EquipRefine = "CLOSE_EquipRefine";
     public const string SELECT_EquipRefine = "SELECT_EquipRefine";
+    /// <summary>The older refine screen (EquipRefineMediator), whose main choice leads to refining or decomposing.</summary>
+    public const string OPEN_EquipRefineMain = "OPEN_EquipRefineMain";
+    public const string SELECT_EquipRefineMain = "SELECT_EquipRefineMain";
     public const string OPEN_BAG_MULTI_SELECT = "OPEN_BAG_MULTI_SELECT";
 
     // Battles

@@ -2,7 +2,7 @@ using ProtoBuf;
 
 /// <summary>
 /// 系统商店表: one thing the role buys with 元宝, e.g. more arena attempts. Its id is the name of the
-/// BuyShopItemType it sells ("BuyJJCNum").
+/// BuyShopItemType it sells ("BuyJJCNum"), or the id of a good of the shop list (ShopItemConfig).
 /// </summary>
 [ProtoContract]
 public class ShopConfig : ConfigBaseItem

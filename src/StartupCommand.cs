@@ -137,6 +137,7 @@ public class StartupCommand : SimpleCommand
 		this.RegisterMediator(new LevelActivityMediator());
 		this.RegisterMediator(new NewExperienceMediator());
 		this.RegisterMediator(new NewEquipRefineMediator());
+		this.RegisterMediator(new EquipRefineMediator());
 		this.RegisterMediator(new FundActivitiesMediator());
         this.RegisterMediator(new DJActivityMediator());
         this.RegisterMediator(new NewGeneralsMediator());

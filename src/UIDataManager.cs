@@ -383,11 +383,13 @@ public class UIDataManager
     }
 
     /// <summary>
-    /// The role's items for this slot that no card wears.
+    /// The role's items for this slot that no card wears (none when the role has no items, which
+    /// come as no list).
     /// </summary>
     public List<EquipmentBag> GetCanWearEquipList(HeroConfig hero, EquipmentType type)
     {
-        return role.AllEquipment.FindAll(a => a.UserCard == null && a.GetEquipmentConfig().Type == type);
+        List<EquipmentBag> owned = role.AllEquipment ?? new List<EquipmentBag>();
+        return owned.FindAll(a => a.UserCard == null && a.GetEquipmentConfig().Type == type);
     }
 
     /// <summary>

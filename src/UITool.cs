@@ -150,12 +150,13 @@ public class UITool
         return false;
     }
 
-    /// <summary>True, with a message, when the card bag has fewer free places than needed.</summary>
+    /// <summary>
+    /// True, with a message, when the card bag has fewer free places than needed. It counts the bag
+    /// the screens keep (UIDataManager.Bag), which cards used up in an upgrade or recycled leave.
+    /// </summary>
     public static bool CheckBagFull(int need)
     {
-        Role role = UIDataManager.Instance.role;
-        int used = role.Bag == null ? 0 : role.Bag.Count;
-        if (used + need > role.RoleInfo.MaxBag)
+        if (UIDataManager.Instance.Bag.Count + need > UIDataManager.Instance.role.RoleInfo.MaxBag)
         {
             ShowFloatMsg(Localization.Get("背包已满"));
             return true;

@@ -23,4 +23,10 @@ public class VIPConfig : ConfigBaseItem
     /// </summary>
     [ProtoMember(4)]
     public int MaxFriends;
+
+    /// <summary>
+    /// 达到这一级需要的VIP经验 (RoleInfo.TotalVIPExp, the money topped up)
+    /// </summary>
+    [ProtoMember(5)]
+    public int NeedExp;
 }

@@ -116,18 +116,21 @@ namespace UnityEngine
 
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
-    /// <summary>No keyboard or mouse here: the host and tests act through EngineHost.Click and Type.</summary>
+    /// <summary>No keyboard or mouse here: the host and tests act through EngineHost.Click and Type.
+    /// A click releases the left button: GetMouseButtonUp(0) holds during the frame after it.</summary>
     public static class Input
     {
+        private static bool released, releasedThisFrame;
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && releasedThisFrame; }
         public static bool GetMouseButton(int button) { return false; }
         public static int touchCount { get { return 0; } }
-        internal static void BeginFrame() { }
-        internal static void EndFrame() { }
+        internal static void Release() { released = true; }
+        internal static void BeginFrame() { releasedThisFrame = released; released = false; }
+        internal static void EndFrame() { releasedThisFrame = false; }
     }
 
     public static class Debug

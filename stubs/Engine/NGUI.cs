@@ -290,6 +290,7 @@ public class UICamera : MonoBehaviour
             selectedObject = go;
             Notify(go, "OnPress", false);
             Notify(go, "OnClick", null);
+            Input.Release();
         }
         finally
         {

@@ -191,6 +191,8 @@ namespace UnityEngine
                 if (type == typeof(Transform)) return mTransform;
                 var made = (Component)Activator.CreateInstance(type, true);
                 SetInspectorReferences(made);
+                // A model on asset content has the skeleton data its prefab gives it.
+                if (made is SkeletonAnimation model) model.skeletonDataAsset = new SkeletonDataAsset();
                 return Attach(made);
             }
             return null;

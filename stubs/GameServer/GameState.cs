@@ -1,6 +1,7 @@
 // Stands in for the game server's store: users, one role per user with its records, and the tables it reads.
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using Data.Scripts.Net;
 using GameCmd;
 using Newtonsoft.Json;
 using ProtoBuf;
@@ -34,6 +35,10 @@ public sealed class RoleState
     public List<NoticeConfig> Mails = new();
     public Dictionary<int, int> MapStars = new();
     public List<int> StarRewards = new();
+    /// <summary>The arena records that Revenge lists.</summary>
+    public List<JjcLogConfig> JjcLogs = new();
+    /// <summary>The last arena fight in China time ticks, from which the challenge cooldown runs.</summary>
+    public long JjcFightTick;
     public RoleInfo Info => Role.RoleInfo;
 }
 
@@ -46,8 +51,9 @@ public sealed class ServerData
     public List<string> Wishes = new();
     public List<GodCardList> GodCards = new();
     public List<RuleConfig> Rules = new();
-    public List<ChargeConfig> Charges = new();
     public Dictionary<ShopItemType, List<string>> ShopItems = new();
+    /// <summary>The invaders' formations, one for each section of the invasion.</summary>
+    public List<ZhenConfig> NanManZhens = new();
 }
 
 public sealed class GameState
@@ -62,7 +68,11 @@ public sealed class GameState
     public readonly List<FirstGetNewCardConfig> FirstCards;
     public readonly List<LevelDataConfig> LevelExp;
     public readonly List<EquipmentConfig> Equipment;
+    public readonly List<FragmentConfig> Fragments;
     public readonly List<ShopConfig> Shop;
+    public readonly List<ChargeConfig> Charges;
+    public readonly List<VIPConfig> Vips;
+    public readonly List<VIPGiftConfig> VipGifts;
     /// <summary>The level at which each feature opens, read from the Limit table's descriptions.</summary>
     public readonly Dictionary<LimitIdEum, int> OpenLevels = new();
     public readonly ServerData Data;
@@ -84,7 +94,11 @@ public sealed class GameState
         FirstCards = Table<FirstGetNewCardConfig>(resControl, "Config/FirstGetNewCard.json");
         LevelExp = Table<LevelDataConfig>(resControl, "Config/LevelData.json");
         Equipment = Table<EquipmentConfig>(resControl, "Config/Equipment.json");
+        Fragments = Table<FragmentConfig>(resControl, "Config/Fragment.json");
         Shop = Table<ShopConfig>(resControl, "Config/Shop.json");
+        Charges = Table<ChargeConfig>(resControl, "Config/Charge.json");
+        Vips = Table<VIPConfig>(resControl, "Config/Vip.json");
+        VipGifts = Table<VIPGiftConfig>(resControl, "Config/VIPGift.json");
         foreach (LimitConfig limit in Table<LimitConfig>(resControl, "Config/Limit.json"))
         {
             Match level = Regex.Match(limit.Discribe ?? "", @"(\d+)级");
@@ -140,6 +154,8 @@ public sealed class GameState
                 [BuyShopItemType.JJCNum] = new BuyTimesRecord { MaxTime = 5 },
                 [BuyShopItemType.BuyJJCNum] = new BuyTimesRecord { MaxTime = 3 },
                 [BuyShopItemType.ShaoDanNum] = new BuyTimesRecord { MaxTime = 1 },
+                [BuyShopItemType.XingJunLing] = new BuyTimesRecord { MaxTime = 10 },
+                [BuyShopItemType.BuyXingJunLing] = new BuyTimesRecord { MaxTime = 3 },
             },
         };
         Coin(info) = 20000;
@@ -242,6 +258,7 @@ public sealed class GameState
                 case "积分": info.Point += count; break;
                 case "功勋": info.Feats += count; break;
                 case "挑战次数": info.BuyTimesRecordsDic[BuyShopItemType.JJCNum].MaxTime += count; break;
+                case "行军令": info.BuyTimesRecordsDic[BuyShopItemType.XingJunLing].MaxTime += count; break;
                 default:
                     CardsConfig card = Card(name);
                     EquipmentConfig equipment = Equipment.Find(e => e.Name == name);
@@ -279,10 +296,10 @@ public sealed class GameState
         }
     }
 
-    /// <summary>A paid charge (ServerHost.MarkPaid): its diamonds, the top-up totals and the charge record.</summary>
+    /// <summary>A paid charge (ServerHost.MarkPaid): its diamonds, the top-up totals and the VIP level they reach, and the charge record.</summary>
     public bool Pay(string roleId, string chargeId)
     {
-        ChargeConfig charge = Data.Charges.Find(c => c._id == chargeId);
+        ChargeConfig charge = Charges.Find(c => c._id == chargeId);
         if (charge == null || !Roles.TryGetValue(roleId ?? "", out RoleState state))
         {
             return false;
@@ -290,6 +307,7 @@ public sealed class GameState
         Diamond(state.Info) += charge.diamond;
         state.Info.TotalCharge += charge.money;
         state.Info.TotalVIPExp += charge.money;
+        state.Info.VIP = Math.Max(state.Info.VIP, Vips.Where(v => v.NeedExp <= state.Info.TotalVIPExp).Select(v => int.Parse(v._id)).DefaultIfEmpty(0).Max());
         state.Info.SingleRechargeMoney = Math.Max(state.Info.SingleRechargeMoney, charge.money);
         state.ChargeRecord.IsCharge = true;
         ChargeRecordConfig record = state.ChargeRecord.ChargeRecordDic.GetValueOrDefault(chargeId) ?? new ChargeRecordConfig();

@@ -49,6 +49,7 @@ public static class Handlers
         [ExchangeMethod.Charge] = c => c.Me.PaidCharges.Remove(c.Req<string>()) ? new RewardConfig { roleInfo = c.Me.Info } : throw new Refused("订单未支付"),
         [ExchangeMethod.GetRoleChargeRec] = c => c.Me.ChargeRecord,
         [ExchangeMethod.IsResetChargeIconShow] = c => Activities(c).Exists(a => a.IsRewardCanGet == 2),
+        [ExchangeMethod.BuyVipGift] = BuyVipGift,
         [ExchangeMethod.GetActivityList] = Activities,
         [ExchangeMethod.AcitivtyReward] = ActivityReward,
         [ExchangeMethod.GetSevenActiveList] = c => c.S.Data.Seven,
@@ -61,8 +62,13 @@ public static class Handlers
         [ExchangeMethod.HandleCallbackCards] = CallbackCard,
         [ExchangeMethod.EquipmentChangeS] = ChangeEquipment,
         [ExchangeMethod.HandleEquipmentEvolution] = EvolveEquipment,
-        [ExchangeMethod.HandleGetPvpFightCDById] = c => new PvpFightCDConfig { _id = c.Me.Role._id, CDminute = 10, Count = c.Me.Info.LeftJJCNum, CDPrice = 10 },
-        [ExchangeMethod.Revenge] = c => new RevengeBack { JjcLogLists = new List<JjcLogConfig>(), rank = c.Me.Role.jjcRank },
+        [ExchangeMethod.CompoundCard] = CompoundCard,
+        [ExchangeMethod.HandleGetPvpFightCDById] = c => new PvpFightCDConfig { _id = c.Me.Role._id, LastRefurbishTick = c.Me.JjcFightTick, CDminute = 10, Count = c.Me.Info.LeftJJCNum, CDPrice = 10 },
+        [ExchangeMethod.GetNanManZhenList] = c => c.S.Data.NanManZhens,
+        [ExchangeMethod.GetNanManInfo] = c => NanMan(c.Me, null),
+        [ExchangeMethod.NanManAttack] = NanManAttack,
+        [ExchangeMethod.Revenge] = c => new RevengeBack { JjcLogLists = c.Me.JjcLogs, rank = c.Me.Role.jjcRank },
+        [ExchangeMethod.GetJjcRoles] = JjcRoles,
     };
 
     /// <summary>Answers one DataExchange body: an ExchangeData carrying the answer, or ExchangeMethod.Error and the message.</summary>
@@ -265,6 +271,59 @@ public static class Handlers
         return c.S.Grant(me, item.effect + "," + item.effectValue);
     }
 
+    /// <summary>The arena's opponents: the five other named roles with a head card nearest the caller's rank, keyed by rank.</summary>
+    private static object JjcRoles(Call c)
+    {
+        int rank = c.Me.Role.jjcRank;
+        return c.S.Roles.Values.Where(r => r != c.Me && r.Role.Nick != null && HeadCard(r) != null)
+            .OrderBy(r => Math.Abs(r.Role.jjcRank - rank)).ThenBy(r => r.Role.jjcRank).Take(5)
+            .ToDictionary(r => r.Role.jjcRank, r => new JjcRole
+            {
+                Nick = r.Role.Nick, jjcRank = r.Role.jjcRank, headCard = HeadCard(r), TalentLevel = r.Info.TalentLevel,
+            });
+    }
+
+    private static HeroSimpleConfig HeadCard(RoleState r) => r.Role.Bag.Find(h => h._id == r.Info.HeadCardId);
+
+    /// <summary>The invasion as the role sees it: it ends at 22:00 of the server's day (China time).</summary>
+    private static NanManCallBackConfig NanMan(RoleState me, string zhenId) => new NanManCallBackConfig
+    {
+        _id = me.Role._id,
+        NanManEndTick = GameState.Today().AddHours(22 - 8).Ticks,
+        NanManZhenId = zhenId,
+        Reward = new RewardConfig { roleInfo = me.Info },
+    };
+
+    /// <summary>Spends a march token on the section, while the event runs; its foe is the section's formation.</summary>
+    private static object NanManAttack(Call c)
+    {
+        RoleState me = c.Me;
+        int section = c.Req<int>();
+        Refused.If(me.Role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.NanManIcon] != 1, "本轮活动已结束");
+        ZhenConfig zhen = c.S.Data.NanManZhens.ElementAtOrDefault(section) ?? throw new Refused("没有这支南蛮队伍");
+        BuyTimesRecord tokens = me.Info.BuyTimesRecordsDic[BuyShopItemType.XingJunLing];
+        Refused.If(tokens.CurrentTime >= tokens.MaxTime, "行军令不足");
+        tokens.CurrentTime++;
+        return NanMan(me, zhen._id);
+    }
+
+    /// <summary>A VIP gift: from its VIP level on, once, for its price in diamonds.</summary>
+    private static object BuyVipGift(Call c)
+    {
+        RoleState me = c.Me;
+        VIPGiftConfig gift = c.S.VipGifts.Find(g => g._id == c.Req<string>()) ?? throw new Refused("没有这个礼包");
+        int level = int.Parse(gift._id);
+        Refused.If(me.Info.VIP < level, "VIP等级不足");
+        Refused.If(me.Info.VipGitList.ElementAtOrDefault(level), "已购买");
+        c.S.Spend(me, true, gift.Price);
+        while (me.Info.VipGitList.Count <= level)
+        {
+            me.Info.VipGitList.Add(false);
+        }
+        me.Info.VipGitList[level] = true;
+        return c.S.Grant(me, gift.Rewards);
+    }
+
     /// <summary>The activity rows with the role's state: 1 taken, 2 can be taken, 0 not reached.</summary>
     private static List<ActivityConfig> Activities(Call c)
     {
@@ -390,6 +449,26 @@ public static class Handlers
         Refused.If(hero._id == c.Me.Info.HeadCardId || hero.Locked, "头像卡牌和收藏的卡牌不可回收");
         RemoveCard(c.Me, hero);
         return new RewardConfig { roleInfo = c.Me.Info, HeroCard = hero };
+    }
+
+    /// <summary>A card from its fragments: the number the table says, its own first, all-purpose ones for the rest.</summary>
+    private static object CompoundCard(Call c)
+    {
+        RoleState me = c.Me;
+        string name = c.Req<string>();
+        FragmentConfig row = c.S.Fragments.Find(f => f.Name == name) ?? throw new Refused("没有这种碎片");
+        CardsConfig card = c.S.Card(name) ?? throw new Refused("没有这张卡牌");
+        FragmentSimpleConfig own = me.Role.Fragments.Find(f => f.Name == name);
+        FragmentSimpleConfig all = me.Role.Fragments.Find(f => f.Name == "万能碎片");
+        int ownCount = own?.Count ?? 0;
+        Refused.If(ownCount + (all?.Count ?? 0) < row.CombineCount, "碎片不足");
+        CheckBag(me, 1);
+        int used = Math.Min(ownCount, row.CombineCount);
+        if (used > 0) own.Count -= used;
+        if (used < row.CombineCount) all.Count -= row.CombineCount - used;
+        HeroSimpleConfig hero = c.S.NewHero(card, card.InitQuality);
+        me.Role.Bag.Add(hero);
+        return new RewardConfig { roleInfo = me.Info, Heros = new List<HeroSimpleConfig> { hero } };
     }
 
     private static EquipmentBag Item(RoleState me, string id) =>

@@ -100,6 +100,19 @@ public sealed class ServerHost : IDisposable, IAsyncDisposable
         }
     }
 
+    /// <summary>Test hook: changes the arena records and last arena fight of the role of the user of this name (made if new) in every running stand-in.</summary>
+    public static void EditArena(string userName, Action<RoleState> edit)
+    {
+        foreach (ServerHost host in Running())
+        {
+            lock (host.state)
+            {
+                User user = host.state.UserByName(userName);
+                edit(host.state.RoleOf(user._id) ?? host.state.NewRole(user));
+            }
+        }
+    }
+
     /// <summary>Test hook: sets the stand-ins' clock to this UTC time, from which it runs on.</summary>
     public static void SetClock(DateTime utc) => GameState.ClockOffset = utc - DateTime.UtcNow;
 

@@ -202,14 +202,14 @@ public class ActivityTests
         Assert.Equal(300 + 50, Info.Diamond);
     }
 
-    // Job 8: the chat. Nothing in the files sends OPEN_CHAT, so the test sends it as a button would.
+    // Job 8: the chat, opened by the main menu's chat button.
 
     private const string Chat = "UIRoot/Center/ChatView/Sprite_Bg/";
 
     private static GameRun OpenChat()
     {
         var game = GameRun.EnterMain();
-        Facade.Instance.SendNotification(PureMVCConst.OPEN_CHAT);
+        EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_Chat");
         var chat = (ChatMediator)Facade.Instance.RetrieveMediator(ChatMediator.MEDIATOR_NAME);
         game.RunUntil(() => chat.view.chatServer.GetMessage);
         return game;

@@ -23,7 +23,7 @@ public class SceneFlowTests
     {
         GameObject prefab = (GameObject)Resources.Load("UI/Battle");
         for (int i = 0; i < 18; i++) prefab.transform.Find("Level/ClipView/Panel/Chapter" + i).localPosition = new Vector3(990 * i, 0, 0);
-        Facade.Instance.SendNotification("OPEN_BATTLE");
+        EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_Battle");
         game.RunUntil(() => !string.IsNullOrEmpty(Title()));
     }
 

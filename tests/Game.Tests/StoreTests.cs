@@ -3,7 +3,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6 job 4: the card store (opened as the main menu opens it, through the facade).</summary>
+/// <summary>Issue 6 job 4: the card store (opened by its main menu button).</summary>
 public class StoreTests
 {
     private const string Store = "UIRoot/Center/Store/";
@@ -17,7 +17,7 @@ public class StoreTests
     {
         var game = GameRun.EnterMain(role);
         if (record != null) ServerHost.EditCardRecord("player1", record);
-        Facade.Instance.SendNotification(PureMVCConst.OPEN_STORE);
+        EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_Store");
         game.RunUntil(() => GameRun.Shown(Store + "CoinsItem"));
         return game;
     }
@@ -141,7 +141,7 @@ public class StoreTests
     }
 }
 
-/// <summary>Issue 6 job 5: the equipment refine (opened as the main menu opens it, through the facade).</summary>
+/// <summary>Issue 6 job 5: the equipment refine (opened by its main menu button).</summary>
 public class EquipRefineTests
 {
     private const string Refine = "UIRoot/Center/NewEquipRefine/";
@@ -169,7 +169,7 @@ public class EquipRefineTests
 
     private static void Open(GameRun game)
     {
-        Facade.Instance.SendNotification(PureMVCConst.OPEN_EquipRefine);
+        EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_EquipRefine");
         game.RunUntil(() => GameRun.Shown(Refine + "BagSelect/ClipView/Item0"));
     }
 
@@ -222,7 +222,7 @@ public class EquipRefineTests
     private static void LockedBody()
     {
         using var game = Enter(19, "青锋剑", 0);
-        Facade.Instance.SendNotification(PureMVCConst.OPEN_EquipRefine);
+        EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_EquipRefine");
         Assert.Equal("达到20级开启装备进化", GameRun.Text(FloatMsg));
         Assert.False(GameRun.Shown(Refine));
     }
