@@ -1,4 +1,9 @@
 // Stands in for the game server's store: users, one role per user with its records, and the tables it reads.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Data.Scripts.Net;

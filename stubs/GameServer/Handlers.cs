@@ -1,4 +1,9 @@
 // Stands in for the game server's calls: one short answer per ExchangeMethod, built from the request and the caller's role.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using Data.Scripts.Net;
 using GameCmd;

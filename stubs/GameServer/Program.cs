@@ -1,4 +1,9 @@
 // Stands in for the game's server process: runs ServerHost on 127.0.0.1 until it is stopped.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 namespace GameServer;
 
 public static class Program
