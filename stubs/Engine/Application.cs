@@ -22,7 +22,6 @@ namespace UnityEngine
         public static bool isEditor { get { return true; } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
         public static string version { get { return "1.0"; } }
 
         /// <summary>Setting GAME_DATA_PATH; the game's data folder is its sibling ResControl.</summary>
@@ -39,7 +38,6 @@ namespace UnityEngine
                 return p.Replace('\\', '/');
             }
         }
-        public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 
         /// <summary>Setting GAME_REACHABILITY: lan (the default, as a desktop reports), carrier or none.</summary>
         public static NetworkReachability internetReachability
@@ -63,7 +61,6 @@ namespace UnityEngine
         public static void LoadLevel(int index) { EngineHost.pendingLevel = "Level" + index; }
 
         public static void Quit() { EngineHost.QuitApplication(); }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
         public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
         public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallbackThreaded = handler; }
@@ -90,8 +87,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -114,7 +109,6 @@ namespace UnityEngine
         public static float dpi { get { return 160f; } }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     /// <summary>No keyboard or mouse here: the host and tests act through EngineHost.Click and Type.
     /// A click releases the left button: GetMouseButtonUp(0) holds during the frame after it.</summary>
@@ -123,10 +117,7 @@ namespace UnityEngine
         private static bool released, releasedThisFrame;
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && releasedThisFrame; }
-        public static bool GetMouseButton(int button) { return false; }
         public static int touchCount { get { return 0; } }
         internal static void Release() { released = true; }
         internal static void BeginFrame() { releasedThisFrame = released; released = false; }
@@ -135,17 +126,13 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Write(message, null, LogType.Log); }
         public static void Log(object message, Object context) { Write(message, null, LogType.Log); }
         public static void LogWarning(object message) { Write(message, null, LogType.Warning); }
         public static void LogWarning(object message, Object context) { Write(message, null, LogType.Warning); }
         public static void LogError(object message) { Write(message, Environment.StackTrace, LogType.Error); }
         public static void LogError(object message, Object context) { Write(message, Environment.StackTrace, LogType.Error); }
-        public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), null, LogType.Log); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(string.Format(format, args), null, LogType.Error); }
         public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception); }
-        public static void Break() { }
 
         private static void Write(object message, string stack, LogType type)
         {
@@ -187,8 +174,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
@@ -242,7 +227,6 @@ namespace UnityEngine
             return o;
         }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-        public static void UnloadAsset(Object asset) { }
     }
 
     public class TextAsset : Object
@@ -263,7 +247,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) { return data != null; }
     }
 
     public class Material : Object
@@ -272,10 +255,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
 
     public static class Caching
     {

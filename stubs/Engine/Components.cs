@@ -29,8 +29,6 @@ namespace UnityEngine
         public void Play(ulong delay) { Play(); }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 
     public class ParticleSystem : Component
@@ -80,15 +78,11 @@ namespace UnityEngine
         public float depth;
         public int cullingMask = -1;
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -10f), Vector3.forward); }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-        public Vector3 WorldToViewportPoint(Vector3 p) { return p; }
     }
 
     public static class GUI
     {
         public static void Label(Rect position, string text) { }
-        public static bool Button(Rect position, string text) { return false; }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
@@ -97,20 +91,8 @@ namespace UnityEngine
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
 
     /// <summary>A bundle built from a folder of the data folder: it holds the names that folder holds.</summary>
     public class AssetBundle : Object
@@ -120,8 +102,6 @@ namespace UnityEngine
         public AssetBundle() { }
         internal AssetBundle(IEnumerable<string> contents) { foreach (var n in contents) names.Add(n); }
 
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return new AssetBundle(); }
-        public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle() : null; }
 
         public bool Contains(string name) { return names.Contains(name); }
         public Object Load(string name) { return Load(name, typeof(GameObject)); }
@@ -132,7 +112,6 @@ namespace UnityEngine
             if (type == typeof(AudioClip)) return new AudioClip { name = name };
             return GameObject.CreateAsset(name);
         }
-        public T LoadAsset<T>(string name) where T : Object { return Load(name, typeof(T)) as T; }
         public Object mainAsset { get { return GameObject.CreateAsset(name ?? "main"); } }
         public void Unload(bool unloadAllLoadedObjects) { }
     }

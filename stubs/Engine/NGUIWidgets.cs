@@ -118,7 +118,6 @@ public class UITexture : UIWidget
 {
     [SerializeField] private Texture mTexture;
     public Material material;
-    public Shader shader;
 
     public Texture mainTexture { get { return mTexture ?? (material == null ? null : material.mainTexture); } set { mTexture = value; } }
 

@@ -40,7 +40,6 @@ namespace UnityEngine
             if (t > 0f) { EngineHost.Later(t, () => Destroy(obj)); return; }
             EngineHost.pendingDestroy.Add(obj);
         }
-        public static void DestroyImmediate(Object obj) { DestroyNow(obj); }
 
         internal static void DestroyNow(Object obj)
         {
@@ -71,15 +70,6 @@ namespace UnityEngine
             return o;
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var go in GameObject.AllInScene())
-                if (go.activeInHierarchy)
-                    foreach (var c in go.components) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -130,7 +120,6 @@ namespace UnityEngine
             }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -223,7 +212,6 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -298,10 +286,6 @@ namespace UnityEngine
         {
             foreach (var go in AllInScene()) if (go.tag == tag && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return AllInScene().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
 
         internal static IEnumerable<GameObject> AllInScene()
@@ -530,16 +514,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
-        public int GetSiblingIndex() { return mParent == null ? 0 : mParent.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (mParent == null) return;
-            mParent.children.Remove(this);
-            mParent.children.Insert(Math.Max(0, Math.Min(index, mParent.children.Count)), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.mParent) if (t == p) return true; return false; }
 
         /// <summary>Finds a child by name or path. On asset content a missing child is made.</summary>
@@ -609,14 +583,9 @@ namespace UnityEngine
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-        public Vector3 forward { get { return localRotation * Vector3.forward; } }
-        public Vector3 up { get { return localRotation * Vector3.up; } }
-        public Vector3 right { get { return localRotation * Vector3.right; } }
 
         public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
         public void Translate(Vector3 v) { localPosition += v; }
-        public void Rotate(float x, float y, float z) { localEulerAngles = localEulerAngles + new Vector3(x, y, z); }
-        public void Rotate(Vector3 euler) { localEulerAngles = localEulerAngles + euler; }
         public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
         {
