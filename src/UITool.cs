@@ -50,11 +50,6 @@ public class UITool
         chouZhuangBei.Show(false);
     }
 
-    public static GameObject GetPanel(PanelType type)
-    {
-        return panels[type];
-    }
-
     /// <summary>Puts a screen's object under the panel of the type.</summary>
     public static void AddChild(GameObject go, PanelType type)
     {

@@ -8,10 +8,8 @@ namespace CodeStage.AntiCheat.Detectors
     {
         private static Action detectionCallback;
 
-        public static bool IsRunning { get { return detectionCallback != null; } }
 
         /// <summary>Remembers the callback; no cheating is ever detected, so it is never called.</summary>
         public static void StartDetection(Action callback) { detectionCallback = callback; }
-        public static void StopDetection() { detectionCallback = null; }
     }
 }

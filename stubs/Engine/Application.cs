@@ -19,7 +19,6 @@ namespace UnityEngine
         internal static string loadedLevelNameValue = "Start";
 
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
-        public static bool isEditor { get { return true; } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; }
         public static string version { get { return "1.0"; } }
@@ -54,7 +53,6 @@ namespace UnityEngine
         }
 
         public static string loadedLevelName { get { return loadedLevelNameValue; } }
-        public static int loadedLevel { get { return EngineHost.levelIndex; } }
         /// <summary>The level is switched at the end of the frame: root objects not kept by
         /// DontDestroyOnLoad are destroyed and OnLevelWasLoaded is called.</summary>
         public static void LoadLevel(string name) { EngineHost.pendingLevel = name; }
@@ -106,7 +104,6 @@ namespace UnityEngine
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
         public static int sleepTimeout { get; set; }
-        public static float dpi { get { return 160f; } }
     }
 
 

@@ -21,14 +21,11 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
         public float time;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Play(ulong delay) { Play(); }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     public class ParticleSystem : Component
@@ -46,7 +43,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public int sortingOrder { get; set; }
     }
 
@@ -72,11 +68,7 @@ namespace UnityEngine
                 return null;
             }
         }
-        public float orthographicSize = 1f;
-        public bool orthographic = true;
-        public float fieldOfView = 60f;
         public float depth;
-        public int cullingMask = -1;
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -10f), Vector3.forward); }
     }
 
@@ -113,7 +105,6 @@ namespace UnityEngine
             return GameObject.CreateAsset(name);
         }
         public Object mainAsset { get { return GameObject.CreateAsset(name ?? "main"); } }
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     /// <summary>Real HTTP through HttpClient, so http_proxy applies; file:// reads the file.</summary>

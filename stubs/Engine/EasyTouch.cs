@@ -4,15 +4,10 @@ using UnityEngine;
 /// <summary>What a gesture event reports.</summary>
 public class Gesture
 {
-    public int fingerIndex;
     public int touchCount;
-    public Vector2 startPosition;
     public Vector2 position;
     public Vector2 deltaPosition;
-    public float actionTime;
     public float deltaTime;
-    public float swipeLength;
-    public GameObject pickObject;
 }
 
 public class EasyTouch : MonoBehaviour

@@ -57,8 +57,6 @@ public class LTDescr
         this.onCompleteParam = onCompleteParam;
         return this;
     }
-    public LTDescr setOnCompleteParam(object param) { onCompleteParam = param; return this; }
-    public LTDescr setOnUpdate(Action<float> onUpdate) { onUpdateFloat = onUpdate; return this; }
     public LTDescr setEase(LeanTweenType easeType) { tweenType = easeType; return this; }
     public LTDescr setEase(AnimationCurve curve) { animationCurve = curve; tweenType = LeanTweenType.animationCurve; return this; }
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }
@@ -153,7 +151,6 @@ public static class LeanTween
 
     public static void reset() { tweens.Clear(); }
 
-    public static int tweensRunning { get { return tweens.Count; } }
 
     public static void update()
     {
@@ -277,7 +274,6 @@ public static class LeanTween
         tweens.RemoveAll(t => t.hasTarget && (t.gameObject == null || t.gameObject == gameObject));
     }
     public static void cancel(int uniqueId) { tweens.RemoveAll(t => t.id == uniqueId); }
-    public static bool isTweening(GameObject gameObject) { return tweens.Exists(t => t.hasTarget && t.gameObject == gameObject); }
 
     /// <summary>The equal angle nearest to 'from', so a rotation takes the short way.</summary>
     public static float closestRot(float from, float to)

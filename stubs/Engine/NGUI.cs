@@ -233,18 +233,14 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 lastPos;
         public Vector2 delta;
         public Vector2 totalDelta;
-        public Camera pressedCam;
         public GameObject last;
         public GameObject current;
         public GameObject pressed;
         public GameObject dragged;
         public float clickTime;
-        public bool touchBegan = true;
         public bool pressStarted;
-        public bool dragStarted;
     }
 
     public delegate void OnScreenResize();
@@ -308,7 +304,6 @@ public class UIEventListener : MonoBehaviour
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
     public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
-    public object parameter;
     [NonSerialized] public VoidDelegate onClick;
     [NonSerialized] public VoidDelegate onDoubleClick;
     [NonSerialized] public BoolDelegate onHover;

@@ -11,7 +11,6 @@ public abstract class UIWidgetContainer : MonoBehaviour { }
 public class UIButtonColor : UIWidgetContainer
 {
     public GameObject tweenTarget;
-    public Color hover = new Color(0.88f, 0.88f, 0.88f, 1f);
     public Color pressed = new Color(0.7f, 0.7f, 0.7f, 1f);
     public Color disabledColor = Color.grey;
     public float duration = 0.2f;
@@ -179,15 +178,7 @@ public class UIInput : MonoBehaviour
     [NonSerialized] public List<EventDelegate> onChange = new List<EventDelegate>();
 
     private string mValue = "";
-    private string mDefaultText = "";
 
-    public string defaultText
-    {
-        get { return mDefaultText; }
-        set { mDefaultText = value ?? ""; UpdateLabel(); }
-    }
-
-    public bool isSelected { get { return UICamera.selectedObject == gameObject; } }
 
     public string value
     {
@@ -221,7 +212,7 @@ public class UIInput : MonoBehaviour
 
     private void UpdateLabel()
     {
-        if (label != null) label.text = string.IsNullOrEmpty(mValue) ? mDefaultText : mValue;
+        if (label != null) label.text = mValue;
     }
 
     private void ExecuteOnChange()
@@ -300,6 +291,4 @@ public class UISlider : UIProgressBar { }
 
 public class UIScrollBar : UISlider
 {
-    private float mSize = 1f;
-    public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
 }

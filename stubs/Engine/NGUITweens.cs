@@ -40,8 +40,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-    public bool isForward { get { return amountPerDelta > 0f; } }
 
     protected virtual void Start() { Update(); }
 
@@ -97,21 +95,12 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void Play() { Play(true); }
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
     public void Play(bool forward)
     {
         mAmountPerDelta = Mathf.Abs(amountPerDelta);
         if (!forward) mAmountPerDelta = -mAmountPerDelta;
         enabled = true;
         Update();
-    }
-
-    public void ResetToBeginning()
-    {
-        mStarted = false;
-        mFactor = amountPerDelta < 0f ? 1f : 0f;
-        Sample(mFactor, false);
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
@@ -263,7 +252,6 @@ public class UICenterOnChild : MonoBehaviour
 
     private GameObject mCenteredObject;
 
-    public GameObject centeredObject { get { return mCenteredObject; } }
 
     private UIPanel Panel()
     {

@@ -13,7 +13,6 @@ public abstract class UIRect : MonoBehaviour
     public abstract float alpha { get; set; }
     public Transform cachedTransform { get { return transform; } }
     public GameObject cachedGameObject { get { return gameObject; } }
-    public bool isAnchored { get { return anchorTarget != null; } }
 
     /// <summary>Anchors the four edges to the target with the given pixel offsets.</summary>
     public virtual void SetAnchor(GameObject go, int left, int bottom, int right, int top)
@@ -91,9 +90,6 @@ public class UIWidget : UIRect
 public class UILabel : UIWidget
 {
     [SerializeField] private string mText = "";
-    public int fontSize = 16;
-    public int maxLineCount;
-    public bool supportEncoding = true;
 
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
@@ -156,8 +152,6 @@ public class UIRoot : MonoBehaviour
     public int manualHeight = 720;
     public int minimumHeight = 320;
     public int maximumHeight = 1536;
-    public bool fitWidth;
-    public bool fitHeight = true;
 
     public int activeHeight
     {
@@ -194,16 +188,13 @@ public class UIGrid : UIWidgetContainer
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool animateSmoothly;
     public bool hideInactive = true;
-    public bool keepWithinPanel;
     [NonSerialized] public OnReposition onReposition;
     [NonSerialized] public Comparison<Transform> onCustomSort;
 
     protected bool mReposition;
     protected bool mInitDone;
 
-    public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
 
     protected virtual void Init() { mInitDone = true; }
 
@@ -302,7 +293,6 @@ public class UIScrollView : MonoBehaviour
 
     /// <summary>Unrestricted by default here, as no prefab sets it.</summary>
     public Movement movement = Movement.Unrestricted;
-    public bool restrictWithinPanel = true;
 
     private bool mStartKnown;
     private Vector3 mStartPosition;

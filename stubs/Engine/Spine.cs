@@ -18,8 +18,6 @@ namespace Spine
 
     public class Skeleton
     {
-        public void SetToSetupPose() { }
-        public void SetBonesToSetupPose() { }
         public void SetSlotsToSetupPose() { }
         public void Update(float delta) { }
     }
@@ -48,7 +46,6 @@ namespace Spine
         public float Delay { get; set; }
         public float TrackTime { get; set; }
         public float TimeScale { get; set; } = 1f;
-        public bool IsComplete { get { return TrackTime >= Animation.Duration; } }
         public TrackEntry Next { get { return next; } }
 
         public event AnimationState.TrackEntryDelegate Start, End, Complete;
@@ -111,11 +108,6 @@ namespace Spine
             entry.Delay = delay;
             last.next = entry;
             return entry;
-        }
-
-        public void ClearTracks()
-        {
-            for (int i = 0; i < tracks.Count; i++) ClearTrack(i);
         }
 
         public void ClearTrack(int trackIndex)
@@ -211,7 +203,6 @@ public class SkeletonAnimation : MonoBehaviour
     public SkeletonDataAsset skeletonDataAsset;
     public float timeScale = 1f;
     public bool loop;
-    public string initialSkinName;
 
     [NonSerialized] private Spine.Skeleton mSkeleton;
     [NonSerialized] private Spine.AnimationState mState;

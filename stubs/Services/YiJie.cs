@@ -38,23 +38,18 @@ public class SFJSONObject
 
 public class SFOnlineUser
 {
-    private readonly long id;
-    private readonly string channelId, channelUserId, userName, token, productCode;
+    private readonly string channelId, channelUserId, token, productCode;
 
     public SFOnlineUser(long id, string channelId, string channelUserId, string userName, string token, string productCode)
     {
-        this.id = id;
         this.channelId = channelId;
         this.channelUserId = channelUserId;
-        this.userName = userName;
         this.token = token;
         this.productCode = productCode;
     }
 
-    public long getId() { return id; }
     public string getChannelId() { return channelId; }
     public string getChannelUserId() { return channelUserId; }
-    public string getUserName() { return userName; }
     public string getToken() { return token; }
     public string getProductCode() { return productCode; }
 }
