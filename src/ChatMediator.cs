@@ -4,7 +4,7 @@ using PureMVC.Interfaces;
 /// <summary>
 /// Mediator of the chat screen (OPEN_CHAT). The first opening builds the view and starts its
 /// ChatServer, which signs in to the chat service and enters the world and guild rooms. A text goes
-/// out as "role id&amp;text", with "&amp;guild id" added in the guild channel, the form that
+/// out, its banned words masked by the word filter, as "role id&amp;text", with "&amp;guild id" added in the guild channel, the form that
 /// ChatRenderItem and ChatRenderView read back.
 /// </summary>
 public class ChatMediator : BaseMediator
@@ -75,7 +75,7 @@ public class ChatMediator : BaseMediator
 
     private void SendText()
     {
-        string text = UIDataManager.Instance.role._id + "&" + view.input.value;
+        string text = UIDataManager.Instance.role._id + "&" + DordeFen.TextFilter.FilterForStr(view.input.value);
         if (tab == ChatView.Tab.guild && UIDataManager.Instance.sociatyConfig != null)
         {
             text += "&" + UIDataManager.Instance.sociatyConfig._id;

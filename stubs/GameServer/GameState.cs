@@ -217,6 +217,10 @@ public sealed class GameState
         role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.Mail] = state.Mails.Any(m => !m.IsRead) ? 1 : 0;
         role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.ShowSevenTask] = role.SevenTask.TaskDay <= 7 ? 1 : 0;
         role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.FirstCharge] = state.ChargeRecord.IsCharge && !state.ChargeRecord.IsGainFirstChargeReward ? 1 : 0;
+        // The invasion runs on Tuesday, Thursday and Saturday from 20:00 to 22:00 China time.
+        DateTime china = Now.AddHours(8);
+        role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.NanManIcon] = role.LimitDic.ContainsKey(LimitIdEum.NanMan)
+            && china.DayOfWeek is DayOfWeek.Tuesday or DayOfWeek.Thursday or DayOfWeek.Saturday && china.Hour >= 20 && china.Hour < 22 ? 1 : 0;
     }
 
     private IEnumerable<SevenActivity> SevenTasks(Func<SevenActivityListConfig, bool> days) =>
@@ -242,11 +246,12 @@ public sealed class GameState
 
     /// <summary>
     /// Gives a reward text "name,count;name,count" to the role: money, stamina and the like go into
-    /// its RoleInfo, card names into its bag, equipment names into its equipment.
+    /// its RoleInfo, card names into its bag, equipment names into its equipment, a fragment table
+    /// name with 碎片 after it ("刘备碎片") into its fragments.
     /// </summary>
     public RewardConfig Grant(RoleState state, string rewards)
     {
-        RewardConfig reward = new RewardConfig { roleInfo = state.Info, Message = rewards ?? "", Heros = new(), Equipments = new() };
+        RewardConfig reward = new RewardConfig { roleInfo = state.Info, Message = rewards ?? "", Heros = new(), Equipments = new(), Fragments = new() };
         RoleInfo info = state.Info;
         foreach (string entry in (rewards ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
         {
@@ -264,6 +269,13 @@ public sealed class GameState
                 case "功勋": info.Feats += count; break;
                 case "挑战次数": info.BuyTimesRecordsDic[BuyShopItemType.JJCNum].MaxTime += count; break;
                 case "行军令": info.BuyTimesRecordsDic[BuyShopItemType.XingJunLing].MaxTime += count; break;
+                case var _ when Fragments.Exists(f => f.Name + "碎片" == name):
+                    string cardName = name.Substring(0, name.Length - 2);
+                    FragmentSimpleConfig own = state.Role.Fragments.Find(f => f.Name == cardName);
+                    if (own == null) state.Role.Fragments.Add(own = new FragmentSimpleConfig { Name = cardName });
+                    own.Count += count;
+                    reward.Fragments.Add(new FragmentSimpleConfig { Name = cardName, Count = count });
+                    break;
                 default:
                     CardsConfig card = Card(name);
                     EquipmentConfig equipment = Equipment.Find(e => e.Name == name);

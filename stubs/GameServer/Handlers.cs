@@ -521,7 +521,7 @@ public static class Handlers
         List<EquipmentBag> materials = (evolve.EquipmentIds ?? new List<string>()).Distinct().Select(id => Item(me, id)).ToList();
         Refused.If(materials.Count == 0 || materials.Contains(item) || materials.Any(m => m.IsUse), "材料装备无效");
         materials.ForEach(m => me.Role.AllEquipment.Remove(m));
-        item.EvolutionValue += materials.Sum(m => ItemConfig(c, m).EvolutionValue);
+        item.EvolutionValue += materials.Sum(m => m.EvolutionValue != 0 ? m.EvolutionValue : ItemConfig(c, m).EvolutionValue);
         EquipmentConfig config = ItemConfig(c, item);
         while (item.EvolutionLevel < Math.Min(config.EvolutionLimit, config.EvolutionStars.Count)
                && item.EvolutionValue >= config.EvolutionStars[item.EvolutionLevel].EvolutionNeedVaule)

@@ -176,6 +176,7 @@ public class ActivityTests
         Assert.Equal(0, Alpha(tree + "Points/Point0"));
         Claim(game, tree + "Buttonbg", "领取成功");
         Assert.Equal(30000, Info.Coin);
+        Assert.Equal(10, UIDataManager.Instance.role.Fragments.Single(f => f.Name == "刘备").Count); // 刘备碎片,10
         game.RunUntil(() => Alpha(tree + "Points/Point0") == 1);
         Assert.Equal(0, Alpha(tree + "Points/Point1"));
         Assert.True(GameRun.Shown(tree + "Rewards/Item2"));
@@ -227,7 +228,7 @@ public class ActivityTests
         .Where(t => t.gameObject.activeSelf).Select(t => t.Find("ContentLab").GetComponent<UILabel>().text).ToList();
 
     [Fact]
-    public void ASentTextAppearsOnceInTheWorldChannel() => Run(nameof(WorldChatBody));
+    public void ASentTextAppearsOnceInTheWorldChannelWithBannedWordsMasked() => Run(nameof(WorldChatBody));
 
     private static void WorldChatBody()
     {
@@ -235,6 +236,9 @@ public class ActivityTests
         Say(game, "大家好");
         Assert.Equal(new[] { "小明:大家好" }, Rows());
         Assert.Equal("", EngineHost.Find(Chat + "Input").GetComponent<UIInput>().value);
+        // the word filter masks banned words before the line goes out
+        Say(game, "找GM和客服");
+        Assert.Equal(new[] { "小明:大家好", "小明:找**和**" }, Rows());
     }
 
     [Fact]

@@ -61,6 +61,14 @@ public sealed class GameRun : IDisposable
         return game;
     }
 
+    /// <summary>Sets the server stand-in's clock to the hour of the coming weekday (today if it is that day), China time.</summary>
+    public static void ChinaClock(DayOfWeek day, double hour)
+    {
+        DateTime china = DateTime.UtcNow.AddHours(8).Date;
+        while (china.DayOfWeek != day) china = china.AddDays(1);
+        GameServer.ServerHost.SetClock(china.AddHours(hour - 8));
+    }
+
     /// <summary>Runs frames, in real time too (the HTTP calls are), until the condition holds.</summary>
     public void RunUntil(Func<bool> condition, double seconds = 20)
     {

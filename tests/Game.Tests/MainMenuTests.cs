@@ -70,15 +70,14 @@ public class MainMenuTests
 
     // Job 5: the invasion
 
-    /// <summary>Enters with the invasion open to the role (level 25, its news on) and 关羽 in the team, and opens it
-    /// from the main screen's button while the server's clock stands at 21:00 China time.</summary>
+    /// <summary>Enters with the invasion open to the role (level 25) and 关羽 in the team, and opens it
+    /// from the main screen's button while the server's clock stands at 21:00 of a Tuesday, China time.</summary>
     private static GameRun OpenIntrusion(Action<Role> role = null)
     {
-        ServerHost.SetClock(DateTime.UtcNow.AddHours(8).Date.AddHours(21 - 8));
+        GameRun.ChinaClock(DayOfWeek.Tuesday, 21);
         var game = GameRun.EnterMain(r =>
         {
             r.RoleInfo.Level = 25;
-            r.NoticeTypeList[(int)Notice.NanManIcon] = 1;
             r.Bag.Add(new HeroSimpleConfig { _id = "h1", Name = "关羽", Level = 10, Quality = 3 });
             r.DefaultZhen.Heros[1] = "h1";
             role?.Invoke(r);

@@ -102,20 +102,25 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void OpenedBossOpensAndTheInvasionAsksTheServerWhetherItRuns() => Run(nameof(OpenedBody));
+    public void OpenedBossOpensAndTheInvasionAsksTheServerWhetherItRunsOnItsEvenings() => Run(nameof(OpenedBody));
 
     private static void OpenedBody()
     {
+        GameRun.ChinaClock(DayOfWeek.Wednesday, 21.5);
         using var game = GameRun.EnterMain(r => r.RoleInfo.Level = 30);
         var heard = Heard.Register(Screens);
         EngineHost.Click(One + "Boss");
         Assert.Equal(new[] { "Open_Boss" }, heard.Names);
         heard.Names.Clear();
-        EngineHost.Click(Two + "Intrusion");
-        game.RunUntil(() => GameRun.Text(FloatMsg) == "活动将在每周二、四、六晚20点开启");
-        Assert.Empty(heard.Names);
-        ServerHost.EditRole("player1", r => r.NoticeTypeList[(int)Notice.NanManIcon] = 1);
-        game.Run(0.5f);
+        // closed on a Wednesday evening and before 20:00 of a Saturday, open from 20:00
+        foreach (double hour in new[] { 19.9, 20 })
+        {
+            EngineHost.Click(Two + "Intrusion");
+            game.RunUntil(() => GameRun.Text(FloatMsg) == "活动将在每周二、四、六晚20点开启");
+            Assert.Empty(heard.Names);
+            GameRun.ChinaClock(DayOfWeek.Saturday, hour);
+            game.Run(3f); // past the message and the click interval
+        }
         EngineHost.Click(Two + "Intrusion");
         game.RunUntil(() => heard.Names.Count > 0);
         Assert.Equal(new[] { "OPEN_INTRUSION" }, heard.Names);
@@ -130,6 +135,7 @@ public class MainScreenTests
 
     private static void NewsBody()
     {
+        GameRun.ChinaClock(DayOfWeek.Monday, 10); // no invasion runs: its button asks the server
         using var game = GameRun.EnterMain(r =>
         {
             r.RoleInfo.Level = 25;

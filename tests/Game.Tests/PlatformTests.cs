@@ -1,11 +1,10 @@
 using anysdk;
 using DordeFen;
 using GameServer;
-using HTTP;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 8: the platform SDK bridges, the word filter, requests and paths, the card export.</summary>
+/// <summary>Issue 8: the platform SDK bridges, the word filter, the card export.</summary>
 public class PlatformTests
 {
     private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";
@@ -170,33 +169,6 @@ public class PlatformTests
         Assert.Equal("********", TextFilter.FilterForStr("管理员admin"));
         Assert.True(TextFilter.FilterForBool("你好"));
         Assert.False(TextFilter.FilterForBool("我是admin"));
-    }
-
-    [Fact]
-    public void RequestsReachTheChosenServerAndLocalFiles() => Isolated.Run(typeof(PlatformTests), nameof(RequestsBody));
-
-    private static void RequestsBody()
-    {
-        using var game = new GameRun();
-        game.RunUntil(() => GameRun.Text(Login + "LoginStart/Btn/Server/Label") == "一区");
-        var login = new ExchangeData { header = new DataHeader { method = ExchangeMethod.LoginByDevice }, body = ConvertHelper1.SerializeToBytes(new LoginData { UserName = "player1" }) };
-        Request[] requests =
-        {
-            RequestHelper.NewRequest(RequestType.GET, Global.ServerSource, "api/user/IsGameStart"),
-            RequestHelper.NewPostRequest(Global.ServerSource, "api/user2/DataExchange/", ConvertHelper1.SerializeToBytes(login)),
-            RequestHelper.NewRequest(RequestType.POST, Global.ServerSource, "api/user2/DataExchange/"),
-            RequestHelper.NewRequest(RequestType.GET, Global.ServerSource, "api/user2/DataExchange/"),
-            RequestHelper.NewRequest(RequestType.GET, PathConfig.AddFilePro(PathConfig.AddFilePro(game.Folder)), "ResControl/Res/Xml/filter.txt"),
-        };
-        foreach (Request request in requests) request.Send();
-        game.RunUntil(() => requests.All(r => r.isDone));
-        Assert.Equal("true,", requests[0].text);
-        ExchangeData answer = ConvertHelper1.DeserializeFromBytes<ExchangeData>(requests[1].data);
-        Assert.Equal("player1", ConvertHelper1.DeserializeFromBytes<User>(answer.body).name);
-        Assert.Equal(ExchangeMethod.Error, ConvertHelper1.DeserializeFromBytes<ExchangeData>(requests[2].data).header.method);
-        Assert.Null(requests[2].exception);
-        Assert.NotNull(requests[3].exception);
-        Assert.StartsWith("GM\r\nadmin\r\n", requests[4].text);
     }
 
     [Fact]

@@ -151,8 +151,9 @@ public class EquipRefineTests
     private const string Progress = Right + "Progressbar/valueLab";
     private const string FloatMsg = "UIRoot/Top/FloatMsg";
 
-    /// <summary>Enters with a role of the level holding 关羽 wearing the item (slot: its type) and two spare items.</summary>
-    private static GameRun Enter(int level, string worn, int value, int evolution = 0)
+    /// <summary>Enters with a role of the level holding 关羽 wearing the item (slot: its type) and two spare
+    /// items, the sword with its own refine value.</summary>
+    private static GameRun Enter(int level, string worn, int value, int evolution = 0, int spareValue = 0)
     {
         return GameRun.EnterMain(r =>
         {
@@ -161,7 +162,7 @@ public class EquipRefineTests
             r.Bag.Add(hero);
             r.Bag.Add(new HeroSimpleConfig { _id = "h2", Name = "张飞", Level = 1, Quality = 3 });
             r.AllEquipment.Add(new EquipmentBag { Id = "e1", Name = worn, IsUse = true, EvolutionValue = value, EvolutionLevel = evolution });
-            r.AllEquipment.Add(new EquipmentBag { Id = "e2", Name = "青锋剑" });
+            r.AllEquipment.Add(new EquipmentBag { Id = "e2", Name = "青锋剑", EvolutionValue = spareValue });
             r.AllEquipment.Add(new EquipmentBag { Id = "e3", Name = "铁盔" });
             hero.UseEquipment[(EquipmentType)(worn == "青锋剑" ? 0 : 1)] = "e1";
         });
@@ -188,14 +189,14 @@ public class EquipRefineTests
 
     private static void RefineBody()
     {
-        using var game = Enter(20, "青锋剑", 90);
+        using var game = Enter(20, "青锋剑", 90, spareValue: 60);
         Open(game);
         Assert.False(GameRun.Shown(Refine + "BagSelect/ClipView/Item1")); // 张飞 wears nothing
         EngineHost.Click(Refine + "BagSelect/ClipView/Item0");
         Assert.True(GameRun.Shown(Left + "Item_card"));
         Assert.Equal("90/100", GameRun.Text(Progress));
         EngineHost.Click(Material("Blue Blade")); // 青锋剑: the spare one of the two goes first
-        Assert.Equal("90+20/100", GameRun.Text(Progress));
+        Assert.Equal("90+60/100", GameRun.Text(Progress)); // the spare's own value, not its table's 20
 
         var seen = new HashSet<string>();
         EngineHost.Click(Right + "GeneralBtn");
@@ -204,7 +205,7 @@ public class EquipRefineTests
         EquipmentBag sword = UIDataManager.Instance.role.AllEquipment.Find(e => e.Id == "e1");
         Assert.Equal(1, sword.EvolutionLevel);
         Assert.Null(UIDataManager.Instance.role.AllEquipment.Find(e => e.Id == "e2"));
-        Assert.Equal("10/100", GameRun.Text(Progress));
+        Assert.Equal("50/100", GameRun.Text(Progress));
         Assert.Equal("star1", EngineHost.Find(Right + "Sprite_bg1/CurPro/Starts/Star0").GetComponent<UISprite>().spriteName);
         Assert.Equal("攻击+10[32CD32]+5[-]", GameRun.Text(Right + "Sprite_bg1/CurPro/Label_1"));
         Assert.Equal("攻击+10[32CD32]+10[-]", GameRun.Text(Right + "Sprite_bg1/NextPro/Label_1"));
