@@ -1,5 +1,6 @@
 // The start: does the engine's part for GameStart (the scene's root object "Main" with its inspector
-// fields set and the word filter the scene holds; the fight scene's objects; frames in real time)
+// fields set and the word filter the scene holds; the prefabs' hidden objects; the fight scene's
+// objects; frames in real time)
 // and stands in for the screen and touch with commands read from standard input: click PATH,
 // type PATH TEXT, show [PATH], wait SECONDS, quit.
 using System;
@@ -12,6 +13,17 @@ using UnityEngine;
 public static class GameHost
 {
     public const float FrameStep = 1f / 30f;
+
+    /// <summary>Objects that the scene data keeps hidden in their prefabs (the prefab first, then
+    /// the objects' paths): the code only ever shows them, on a button or by the role's data.</summary>
+    private static readonly string[][] StartHidden =
+    {
+        new[] { "UI/Challenge", "Center/Rule", "Center/Record" },
+        new[] { "UI/Store", "GoldJiang", "GoldJiang/Rule" },
+        new[] { "UI/LevelActivity", "Panel_bg" },
+        new[] { "UI/NewActivity", "Panel/item_jihuoma", "Panel/item_wishTree/Btn_wishTree/BackgroundV", "wishTree/Sprite/Sprite/SpriteBg/Buttonbg/BackgroundV" },
+        new[] { "UI/NewEquipRefine", "RefiningEquipment/RightFrame/StrengthenExplosion" },
+    };
 
     /// <summary>Builds the start scene as Unity loads it and wakes GameStart; the tests call it too.</summary>
     public static GameStart Start()
@@ -26,6 +38,11 @@ public static class GameHost
         GameStart gameStart = main.AddComponent<GameStart>();
         gameStart.UiRoot = uiRoot;
         gameStart.LoginPrefabNormal = GameObject.CreateAsset("LoginPanel");
+        foreach (string[] hidden in StartHidden)
+        {
+            Transform prefab = ((GameObject)Resources.Load(hidden[0])).transform;
+            for (int i = 1; i < hidden.Length; i++) prefab.Find(hidden[i]).gameObject.SetActive(false);
+        }
         main.SetActive(true);
         EngineHost.Scenes["Fight"] = BuildFightScene;
         GameObject dialogBox = (GameObject)Resources.Load("DialogBox");

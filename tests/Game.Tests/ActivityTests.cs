@@ -174,6 +174,8 @@ public class ActivityTests
         OpenTab(game, "wishTree", tree + "Rewards/Item1");
         game.RunUntil(() => GameRun.Text(tree + "Rewards/Item1/Count") == "x10000");
         Assert.Equal(0, Alpha(tree + "Points/Point0"));
+        // the Vietnamese backgrounds stay hidden in other languages
+        Assert.False(GameRun.Shown(tree + "Buttonbg/BackgroundV") || GameRun.Shown(Panel + "Panel/item_wishTree/Btn_wishTree/BackgroundV"));
         Claim(game, tree + "Buttonbg", "领取成功");
         Assert.Equal(30000, Info.Coin);
         game.RunUntil(() => Alpha(tree + "Points/Point0") == 1);
@@ -194,6 +196,7 @@ public class ActivityTests
         EngineHost.Click(Main + "Level");
         game.RunUntil(() => UIDataManager.Instance.activtyConfigList != null && GameRun.Shown(Level + "textureSprite6"));
         Assert.Equal(0, Alpha(Level + "Sprite2"));
+        Assert.False(GameRun.Shown("UIRoot/Center/LevelActivity/Panel_bg")); // opens on its button
         Claim(game, Level + "textureSprite2", "奖励领取成功");
         Assert.Equal(1, Alpha(Level + "Sprite2"));
         Assert.Equal(300 + 50, Info.Diamond);

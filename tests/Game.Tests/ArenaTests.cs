@@ -29,16 +29,12 @@ public class ArenaTests
     });
 
     /// <summary>Enters at rank 7 with the role's edit and six rivals ranked 1 to 6, and opens the arena
-    /// from the main menu (the prefab keeps its rule and record panels hidden) once its opponents and
-    /// cooldown are shown.</summary>
+    /// from the main menu once its opponents and cooldown are shown.</summary>
     private static GameRun OpenArena(Action<Role> role = null, Action<RoleState> arena = null)
     {
         var game = GameRun.EnterMain(r => { r.jjcRank = 7; role?.Invoke(r); });
         for (int rank = 1; rank <= 6; rank++) Rival("rival" + rank, rank);
         if (arena != null) ServerHost.EditArena("player1", arena);
-        GameObject prefab = (GameObject)Resources.Load("UI/Challenge");
-        prefab.transform.Find("Center/Rule").gameObject.SetActive(false);
-        prefab.transform.Find("Center/Record").gameObject.SetActive(false);
         EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_Arena");
         game.RunUntil(() => GameRun.Shown(Arena) && View.ChallengeRoles[4].role != null && View.pvpFightCDConfig != null);
         return game;
@@ -66,6 +62,7 @@ public class ArenaTests
             r.DefaultZhen.Heros[0] = "a";
             r.DefaultZhen.Heros[1] = "b";
         });
+        Assert.False(GameRun.Shown(Arena + "Center/Rule") || GameRun.Shown(Arena + "Center/Record")); // each opens on its button
         Assert.Equal("7", GameRun.Text(Info + "Ranking/Label_Ranking"));
         Assert.Equal("[32CD32]3[-] / 5", GameRun.Text(Info + "Chance/Label_Time"));
         Assert.Equal("", GameRun.Text(Info + "Chance/Label_ChallengeTime"));

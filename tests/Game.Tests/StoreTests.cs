@@ -38,7 +38,7 @@ public class StoreTests
         using var game = OpenStore(r => GameState.Coin(r.RoleInfo) = 120000);
         Assert.Equal("免费", GameRun.Text(Store + "CoinsItem/Cost"));
         Assert.Equal("免费次数:5/5", GameRun.Text(Store + "CoinTimeLabel"));
-        Assert.True(string.IsNullOrEmpty(GameRun.Text(Store + "GoldJiang/Cost"))); // no top-tier draw below its limit
+        Assert.False(GameRun.Shown(Store + "GoldJiang")); // no top-tier draw below its limit
         EngineHost.Click(Store + "CoinsItem/BtnCoins");
         Assert.Equal("免费", GameRun.Text(Sub + "DesDanChou"));
         Assert.Equal("90000", GameRun.Text(Sub + "DesShiLianChou"));
@@ -123,12 +123,12 @@ public class StoreTests
     {
         const string Gold = Store + "GoldJiang/";
         using var game = OpenStore(r => { r.RoleInfo.Level = 15; GameState.Diamond(r.RoleInfo) = 600; });
-        game.RunUntil(() => GameRun.Text(Gold + "Cost") == "500" && GameRun.Text(Gold + "Cards/CardGrid1/Level") != null
-            && (GameRun.Text(Gold + "Rule/Panel/Label") ?? "").Contains("神将抽卡规则"));
-        EngineHost.Click(Gold + "Rule/Btn_Close");
+        game.RunUntil(() => GameRun.Text(Gold + "Cost") == "500" && GameRun.Text(Gold + "Cards/CardGrid1/Level") != null);
         Assert.False(GameRun.Shown(Gold + "Rule"));
         EngineHost.Click(Gold + "RuleBtn");
-        Assert.True(GameRun.Shown(Gold + "Rule"));
+        game.RunUntil(() => (GameRun.Text(Gold + "Rule/Panel/Label") ?? "").Contains("神将抽卡规则"));
+        EngineHost.Click(Gold + "Rule/Btn_Close");
+        Assert.False(GameRun.Shown(Gold + "Rule"));
 
         Draw(game, Gold + "BtnDiamond");
         Assert.Equal(100, Me.RoleInfo.Diamond);
@@ -196,6 +196,7 @@ public class EquipRefineTests
         Assert.Equal("90/100", GameRun.Text(Progress));
         EngineHost.Click(Material("Blue Blade")); // 青锋剑: the spare one of the two goes first
         Assert.Equal("90+20/100", GameRun.Text(Progress));
+        Assert.False(GameRun.Shown(Right + "StrengthenExplosion")); // shown when a star is won
 
         var seen = new HashSet<string>();
         EngineHost.Click(Right + "GeneralBtn");
@@ -203,6 +204,7 @@ public class EquipRefineTests
         for (int i = 0; i < 40; i++) { game.Run(GameHost.FrameStep); seen.Add(GameRun.Text(Left + "Item_card/AddFighting") ?? ""); }
         EquipmentBag sword = UIDataManager.Instance.role.AllEquipment.Find(e => e.Id == "e1");
         Assert.Equal(1, sword.EvolutionLevel);
+        Assert.True(GameRun.Shown(Right + "StrengthenExplosion"));
         Assert.Null(UIDataManager.Instance.role.AllEquipment.Find(e => e.Id == "e2"));
         Assert.Equal("10/100", GameRun.Text(Progress));
         Assert.Equal("star1", EngineHost.Find(Right + "Sprite_bg1/CurPro/Starts/Star0").GetComponent<UISprite>().spriteName);
