@@ -65,9 +65,9 @@ public class ClipView : BaseView
                 itemGO.SetActive(true);
                 item = createItem != null ? createItem(itemGO, vo) : new BaseItem(itemGO, vo);
                 // Shown again, so that what createItem sets on the item it made (such as
-                // EquipGridItem.GridType) shows from the start.
-                item.ResetItemVO(vo);
+                // EquipGridItem.GridType) and its place in the list show from the start.
                 item.voIndex = i;
+                item.ResetItemVO(vo);
                 item.onClick = OnClickItem;
                 items.Add(item);
             }

@@ -294,6 +294,14 @@ public class Cmds1
     }
 
     /// <summary>
+    /// 名将来袭: the role's activity, its targets and the day's claims
+    /// </summary>
+    public static void GetRoleDurationActivity(Action<RoleDurationActivity> callback, Action<string> error = null)
+    {
+        ConvertHelper1.ExchangeData<string, RoleDurationActivity>(Mono, ExchangeMethod.GetRoleDurationActivity, string.Empty, callback, error);
+    }
+
+    /// <summary>
     /// 名将来袭奖励, key "day,id"
     /// </summary>
     public static void GetDurationActReward(string key, Action<RewardConfig> callback, Action<string> error = null)

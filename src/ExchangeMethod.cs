@@ -53,6 +53,7 @@ public enum ExchangeMethod
     AcitivtyReward,
     GetSevenActiveList,
     GetSevenAcitivtyReward,
+    GetRoleDurationActivity,
     GetDurationActReward,
     GetWishConfig,
     GetWishReward,

@@ -141,14 +141,14 @@ public class UIDataManager
     public int qiRiDay;
 
     /// <summary>
-    /// 名将来袭活动的第几天 (server time, from DataReader.RoleDurationActivity.OpenTime; day 1 is
-    /// the opening day)
+    /// 名将来袭活动的第几天 (the server's day, China time as HeartChek counts it, from
+    /// DataReader.RoleDurationActivity.OpenTime; day 1 is the opening day)
     /// </summary>
     public int NGDay
     {
         get
         {
-            DateTime now = new DateTime(DateTime.UtcNow.Ticks - localTicks + serverTicks).ToLocalTime();
+            DateTime now = new DateTime(DateTime.UtcNow.Ticks - localTicks + serverTicks).AddHours(8);
             return (now.Date - Convert.ToDateTime(DataReader.RoleDurationActivity.OpenTime).Date).Days + 1;
         }
     }
