@@ -44,6 +44,8 @@ public sealed class RoleState
     public List<JjcLogConfig> JjcLogs = new();
     /// <summary>The last arena fight in China time ticks, from which the challenge cooldown runs.</summary>
     public long JjcFightTick;
+    /// <summary>The server's day whose paid top-ups RoleInfo.StartSevenDiamond counts.</summary>
+    public DateTime TopUpDay;
     public RoleInfo Info => Role.RoleInfo;
 }
 
@@ -52,7 +54,8 @@ public sealed class ServerData
 {
     public List<ActivityConfig> Activities = new();
     public List<SevenActivityListConfig> Seven = new();
-    public Dictionary<string, string> Duration = new();
+    /// <summary>The famous-generals activity: its open time, its days, and the top-up targets of each day.</summary>
+    public DurationActivityConfig Duration = new();
     public List<string> Wishes = new();
     public List<GodCardList> GodCards = new();
     public List<RuleConfig> Rules = new();
@@ -189,7 +192,7 @@ public sealed class GameState
         return state;
     }
 
-    /// <summary>Brings the role's day-bound records up to today: opened features, seven-day tasks, notice flags.</summary>
+    /// <summary>Brings the role's day-bound records up to today: opened features, seven-day tasks, the day's top-up count, notice flags.</summary>
     public void Refresh(RoleState state)
     {
         Role role = state.Role;
@@ -214,6 +217,12 @@ public sealed class GameState
                 record.IsFinish = TaskTypeEnuem.Finish;
             }
         }
+        if (state.TopUpDay != Today())
+        {
+            state.TopUpDay = Today();
+            state.Info.StartSevenDiamond = 0;
+        }
+        role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.DurationAct] = DurationDay() >= 1 && DurationDay() <= Data.Duration.DurationDay ? 1 : 0;
         role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.Mail] = state.Mails.Any(m => !m.IsRead) ? 1 : 0;
         role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.ShowSevenTask] = role.SevenTask.TaskDay <= 7 ? 1 : 0;
         role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.FirstCharge] = state.ChargeRecord.IsCharge && !state.ChargeRecord.IsGainFirstChargeReward ? 1 : 0;
@@ -226,6 +235,9 @@ public sealed class GameState
     public static DateTime Today() => Day(Now.Ticks);
 
     public static DateTime Day(long utcTicks) => new DateTime(utcTicks).AddHours(8).Date;
+
+    /// <summary>The server's day of the famous-generals activity, 1 its opening day.</summary>
+    public int DurationDay() => (Today() - Convert.ToDateTime(Data.Duration.OpenTime).Date).Days + 1;
 
     public CardsConfig Card(string name) => Cards.Find(c => c.Name == name);
 
@@ -301,7 +313,7 @@ public sealed class GameState
         }
     }
 
-    /// <summary>A paid charge (ServerHost.MarkPaid): its diamonds, the top-up totals and the VIP level they reach, and the charge record.</summary>
+    /// <summary>A paid charge (ServerHost.MarkPaid): its diamonds, the top-up totals (the day's too, in diamonds) and the VIP level they reach, and the charge record.</summary>
     public bool Pay(string roleId, string chargeId)
     {
         ChargeConfig charge = Charges.Find(c => c._id == chargeId);
@@ -314,6 +326,8 @@ public sealed class GameState
         state.Info.TotalVIPExp += charge.money;
         state.Info.VIP = Math.Max(state.Info.VIP, Vips.Where(v => v.NeedExp <= state.Info.TotalVIPExp).Select(v => int.Parse(v._id)).DefaultIfEmpty(0).Max());
         state.Info.SingleRechargeMoney = Math.Max(state.Info.SingleRechargeMoney, charge.money);
+        Refresh(state);
+        state.Info.StartSevenDiamond += charge.diamond;
         state.ChargeRecord.IsCharge = true;
         ChargeRecordConfig record = state.ChargeRecord.ChargeRecordDic.GetValueOrDefault(chargeId) ?? new ChargeRecordConfig();
         record.BuyCounts++;

@@ -59,6 +59,7 @@ public static class Handlers
         [ExchangeMethod.AcitivtyReward] = ActivityReward,
         [ExchangeMethod.GetSevenActiveList] = c => c.S.Data.Seven,
         [ExchangeMethod.GetSevenAcitivtyReward] = SevenReward,
+        [ExchangeMethod.GetRoleDurationActivity] = DurationActivity,
         [ExchangeMethod.GetDurationActReward] = DurationReward,
         [ExchangeMethod.GetWishConfig] = c => new WishConfig { _id = WishStage(c).ToString(), Rewards = c.S.Data.Wishes.ElementAtOrDefault(WishStage(c)) ?? "" },
         [ExchangeMethod.GetWishReward] = WishReward,
@@ -381,12 +382,30 @@ public static class Handlers
         return c.S.Grant(c.Me, task.rewardStr);
     }
 
+    /// <summary>The role's famous-generals activity: its row, and the day's claims of the targets by Id (1 claimed, 0 not).</summary>
+    private static object DurationActivity(Call c)
+    {
+        DurationActivityConfig row = c.S.Data.Duration;
+        int day = c.S.DurationDay();
+        int Claimed(int id) => c.Me.Taken.Contains(day + "," + id) ? 1 : 0;
+        return new RoleDurationActivity
+        {
+            _id = c.Me.Role._id, OpenTime = row.OpenTime, DurationDay = row.DurationDay,
+            DurationActivityList = new List<DurationActivityConfig> { row },
+            GetStartReward = new Dictionary<int, GetStartReward> { [day] = new GetStartReward { RewardOne = Claimed(1), RewardTwo = Claimed(2) } },
+        };
+    }
+
+    /// <summary>A target "day,id": on that day of the activity while it runs, once, when the day's paid top-ups reach it.</summary>
     private static object DurationReward(Call c)
     {
         string key = c.Req<string>();
-        string rewards = c.S.Data.Duration.GetValueOrDefault(key) ?? throw new Refused("没有这个奖励");
+        string[] parts = key.Split(',');
+        TargetReward target = c.S.Data.Duration.TargetReward.Find(t => parts.Length == 2 && parts[1] == t.Id.ToString()) ?? throw new Refused("没有这个奖励");
+        Refused.If(c.Me.Role.NoticeTypeList[(int)Sollavio.Util.NoticeTypeEnum.DurationAct] != 1 || parts[0] != c.S.DurationDay().ToString(), "不在领取时间内");
+        Refused.If(c.Me.Info.StartSevenDiamond < target.Target, "未达到要求");
         Refused.If(!c.Me.Taken.Add(key), "奖励已领取");
-        return c.S.Grant(c.Me, rewards);
+        return c.S.Grant(c.Me, target.Reward);
     }
 
     private static int WishStage(Call c) => c.Me.Taken.Count(t => t.StartsWith("wish:"));
