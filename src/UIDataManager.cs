@@ -231,7 +231,8 @@ public class UIDataManager
     /// <summary>
     /// Puts a reward into the role: its RoleInfo replaces the role's, its cards join the bag (with
     /// replace, a card of the same id is taken out first, as an upgraded card comes back), its
-    /// fragments and items are added. With updateRoleInfo the screens are told (UPDATE_ROLE_INFO).
+    /// fragments and items are added. With a new RoleInfo (the purse) or updateRoleInfo the screens
+    /// are told (UPDATE_ROLE_INFO).
     /// </summary>
     public void AddRewardData(RewardConfig reward, bool replace = true, bool updateRoleInfo = false)
     {
@@ -298,7 +299,7 @@ public class UIDataManager
                 }
             }
         }
-        if (updateRoleInfo)
+        if (updateRoleInfo || reward.roleInfo != null)
         {
             Facade.Instance.SendNotification("UPDATE_ROLE_INFO");
         }

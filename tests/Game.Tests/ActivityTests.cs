@@ -111,6 +111,7 @@ public class ActivityTests
         Assert.Equal("第2天登录", GameRun.Text(qiri + "ClipView/Item0/Label"));
         Claim(game, qiri + "ClipView/Item0/Button", "奖励领取成功");
         Assert.Equal(320, Info.Diamond);
+        Assert.Equal("20000/320", GameRun.Purse());
         EngineHost.Click(qiri + "Sprite/SpriteBtn3");
         Claim(game, qiri + "ClipView/Item0/Button", "未到领取时间");
         Assert.Equal(20000, Info.Coin);
@@ -197,6 +198,7 @@ public class ActivityTests
         Claim(game, Level + "textureSprite2", "奖励领取成功");
         Assert.Equal(1, Alpha(Level + "Sprite2"));
         Assert.Equal(300 + 50, Info.Diamond);
+        Assert.Equal("30000/350", GameRun.Purse());
         Claim(game, Level + "textureSprite3", "达到指定的等级后可领取");
         Assert.Equal(0, Alpha(Level + "Sprite3"));
         Assert.Equal(300 + 50, Info.Diamond);

@@ -118,6 +118,7 @@ public class ArenaTests
         EngineHost.Click(Box + "Btn_Ok");
         game.RunUntil(() => GameRun.Text(FloatMsg) == "购买成功");
         Assert.Equal(280, Me.RoleInfo.Diamond);
+        Assert.Equal("20000/280", GameRun.Purse());
         Assert.Equal(5, Me.RoleInfo.LeftJJCNum);
         Assert.Equal(1, Me.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.BuyJJCNum].CurrentTime);
         // the refresh button shows the attempts again with the opponents

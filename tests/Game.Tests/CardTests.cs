@@ -138,6 +138,7 @@ public class CardTests
         Wait(game, () => UIDataManager.Instance.Bag.Count == 1);
         Assert.Equal((2, 160), (Hero("h1").Level, Hero("h1").Exp));
         Assert.Equal(19400, UIDataManager.Instance.role.RoleInfo.Coin);
+        Assert.Equal("19400/300", GameRun.Purse());
         Assert.Equal("等级:[e66e6e]2[-]", GameRun.Text(Upgrade + "Detail/Level"));
         Assert.Equal("", GameRun.Text(Upgrade + "Card/Material/Item0/Level"));
         Assert.True(GameRun.Shown(Upgrade + "Card/Material/Item1/StrengthenExplosion"));

@@ -83,6 +83,9 @@ public sealed class GameRun : IDisposable
 
     public static string Text(string path) => EngineHost.Find(path)?.GetComponent<UILabel>()?.text;
 
+    /// <summary>The main screen's coin and diamonds, as "coin/diamonds".</summary>
+    public static string Purse() => Text("UIRoot/Center/MainUI/Data/Coin/Label") + "/" + Text("UIRoot/Center/MainUI/Data/Gold/Label");
+
     public void Dispose()
     {
         server.Dispose();

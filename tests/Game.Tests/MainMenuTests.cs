@@ -133,6 +133,7 @@ public class MainMenuTests
         EngineHost.Click(MsgBox + "Btn_Ok");
         game.RunUntil(() => GameRun.Text(Tokens + "Value") == "行军令: [32CD32]5/15[-]");
         Assert.Equal(280, Info.Diamond);
+        Assert.Equal("20000/280", GameRun.Purse());
         EngineHost.Click(Intrusion + "Content/Sections/item1");
         game.RunUntil(() => GameRun.Shown(Foe));
         Assert.Equal("行军令: [32CD32]4/15[-]", GameRun.Text(Tokens + "Value"));
@@ -176,6 +177,7 @@ public class MainMenuTests
         Assert.False(GameRun.Shown(Shop + "Grid/Item1/Item_buy_btn"));
         Assert.Equal("购买成功", GameRun.Text(FloatMsg));
         Assert.Equal(40, Info.Diamond);
+        Assert.Equal("20000/40", GameRun.Purse());
         Assert.Equal("关羽", UIDataManager.Instance.role.Bag.Single().Name);
 
         game.Run(0.5f); // a button takes a second click only half a second after the first

@@ -52,6 +52,7 @@ public class StoreTests
 
         Draw(game, Result + "Btn_Again");
         Assert.Equal(110000, Me.RoleInfo.Coin);
+        Assert.Equal("110000/300", GameRun.Purse());
 
         EngineHost.Click(Result + "Btn_Close");
         Draw(game, Sub + "BtnShiLianChou");
