@@ -75,7 +75,7 @@ public class UIManager
         displays.Remove(mediator);
     }
 
-    /// <summary>Closes every open screen; with closeMainUI the main UI too.</summary>
+    /// <summary>Closes every open screen; with closeMainUI the main UI and its main menu too.</summary>
     public void UnRegisterAllDisplay(bool closeMainUI)
     {
         foreach (BaseMediator mediator in displays.ToArray())
@@ -87,6 +87,7 @@ public class UIManager
         if (closeMainUI && mainUI != null)
         {
             mainUI.Hide();
+            MainMenuMediator.Instance.Hide();
         }
     }
 }

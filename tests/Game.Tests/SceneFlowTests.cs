@@ -70,13 +70,14 @@ public class SceneFlowTests
         FightStage(game, Chapter + "0/Section1");
         Assert.True(GameRun.Shown(ProgressBar));
         Assert.Equal("正在努力加载场景文件...", GameRun.Text(ProgressBar + "/Label"));
-        Assert.False(GameRun.Shown(Battle) || GameRun.Shown(MapMessage) || GameRun.Shown("UIRoot/Center/MainUI"));
+        Assert.False(GameRun.Shown(Battle) || GameRun.Shown(MapMessage) || GameRun.Shown("UIRoot/Center/MainUI") || GameRun.Shown("UIRoot/Center/MainMenu"));
         Assert.True(GameRun.Shown("Stage(Clone)"));
         game.RunUntil(() => !GameRun.Shown(ProgressBar));
         Assert.Equal(0.8f, AudioTool.musicVolume, 3);
         Assert.Equal("Fight", Application.loadedLevelName);
         WaitForMainScene(game);
         Assert.Equal(1f, AudioTool.musicVolume);
+        Assert.True(GameRun.Shown("UIRoot/Center/MainMenu"));
     }
 
     [Fact]
