@@ -15,7 +15,20 @@ public class BaseMediator : Mediator
     /// <summary>Whether the screen this one covers is reopened when this one closes.</summary>
     protected bool recordLast = true;
     protected bool playUIAnimation = true;
-    public bool isOpen;
+    /// <summary>Whether the screen is shown; flagging a hidden screen open shows it again.</summary>
+    public bool isOpen
+    {
+        get { return open; }
+        set
+        {
+            if (value && !open)
+            {
+                OpenView();
+            }
+            open = value;
+        }
+    }
+    private bool open;
     /// <summary>The screen this one covered, reopened on Close.</summary>
     public BaseMediator lastMediator;
 
@@ -53,7 +66,7 @@ public class BaseMediator : Mediator
 
     protected virtual void Open()
     {
-        isOpen = true;
+        open = true;
         UIManager.Instance.RegisterDisplay(this);
         if (baseView != null)
         {

@@ -75,12 +75,12 @@ public class UIManager
         displays.Remove(mediator);
     }
 
-    /// <summary>Closes every open screen; with closeMainUI the main UI and its main menu too.</summary>
+    /// <summary>Closes every open screen, each keeping the screen it covered (by which SceneControl
+    /// reopens the chapter map after a stage fight); with closeMainUI the main UI and its main menu too.</summary>
     public void UnRegisterAllDisplay(bool closeMainUI)
     {
         foreach (BaseMediator mediator in displays.ToArray())
         {
-            mediator.lastMediator = null;
             mediator.Hide();
         }
         displays.Clear();

@@ -77,7 +77,9 @@ public class SceneFlowTests
         Assert.Equal("Fight", Application.loadedLevelName);
         WaitForMainScene(game);
         Assert.Equal(1f, AudioTool.musicVolume);
-        Assert.True(GameRun.Shown("UIRoot/Center/MainMenu"));
+        // The chapter map comes back with the main menu, the stage's information does not.
+        Assert.True(GameRun.Shown(Battle) && GameRun.Shown("UIRoot/Center/MainMenu"));
+        Assert.False(GameRun.Shown(MapMessage));
     }
 
     [Fact]
