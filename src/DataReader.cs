@@ -262,10 +262,9 @@ public static class DataReader
 
     private static void CountOwned(List<EquipmentConfig> list)
     {
-        List<EquipmentBag> owned = UIDataManager.Instance.role.AllEquipment ?? new List<EquipmentBag>();
         foreach (EquipmentConfig config in list)
         {
-            config.bagList = owned.FindAll(a => a.Name == config.Name);
+            config.bagList = UIDataManager.Instance.role.AllEquipment.FindAll(a => a.Name == config.Name);
             config.count = config.bagList.Count;
         }
     }

@@ -28,7 +28,7 @@ public class UIDataManager
     /// <summary>
     /// 当前角色 (also Global.CurrentRole, whose id the server calls carry). Setting a role also
     /// raises localGuideStep to the role's saved guide step, so a player past the guide is not
-    /// guided again.
+    /// guided again, and gives a role without items (the wire drops an empty list) an empty list.
     /// </summary>
     public Role role
     {
@@ -40,6 +40,10 @@ public class UIDataManager
             if (value != null && value.RoleInfo.TutorialStep > localGuideStep)
             {
                 localGuideStep = value.RoleInfo.TutorialStep;
+            }
+            if (value != null && value.AllEquipment == null)
+            {
+                value.AllEquipment = new List<EquipmentBag>();
             }
         }
     }
@@ -274,10 +278,6 @@ public class UIDataManager
         }
         if (reward.Equipments != null)
         {
-            if (role.AllEquipment == null)
-            {
-                role.AllEquipment = new List<EquipmentBag>();
-            }
             role.AllEquipment.AddRange(reward.Equipments);
         }
         if (reward.EquipmentFragments != null)
@@ -384,13 +384,11 @@ public class UIDataManager
     }
 
     /// <summary>
-    /// The role's items for this slot that no card wears (none when the role has no items, which
-    /// come as no list).
+    /// The role's items for this slot that no card wears.
     /// </summary>
     public List<EquipmentBag> GetCanWearEquipList(HeroConfig hero, EquipmentType type)
     {
-        List<EquipmentBag> owned = role.AllEquipment ?? new List<EquipmentBag>();
-        return owned.FindAll(a => a.UserCard == null && a.GetEquipmentConfig().Type == type);
+        return role.AllEquipment.FindAll(a => a.UserCard == null && a.GetEquipmentConfig().Type == type);
     }
 
     /// <summary>

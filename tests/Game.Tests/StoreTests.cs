@@ -218,13 +218,26 @@ public class EquipRefineTests
     }
 
     [Fact]
-    public void RefineIsLockedBelowItsLevel() => Isolated.Run(typeof(EquipRefineTests), nameof(LockedBody));
+    public void RefineIsLockedBelowItsLevelAndOpensAndClosesForARoleWithoutItems()
+    {
+        Isolated.Run(typeof(EquipRefineTests), nameof(LockedBody));
+        Isolated.Run(typeof(EquipRefineTests), nameof(NoItemsBody));
+    }
 
     private static void LockedBody()
     {
         using var game = Enter(19, "青锋剑", 0);
         EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_EquipRefine");
         Assert.Equal("达到20级开启装备进化", GameRun.Text(FloatMsg));
+        Assert.False(GameRun.Shown(Refine));
+    }
+
+    private static void NoItemsBody()
+    {
+        using var game = GameRun.EnterMain(r => r.RoleInfo.Level = 20);
+        EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_EquipRefine");
+        Assert.True(GameRun.Shown(Refine + "BagSelect"));
+        EngineHost.Click(Refine + "Btn_Close");
         Assert.False(GameRun.Shown(Refine));
     }
 
