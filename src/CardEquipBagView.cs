@@ -45,13 +45,15 @@ public class CardEquipBagView : BaseView
         Show(true);
     }
 
-    /// <summary>Shows the slot's list again, after the card's equipment changed.</summary>
+    /// <summary>Shows the slot's list again, after the card's equipment changed, with the owned counts
+    /// its rows read from the slot's equipment.</summary>
     public void UpdateInfo()
     {
         if (grid == null)
         {
             return;
         }
+        DataReader.GetAllEquipByType(grid.type);
         clipView.ResetAllItem(grid.canUseList);
     }
 

@@ -85,6 +85,7 @@ public class CardTests
         EngineHost.Click(Equip + "EquipGrid/Item0");
         Assert.True(GameRun.Shown(Card + "Left/Equipment"));
         Assert.False(GameRun.Shown(Equip + "EquipBag/ClipView/Item2")); // the two swords only
+        Assert.Equal("已拥有:[aaff00]2[-]", GameRun.Text(Equip + "EquipBag/ClipView/Item0/Count"));
         EngineHost.Click(Equip + "EquipBag/ClipView/Item0");
         Wait(game, () => Hero("h1").UseEquipment.Count == 1);
         EquipmentBag first = Hero("h1").UseEquipment[(EquipmentType)0];
