@@ -72,23 +72,17 @@ public class NewActivityMediator : BaseMediator
         LoadActivities();
     }
 
-    /// <summary>The activity list is fetched once and kept in UIDataManager, as the level panel does.</summary>
+    /// <summary>The activity list is fetched each time the panel opens (a reward claimed elsewhere, as in
+    /// the level panel, changes it) and kept in UIDataManager for the level panel.</summary>
     private void LoadActivities()
     {
-        if (UIDataManager.Instance.activtyConfigList == null)
+        UITool.ShowLoading(true, true, string.Empty);
+        Cmds1.GetActivityList(list =>
         {
-            UITool.ShowLoading(true, true, string.Empty);
-            Cmds1.GetActivityList(list =>
-            {
-                UITool.ShowLoading(false, true, string.Empty);
-                UIDataManager.Instance.activtyConfigList = list;
-                ShowActivities(list);
-            });
-        }
-        else
-        {
-            ShowActivities(UIDataManager.Instance.activtyConfigList);
-        }
+            UITool.ShowLoading(false, true, string.Empty);
+            UIDataManager.Instance.activtyConfigList = list;
+            ShowActivities(list);
+        });
     }
 
     /// <summary>

@@ -85,14 +85,20 @@ public class ActivityTests
     {
         const string rows = Panel + "levelbg/ClipView/";
         using var game = GameRun.EnterMain(r => r.RoleInfo.Level = 10);
+        // The level 5 pack taken in the level panel is not offered again here.
+        EngineHost.Click(Main + "Level");
+        game.RunUntil(() => UIDataManager.Instance.activtyConfigList != null && GameRun.Shown(Level + "textureSprite6"));
+        Claim(game, Level + "textureSprite1", "奖励领取成功");
+        EngineHost.Click("UIRoot/Center/LevelActivity/Btn_Close");
         OpenTab(game, "level", rows + "Item5");
         Assert.Equal(new[] { "等级5", "等级10", "等级20" }, new[] { 0, 1, 2 }.Select(i => GameRun.Text(rows + "Item" + i + "/Label")));
+        Assert.False(GameRun.Shown(rows + "Item0/Button"));
         Claim(game, rows + "Item1/Button", "奖励领取成功");
-        Assert.Equal(20000 + 10000, Info.Coin);
+        Assert.Equal(20000 + 5000 + 10000, Info.Coin);
         Assert.False(GameRun.Shown(rows + "Item1/Button"));
         Assert.Equal(1, Alpha(rows + "Item1/Sprite_yijing"));
         Claim(game, rows + "Item2/Button", "等级不够");
-        Assert.Equal(20000 + 10000, Info.Coin);
+        Assert.Equal(20000 + 5000 + 10000, Info.Coin);
     }
 
     [Fact]
