@@ -429,15 +429,15 @@ public class LoginMediator : BaseMediator
         switch (btnName)
         {
             case "Login":
+                if (string.IsNullOrEmpty(view.registerNameView.name.value))
+                {
+                    UITool.ShowFloatMsg("请输入名称");
+                    return;
+                }
                 // 名字包含非法字
                 if(Filter.Instacen().filter(view.registerNameView.name.value))
                 {
                     UITool.ShowFloatMsg(Localization.Get("包含非法字，请重新输入"));
-                    return;
-                }
-                if (string.IsNullOrEmpty(view.registerNameView.name.value))
-                {
-                    UITool.ShowFloatMsg("请输入名称");
                     return;
                 }
                 char[] value = view.registerNameView.name.value.ToCharArray();

@@ -64,6 +64,10 @@ public class EnterTests
     {
         using var game = Enter();
         game.RunUntil(() => GameRun.Shown(Login + "RegisterName"));
+        EngineHost.Type(Login + "RegisterName/Name/Input", ""); // in place of the random name it offers
+        EngineHost.Click(Login + "RegisterName/Btn/Login");
+        Assert.Equal("请输入名称", GameRun.Text("UIRoot/Top/FloatMsg"));
+        game.Run(0.6f);
         EngineHost.Type(Login + "RegisterName/Name/Input", "小明");
         EngineHost.Click(Login + "RegisterName/Btn/Login");
         game.RunUntil(() => Application.loadedLevelName == "Fight");
