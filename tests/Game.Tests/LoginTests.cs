@@ -1,8 +1,9 @@
 using GameServer;
+using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the start, the server list and the sign-in through the platform.</summary>
+/// <summary>Issue 5: the start, the server list and the sign-in through the platform; the account and registration tabs.</summary>
 public class LoginTests
 {
     private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";
@@ -48,6 +49,69 @@ public class LoginTests
         EngineHost.Click(GameEnter);
         game.RunUntil(() => GameRun.Shown(Login + "ActivationCode"));
         Assert.Null(UIDataManager.Instance.role);
+    }
+
+    private const string FloatMsg = "UIRoot/Top/FloatMsg";
+    private const string Account = Login + "AccountLogin/";
+    private const string Form = Login + "RegisterVietnam/Grid/";
+
+    private static string Value(string path) => EngineHost.Find(path).GetComponent<UIInput>().value;
+
+    /// <summary>Starts the program and opens the login screen on this tab.</summary>
+    private static GameRun OpenTab(LoginView.Tab tab)
+    {
+        var game = new GameRun();
+        game.RunUntil(() => GameRun.Text(ServerLabel) == "一区");
+        Facade.Instance.SendNotification("OPEN_LOGIN", tab);
+        return game;
+    }
+
+    [Fact]
+    public void TheAccountTabAsksForAccountAndPasswordAndALoginGoesOnToActivation() => Isolated.Run(typeof(LoginTests), nameof(AccountBody));
+
+    private static void AccountBody()
+    {
+        using var game = OpenTab(LoginView.Tab.AccountLogin);
+        EngineHost.Click(Account + "Btn/Login");
+        Assert.Equal("请输入账号", GameRun.Text(FloatMsg));
+        EngineHost.Type(Account + "Account/Input", "player2");
+        EngineHost.Click(Account + "Btn/Register");
+        Assert.Equal("请输入账号和密码!", GameRun.Text(FloatMsg));
+        EngineHost.Type(Account + "Password/Input", "secret");
+        game.Run(0.6f);
+        EngineHost.Click(Account + "Btn/Login");
+        game.RunUntil(() => GameRun.Shown(Login + "ActivationCode"));
+        Assert.False(GameRun.Shown(Account));
+    }
+
+    [Fact]
+    public void TheRegistrationTabChecksItsFieldsAndARegisteredAccountFillsTheAccountTabOnce() => Isolated.Run(typeof(LoginTests), nameof(RegisterBody));
+
+    private static void RegisterBody()
+    {
+        using var game = OpenTab(LoginView.Tab.RegisterVietnam);
+        EngineHost.Type(Form + "Account/Input", "player2");
+        EngineHost.Type(Form + "Password/Input", "secret");
+        EngineHost.Type(Form + "FullName/Input", "Nguyen Van A");
+        EngineHost.Click(Form + "Account/BtnRegister");
+        Assert.Equal("用户信息不完整", GameRun.Text(FloatMsg));
+        EngineHost.Type(Form + "Email/Input", "player2@mail");
+        game.Run(0.6f);
+        EngineHost.Click(Form + "Account/BtnRegister");
+        Assert.Equal("邮箱格式错误", GameRun.Text(FloatMsg));
+        EngineHost.Type(Form + "Email/Input", "player2@example.com");
+        game.Run(0.6f);
+        EngineHost.Click(Form + "Account/BtnRegister");
+        game.RunUntil(() => GameRun.Text(FloatMsg) == "注册成功");
+        Assert.False(GameRun.Shown(Login + "RegisterVietnam"));
+        Assert.Equal(("player2", "secret"), (Value(Account + "Account/Input"), Value(Account + "Password/Input")));
+
+        // The same name a second time is refused.
+        Facade.Instance.SendNotification("OPEN_LOGIN", LoginView.Tab.RegisterVietnam);
+        game.Run(0.6f);
+        EngineHost.Click(Form + "Account/BtnRegister");
+        game.RunUntil(() => GameRun.Text(FloatMsg) == "注册失败!用户名已存在");
+        Assert.True(GameRun.Shown(Login + "RegisterVietnam"));
     }
 }
 
