@@ -85,6 +85,7 @@ public class CardTests
         EngineHost.Click(Equip + "EquipGrid/Item0");
         Assert.True(GameRun.Shown(Card + "Left/Equipment"));
         Assert.False(GameRun.Shown(Equip + "EquipBag/ClipView/Item2")); // the two swords only
+        Assert.Equal("已拥有:[aaff00]2[-]", GameRun.Text(Equip + "EquipBag/ClipView/Item0/Count"));
         EngineHost.Click(Equip + "EquipBag/ClipView/Item0");
         Wait(game, () => Hero("h1").UseEquipment.Count == 1);
         EquipmentBag first = Hero("h1").UseEquipment[(EquipmentType)0];
@@ -138,6 +139,7 @@ public class CardTests
         Wait(game, () => UIDataManager.Instance.Bag.Count == 1);
         Assert.Equal((2, 160), (Hero("h1").Level, Hero("h1").Exp));
         Assert.Equal(19400, UIDataManager.Instance.role.RoleInfo.Coin);
+        Assert.Equal("19400/300", GameRun.Purse());
         Assert.Equal("等级:[e66e6e]2[-]", GameRun.Text(Upgrade + "Detail/Level"));
         Assert.Equal("", GameRun.Text(Upgrade + "Card/Material/Item0/Level"));
         Assert.True(GameRun.Shown(Upgrade + "Card/Material/Item1/StrengthenExplosion"));
