@@ -1,6 +1,6 @@
 // The start: does the engine's part for GameStart (the scene's root object "Main" with its inspector
-// fields set and the word filter the scene holds; the prefabs' hidden objects; the fight scene's
-// objects; frames in real time)
+// fields set and the word filter the scene holds; the prefabs' hidden objects and chapter layout;
+// the fight scene's objects; frames in real time)
 // and stands in for the screen and touch with commands read from standard input: click PATH,
 // type PATH TEXT, show [PATH], wait SECONDS, quit.
 using System;
@@ -43,6 +43,9 @@ public static class GameHost
             Transform prefab = ((GameObject)Resources.Load(hidden[0])).transform;
             for (int i = 1; i < hidden.Length; i++) prefab.Find(hidden[i]).gameObject.SetActive(false);
         }
+        // The chapter select's eighteen chapters stand side by side, 990 apart, in their prefab.
+        Transform chapters = ((GameObject)Resources.Load("UI/Battle")).transform.Find("Level/ClipView/Panel");
+        for (int i = 0; i < 18; i++) chapters.Find("Chapter" + i).localPosition = new Vector3(990 * i, 0, 0);
         main.SetActive(true);
         EngineHost.Scenes["Fight"] = BuildFightScene;
         GameObject dialogBox = (GameObject)Resources.Load("DialogBox");

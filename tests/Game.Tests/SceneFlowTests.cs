@@ -17,12 +17,9 @@ public class SceneFlowTests
 
     private static string RewardSprite() => EngineHost.Find(Level + "ModeBtn/Reword/RewardSprite").GetComponent<UISprite>().spriteName;
 
-    /// <summary>Opens the chapter select as the main menu's button does (its chapters 990 apart, as the
-    /// prefab places them) and waits until it has centred on a chapter.</summary>
+    /// <summary>Opens the chapter select as the main menu's button does and waits until it has centred on a chapter.</summary>
     private static void OpenChapterSelect(GameRun game)
     {
-        GameObject prefab = (GameObject)Resources.Load("UI/Battle");
-        for (int i = 0; i < 18; i++) prefab.transform.Find("Level/ClipView/Panel/Chapter" + i).localPosition = new Vector3(990 * i, 0, 0);
         EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_Battle");
         game.RunUntil(() => !string.IsNullOrEmpty(Title()));
     }
