@@ -4,8 +4,8 @@ using PureMVC.Interfaces;
 /// <summary>
 /// Mediator of the chat screen (OPEN_CHAT). The first opening builds the view and starts its
 /// ChatServer, which signs in to the chat service and enters the world and guild rooms. A text goes
-/// out, its banned words masked by the word filter, as "role id&amp;text", with "&amp;guild id" added in the guild channel, the form that
-/// ChatRenderItem and ChatRenderView read back.
+/// out, its banned words masked by the word filter, as "role id&amp;text", with "&amp;guild id"
+/// added in the guild channel, the form that ChatRenderItem and ChatRenderView read back.
 /// </summary>
 public class ChatMediator : BaseMediator
 {
