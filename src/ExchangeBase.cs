@@ -78,7 +78,7 @@ public abstract class ExchangeBase
                 switch (currExchangeDict[item.Key].state)
                 {
                     case ExchangeResult.Wait:
-                        return;
+                        continue;
                     case ExchangeResult.Error:
                         currExchangeDict[item.Key].ErrorCallBack();
                         break;

@@ -59,7 +59,7 @@ public class ExchangeHelper<T, TU> : ExchangeBase
         switch (request.State)
         {
             case HTTPRequestStates.Finished:
-                if (request.Response.IsSuccess)
+                if (request.Response.IsSuccess || request.Response.StatusCode == 503 || request.Response.StatusCode == 406)
                 {
 
                     var response = request.Response;
@@ -72,7 +72,7 @@ public class ExchangeHelper<T, TU> : ExchangeBase
                     else if (response.StatusCode == 406)
                     {
                         state = ExchangeResult.ConnectError;
-                        error(request.Response.Message);
+                        errorText = request.Response.Message;
                         break;
                     }else if (response.StatusCode == 200)
                     {

@@ -139,17 +139,18 @@ public class GameStart : MonoBehaviour {
     }
     
     void Update(){
-        try{
-            for(int i = 0; i < updateList.Count; i++)
-            {
-                DelegateUpdate handler = updateList[i];
+        for(int i = 0; i < updateList.Count; i++)
+        {
+            DelegateUpdate handler = updateList[i];
+            try{
                 handler(Time.time, Time.deltaTime);
             }
-            curTime = Time.time;
+            catch(Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
-        catch(Exception)
-        {
-        }
+        curTime = Time.time;
         if (Input.GetKeyDown(KeyCode.Escape)) {
             if (MsgBox.Instance.show)
             {

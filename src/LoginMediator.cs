@@ -272,6 +272,11 @@ public class LoginMediator : BaseMediator
 	private void onRegisterFinished(BestHTTP.HTTPRequest request, BestHTTP.HTTPResponse response)
 	{
 		UITool.ShowLoading(false,true,string.Empty);
+		if (response == null)
+		{
+			UITool.ShowFloatMsg(Localization.Get("请求失败"));
+			return;
+		}
 		Debug.Log("Request Finished! Text received: " + response.DataAsText);
 		JsonData obj = JsonMapper.ToObject(response.DataAsText);
 		int code =  (int)obj["code"];
@@ -524,6 +529,10 @@ public class LoginMediator : BaseMediator
                     {
                         CheckRoleInfo();
                         StatisticsManager.Instance.LogActive();
+                    },
+                    (error) =>
+                    {
+                        isLogining = false;
                     }); 
                 break;
         }
@@ -673,7 +682,7 @@ public class LoginMediator : BaseMediator
         //根据role.nick判断是否有名字，无加载名字创建界面    
         PlayerPrefs.SetString(cacheServerKey, currServer.id);
         PlayerPrefs.SetString("Account", userName);
-        PlayerPrefs.SetString("Password", passWord);
+        PlayerPrefs.SetString("Password", string.Empty);
         UIDataManager.Instance.role = role;
         Debug.Log("tester:参数RoleId:" + UIDataManager.Instance.role._id);
         StatisticsManager.Instance.PlayerLogin();

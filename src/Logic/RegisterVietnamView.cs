@@ -53,7 +53,7 @@ namespace Logic
 			System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider ();
 				byte[] result = md5.ComputeHash (System.Text.Encoding.Default.GetBytes (strText));
 			Debug.LogError("result:"+result.Length);
-				return System.Text.Encoding.Default.GetString (result);
+				return System.BitConverter.ToString (result).Replace ("-", string.Empty);
 		}
 
 		public string UserMd5(string str)

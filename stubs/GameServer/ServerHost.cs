@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
@@ -25,6 +26,9 @@ public sealed class ServerHost : IDisposable, IAsyncDisposable
 {
     private static readonly List<ServerHost> running = new();
     private static readonly FileExtensionContentTypeProvider contentTypes = new();
+
+    private static int exchangeStatus;
+    private static string exchangeReason;
 
     private readonly WebApplication app;
     private readonly GameState state;
@@ -124,6 +128,13 @@ public sealed class ServerHost : IDisposable, IAsyncDisposable
         }
     }
 
+    /// <summary>Test hook: the data exchange answers this HTTP status and reason phrase with no body (0: answers as usual), as during maintenance.</summary>
+    public static void SetExchangeStatus(int status, string reason = null)
+    {
+        exchangeStatus = status;
+        exchangeReason = reason;
+    }
+
     /// <summary>Test hook: sets the stand-ins' clock to this UTC time, from which it runs on.</summary>
     public static void SetClock(DateTime utc) => GameState.ClockOffset = utc - DateTime.UtcNow;
 
@@ -174,7 +185,12 @@ public sealed class ServerHost : IDisposable, IAsyncDisposable
         HttpRequest request = context.Request;
         HttpResponse response = context.Response;
         string path = request.Path.Value ?? "/";
-        if (HttpMethods.IsPost(request.Method) && Is(path, "/api/user2/DataExchange"))
+        if (HttpMethods.IsPost(request.Method) && Is(path, "/api/user2/DataExchange") && exchangeStatus != 0)
+        {
+            response.StatusCode = exchangeStatus;
+            context.Features.Get<IHttpResponseFeature>().ReasonPhrase = exchangeReason;
+        }
+        else if (HttpMethods.IsPost(request.Method) && Is(path, "/api/user2/DataExchange"))
         {
             MemoryStream body = new MemoryStream();
             await request.Body.CopyToAsync(body);

@@ -46,6 +46,16 @@ public class LoginTests
     {
         using var game = new GameRun();
         game.RunUntil(() => GameRun.Text(ServerLabel) == "一区");
+        // During maintenance (503) and on a refusal (406) the sign-in shows why.
+        ServerHost.SetExchangeStatus(503);
+        EngineHost.Click(GameEnter);
+        game.RunUntil(() => GameRun.Text("UIRoot/Top/FloatMsg") == "服务器正在维护中。。。");
+        ServerHost.SetExchangeStatus(406, "Update the client");
+        game.Run(0.6f);
+        EngineHost.Click(GameEnter);
+        game.RunUntil(() => GameRun.Text("UIRoot/Top/FloatMsg") == "Update the client");
+        ServerHost.SetExchangeStatus(0);
+        game.Run(0.6f);
         EngineHost.Click(GameEnter);
         game.RunUntil(() => GameRun.Shown(Login + "ActivationCode"));
         Assert.Null(UIDataManager.Instance.role);
@@ -82,6 +92,22 @@ public class LoginTests
         EngineHost.Click(Account + "Btn/Login");
         game.RunUntil(() => GameRun.Shown(Login + "ActivationCode"));
         Assert.False(GameRun.Shown(Account));
+    }
+
+    [Fact]
+    public void AnAccountThatEntersIsRememberedWithoutItsPassword() => Isolated.Run(typeof(LoginTests), nameof(RememberBody));
+
+    private static void RememberBody()
+    {
+        using var game = OpenTab(LoginView.Tab.AccountLogin);
+        ServerHost.Activate("player2");
+        EngineHost.Type(Account + "Account/Input", "player2");
+        EngineHost.Type(Account + "Password/Input", "secret");
+        EngineHost.Click(Account + "Btn/Login");
+        game.RunUntil(() => UIDataManager.Instance.role != null);
+        Assert.DoesNotContain("secret", File.ReadAllText(game.PrefsFile));
+        Facade.Instance.SendNotification("OPEN_LOGIN", LoginView.Tab.AccountLogin);
+        Assert.Equal(("player2", ""), (Value(Account + "Account/Input"), Value(Account + "Password/Input")));
     }
 
     [Fact]
@@ -155,6 +181,17 @@ public class EnterTests
     {
         using var game = GameRun.EnterMain();
         Assert.Equal("MainScene", Application.loadedLevelName);
+
+        // A request still waiting for its answer holds back no request of another method.
+        Cmds1.GetLimitDic(limits => { });
+        Cmds1.SetTutorialStep(21, step => { });
+        int serverStep = 0;
+        for (int i = 0; i < 100 && serverStep != 21; i++)
+        {
+            Thread.Sleep(50);
+            ServerHost.EditRole("player1", role => serverStep = role.RoleInfo.TutorialStep);
+        }
+        Assert.Equal(21, serverStep);
     }
 }
 
@@ -201,5 +238,6 @@ public class ActivationTests
         game.RunUntil(() => GameRun.Text("UIRoot/Top/MsgBox/Content") == "激活码无效");
         Assert.True(GameRun.Shown(Code));
         Assert.Null(UIDataManager.Instance.role);
+        Assert.False(LoginMediator.Instance.isLogining);
     }
 }
