@@ -331,7 +331,7 @@ public class BattleLevelView : BaseView
         // This is the 0-based index of the frontier chapter. It moves one chapter further once the
         // last chapter's eighth stage is cleared. Example: chapter 4, stage 8 gives index 4
         // (chapter 5); chapter 4, stage 3 gives index 3.
-        int refreshChapter = (lastChapter >= chapterMax || lastStage == sectionMax) ? lastChapter : (lastChapter - 1);
+        int refreshChapter = (lastChapter > chapterMax || lastStage == sectionMax) ? lastChapter : (lastChapter - 1);
 
         int curStage = lastStage;
         if (UIDataManager.Instance.MoveToLastChapter)

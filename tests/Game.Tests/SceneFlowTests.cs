@@ -168,9 +168,12 @@ public class SceneFlowTests
 
     private static void HardModeBody()
     {
-        using var game = GameRun.EnterMain(r => { r.RoleInfo.LastChapter = 3; r.RoleInfo.LastStage = 1; r.RoleInfo.HardLastChapter = 51; r.RoleInfo.HardLastStage = 2; });
+        using var game = GameRun.EnterMain(r => { r.RoleInfo.LastChapter = 18; r.RoleInfo.LastStage = 1; r.RoleInfo.HardLastChapter = 51; r.RoleInfo.HardLastStage = 2; });
         ServerHost.EditStars("player1", (won, taken) => { Stars(won, 1, 3, 3, 3); Stars(won, 51, 2); });
         OpenChapterSelect(game);
+        // The last chapter opens its cleared stages and the next one, as the others do.
+        Assert.True(GameRun.Shown(Chapter + "17/Section2") && GameRun.Shown(Chapter + "17/Tips"));
+        Assert.False(GameRun.Shown(Chapter + "17/Section3"));
         EngineHost.Click(Level + "ModeBtn/HardBtn");
         game.RunUntil(() => Title() == "第1章-初到乱世");
         Assert.True(GameRun.Shown(Level + "Title/JYBG") && !GameRun.Shown(Level + "Title/PTBG"));
