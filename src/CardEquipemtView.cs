@@ -125,7 +125,7 @@ public class CardEquipemtView : BaseView
 				return;
 			}
 		
-			if (UIDataManager.Instance.HeadCard.Locked) {
+			if (cardVO.Locked) {
 				UITool.ShowFloatMsg(Localization.Get("卡牌已被收藏不可回收，\n请先更换或者取消收藏！"));
 				return;
 			}
@@ -241,8 +241,8 @@ public class CardEquipemtView : BaseView
 		}
 
 		taleObj.SetActive (true);
-		// The integer Range excludes its upper bound. With a single quote, Range(0,0) returns 0.
-		int num = UnityEngine.Random.Range(0,heroTalks.Length-1);
+		// The integer Range excludes its upper bound, so any quote can be chosen.
+		int num = UnityEngine.Random.Range(0,heroTalks.Length);
 		talkLab.text = heroTalks[num];
 
 		// Each tap schedules its own hide after 3 seconds. Rapid taps can hide a newer quote
@@ -265,9 +265,9 @@ public class CardEquipemtView : BaseView
 
 	private void HeroResLoaded(ResLoader data)
 	{
-		// The model name works as a cache key. It also drops a late load for a hero that is no
-		// longer shown, because the name is compared with the current cardVO.
-		if (!data.loadError && model.name != "Hero_" + cardVO.CardId) {
+		// The model name works as a cache key. A late load for a hero that is no longer shown is
+		// dropped, because the loaded file's name is compared with the current cardVO.
+		if (!data.loadError && model.name != "Hero_" + cardVO.CardId && System.IO.Path.GetFileNameWithoutExtension(data.path) == "Hero_" + cardVO.CardId) {
 			GameObject prefab;
 			if (data.resType == ResLoader.RESTYPE.WWW)
 			{

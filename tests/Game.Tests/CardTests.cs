@@ -44,7 +44,7 @@ public class CardTests
 
     private static void BagBody()
     {
-        using var game = OpenBag(null, "h1:关羽:10:4", "h2:张飞:1:3");
+        using var game = OpenBag(r => { r.Bag[1].Locked = true; r.RoleInfo.HeadCardId = "h1"; }, "h1:关羽:10:4", "h2:张飞:1:3");
         Assert.Equal("5", GameRun.Text(Bag + "Tab/Bag/Item0/LeaderShip"));
         Assert.Equal("虎将(初级)", GameRun.Text(Bag + "Tab/Bag/Item0/Texing/Label"));
         Assert.Equal("肉盾(初级)", GameRun.Text(Bag + "Tab/Bag/Item1/Texing/Label"));
@@ -67,6 +67,17 @@ public class CardTests
         EngineHost.Click(Card + "Btn_Close");
         Assert.False(GameRun.Shown(Card));
         Assert.True(GameRun.Shown(Bag + "Tab/Bag/Item1"));
+
+        // Opened while 关羽's model still loads, 张飞 shows its own; kept (locked), it is not recycled.
+        EngineHost.Click(Bag + "Tab/Bag/Item1");
+        EngineHost.Click(Card + "TabBtns/Equipment");
+        string model = "Hero/Hero_" + Hero("h2").CardId;
+        game.RunUntil(() => GameRun.Shown(Equip + model[5..]));
+        Assert.Same(((GameObject)Resources.Load(model)).GetComponent<HeroManager>().MySkeletonAnimation.skeletonDataAsset,
+            EngineHost.Find(Equip + model[5..]).GetComponent<SkeletonAnimation>().skeletonDataAsset);
+        EngineHost.Click(Equip + "Btn/Btn_Recover");
+        Assert.Equal("卡牌已被收藏不可回收，\n请先更换或者取消收藏！", GameRun.Text("UIRoot/Top/FloatMsg"));
+        Assert.False(GameRun.Shown("UIRoot/Top/MsgBox"));
     }
 
     [Fact]
