@@ -163,6 +163,11 @@ public class NewCardUpgradeView : BaseView
     /// </summary>
     private void autuoSelectMatria()
     {
+      if (mainVO == null)
+      {
+          UITool.ShowFloatMsg("请选择" + "强化" + "的主卡");
+          return;
+      }
       // The main card can never go above the player's level, so with equal levels there is nothing
       // to gain and selection stops here.
       if(  UIDataManager.Instance.role.RoleInfo.Level <= mainVO.Level)
@@ -491,8 +496,8 @@ public class NewCardUpgradeView : BaseView
         }
         else
         {
-            // This branch runs only when mainVO is null, yet reads mainVO.Level.
-            currLevel.text = Localization.Get("等级:") + "[e66e6e]" + mainVO.Level.ToString() + "[-]";
+            // This branch runs only when mainVO is null: the level shows "?".
+            currLevel.text = Localization.Get("等级:") + "[e66e6e]?[-]";
             progressBar.value = 0;
             expLabel.text = Localization.Get("获得经验:") + "[32CD32]0[-]";
             InintProperty();
@@ -501,6 +506,9 @@ public class NewCardUpgradeView : BaseView
 
     private void InintProperty()
     {
+        // With no main card the labels keep what they show.
+        if (mainVO == null)
+            return;
         currLevel.text = Localization.Get("等级:") + "[e66e6e]" + mainVO.Level.ToString() + "[-]";
         currATK.text = "攻击：" + "[e66e6e]" + (int)(mainVO.CardsBattle.Attack) + "[-]";
         currHp.text = "生命：" + "[e66e6e]" + (int)(mainVO.CardsBattle.Life) + "[-]";
@@ -562,14 +570,14 @@ public class NewCardUpgradeView : BaseView
     private void UpgradeCard()
     {
         // A card already at MaxLv cannot be strengthened, whatever materials are chosen.
-        if (mainVO.Level >= mainVO.LvData.MaxLv)
+        if (mainVO != null && mainVO.Level >= mainVO.LvData.MaxLv)
         {
             UITool.ShowFloatMsg("已达等级上限");
 
         }
         else
         {
-            if(UIDataManager.Instance.role.RoleInfo.Level <  mainVO.Level)
+            if(mainVO != null && UIDataManager.Instance.role.RoleInfo.Level <  mainVO.Level)
             {
                 UITool.ShowFloatMsg(Localization.Get("卡牌等级不能大于主角等级"), 2);
                 return ;
