@@ -309,11 +309,10 @@ public class ChallengeView : BasePanel
 
         roleList = roleList.OrderBy(role => role.jjcRank).ToList();
         int index = roleList.Count;
-        // Only the first Count slots are refreshed; slots past that keep their previous opponent.
-        // More than five roles would index past ChallengeRoles.
-        for (int i = 0; i < index; i++)
+        // The first Count slots take the opponents; slots past that are blanked.
+        for (int i = 0; i < ChallengeRoles.Count; i++)
         {
-            ChallengeRoles[i].ResetItemVO(roleList[i]);
+            ChallengeRoles[i].ResetItemVO(i < index ? roleList[i] : null);
         }
     }
 

@@ -211,12 +211,12 @@ public class MyDragDrop : MonoBehaviour
 
     void DoInRow()
     {
+        _uiEmbattle.Draging = false;
+        _uiEmbattle.DragObj = null;
         if(mGrid == null)
         {
             return;
         }
-        _uiEmbattle.Draging = false;
-        _uiEmbattle.DragObj = null;
         mGrid.ReSort_BasePos(gameObject, false);
         _uiEmbattle.SetSeatsEffect();
         _uiEmbattle.CheckWarningTips();
