@@ -496,8 +496,8 @@ public class NewCardUpgradeView : BaseView
         }
         else
         {
-            // This branch runs only when mainVO is null: the level shows "?".
-            currLevel.text = Localization.Get("等级:") + "[e66e6e]?[-]";
+            // This branch runs only when mainVO is null: no level shows.
+            currLevel.text = Localization.Get("等级:");
             progressBar.value = 0;
             expLabel.text = Localization.Get("获得经验:") + "[32CD32]0[-]";
             InintProperty();
