@@ -68,8 +68,8 @@ public class DialogBox : MonoBehaviour
     }
 
     /// <summary>
-    /// Second cutscene: clips 2 and 3 then the role selection; the 15-second Invoke also sends it
-    /// if the clips stall, so it can run twice.
+    /// Second cutscene: clips 2 and 3 then the role selection; the 15-second Invoke sends it if the
+    /// clips stall, and the chain cancels it when it sends it itself.
     /// </summary>
     public void Go2()
     {
@@ -88,6 +88,7 @@ public class DialogBox : MonoBehaviour
             SkeletonAnimations[3].state.Complete += delegate
             {
                 SkeletonAnimations[3].gameObject.SetActive(false);
+                CancelInvoke("SendMesAndShowSelect");
                 SendMesAndShowSelect();
                 ClickPassCount++;
             };
@@ -202,12 +203,15 @@ public class DialogBox : MonoBehaviour
 
     /// <summary>
     /// Skipping freezes clip 0 instead of hiding it, so its Complete event never fires and the
-    /// chain in Go does not continue.
+    /// chain in Go does not continue; hiding clips 2 and 3 and cancelling the fallback stops Go2's.
     /// </summary>
     void OnClickPassBtn()
     {
         SkeletonAnimations[0].timeScale = 0;
         SkeletonAnimations[1].gameObject.SetActive(false);  
+        SkeletonAnimations[2].gameObject.SetActive(false);
+        SkeletonAnimations[3].gameObject.SetActive(false);
+        CancelInvoke("SendMesAndShowSelect");
         SendMesAndShowSelect();
     }
 

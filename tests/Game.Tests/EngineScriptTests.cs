@@ -37,9 +37,10 @@ public class EngineScriptTests
     private static string ShownClips() => string.Concat(Enumerable.Range(0, 4).Where(i => GameRun.Shown(Box + "Clip" + i)));
 
     [Fact]
-    public void IntroCutscenePlaysItsClipsInOrderWithTheDialogBetweenThenCreatesTheRole() => Isolated.Run(typeof(EngineScriptTests), nameof(IntroBody));
+    public void IntroCutscenePlaysItsClipsInOrderWithTheDialogBetweenThenCreatesTheRole() => Isolated.Run(typeof(EngineScriptTests), nameof(IntroBody), false);
 
-    private static void IntroBody()
+    /// <summary>Plays the intro; passing the second cutscene at its first clip when asked.</summary>
+    private static void IntroBody(bool pass)
     {
         using var game = EnterOpeningBattle();
         GameManager gm = GameObject.Find("_GameManager").GetComponent<GameManager>();
@@ -68,15 +69,26 @@ public class EngineScriptTests
         game.Run(GameManager.BattleTime - 0.5f);
         Assert.True(GameRun.Shown(Box + "PassBtn"));
         Assert.Equal("2", ShownClips());
-        game.Run(1f);
-        Assert.Equal("3", ShownClips());
+        // A slow network: the server answers only once the clips and the fifteen-second fallback are over.
+        GameServer.ServerHost.EditRole("player1", _ =>
+        {
+            if (pass) EngineHost.Click(Box + "PassBtn");
+            game.Run(1f);
+            Assert.Equal(pass ? "" : "3", ShownClips());
+            game.Run(15f);
+        });
         game.RunUntil(() => GameRun.Shown("UIRoot/Center/MainUI") && !GameRun.Shown("UIRoot/Top/ProgressBar"));
         Assert.Equal(3, UIDataManager.Instance.localGuideStep);
         Assert.Single(UIDataManager.Instance.role.Bag);
+        Assert.Single(Sphere.TalkingDataGA.Calls, c => c.StartsWith("OnEvent(FinishCreate,")); // the role is made once
     }
 
     [Fact]
-    public void PassingTheCutsceneStopsItsChainAndCreatesTheRole() => Isolated.Run(typeof(EngineScriptTests), nameof(PassBody));
+    public void PassingTheCutsceneStopsItsChainAndCreatesTheRole()
+    {
+        Isolated.Run(typeof(EngineScriptTests), nameof(PassBody));
+        Isolated.Run(typeof(EngineScriptTests), nameof(IntroBody), true);
+    }
 
     private static void PassBody()
     {
