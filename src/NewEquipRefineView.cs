@@ -333,6 +333,7 @@ public class NewEquipRefineView : BasePanel
 			// panel is reset.
 			if (EquipGridItemList[0].show)
 			{
+				SelectIndex = 0;
 				EquipGridItemList[0].Select = true;
 				LastSelectEqipGridItem = EquipGridItemList[0];
 				ShowSelecEquip(EquipGridItemList[0].configVO, EquipGridItemList[0].vo);
@@ -420,6 +421,11 @@ public class NewEquipRefineView : BasePanel
 			{
 				// Below max, num-1 equals the current level, so this is the next star's entry.
 				addEffectConfig2 = GetAddEffect(config.EvolutionStars[num - 1].EffectAddList);
+			}
+			for (int m = 0; m < 2; m++)
+			{
+				CurProtyLabs[m].text = string.Empty;
+				NextProtyLabs[m].text = string.Empty;
 			}
 			int num3 = 0;
 			// Desc parts are matched by position to the stats that have a bonus, in the fixed

@@ -152,8 +152,8 @@ public class EquipRefineTests
     private const string Progress = Right + "Progressbar/valueLab";
     private const string FloatMsg = "UIRoot/Top/FloatMsg";
 
-    /// <summary>Enters with a role of the level holding 关羽 wearing the item (slot: its type) and two spare
-    /// items, the sword with its own refine value.</summary>
+    /// <summary>Enters with a role of the level holding 关羽 wearing the item (slot: its type) and the helm,
+    /// and a spare sword with its own refine value.</summary>
     private static GameRun Enter(int level, string worn, int value, int evolution = 0, int spareValue = 0)
     {
         return GameRun.EnterMain(r =>
@@ -164,8 +164,9 @@ public class EquipRefineTests
             r.Bag.Add(new HeroSimpleConfig { _id = "h2", Name = "张飞", Level = 1, Quality = 3 });
             r.AllEquipment.Add(new EquipmentBag { Id = "e1", Name = worn, IsUse = true, EvolutionValue = value, EvolutionLevel = evolution });
             r.AllEquipment.Add(new EquipmentBag { Id = "e2", Name = "青锋剑", EvolutionValue = spareValue });
-            r.AllEquipment.Add(new EquipmentBag { Id = "e3", Name = "铁盔" });
+            r.AllEquipment.Add(new EquipmentBag { Id = "e3", Name = "铁盔", IsUse = true });
             hero.UseEquipment[(EquipmentType)(worn == "青锋剑" ? 0 : 1)] = "e1";
+            hero.UseEquipment[(EquipmentType)2] = "e3";
         });
     }
 
@@ -191,9 +192,18 @@ public class EquipRefineTests
     private static void RefineBody()
     {
         using var game = Enter(20, "青锋剑", 90, spareValue: 60);
+        EquipmentConfig table = DataReader.GetEquipByName("青锋剑"); // here with a second bonus
+        table.Desc += ";生命+100";
+        table.EvolutionStars.ForEach(star => star.EffectAddList.Add(new EffectAdd { AddEffect = AddEffectType.AddLife, Value = 50 }));
         Open(game);
         Assert.False(GameRun.Shown(Refine + "BagSelect/ClipView/Item1")); // 张飞 wears nothing
         EngineHost.Click(Refine + "BagSelect/ClipView/Item0");
+        Assert.Equal("生命+100[32CD32]+50[-]", GameRun.Text(Right + "Sprite_bg1/NextPro/Label_2"));
+        EngineHost.Click(Left + "Item_Equipment3"); // the helm's one bonus leaves the second line empty
+        Assert.Equal(new[] { "防御+8", "", "" }, new[] { "CurPro/Label_1", "CurPro/Label_2", "NextPro/Label_2" }.Select(l => GameRun.Text(Right + "Sprite_bg1/" + l)));
+        EngineHost.Click(Left + "Item_card");
+        game.Run(0.6f);
+        EngineHost.Click(Refine + "BagSelect/ClipView/Item0"); // the sword is chosen again
         Assert.True(GameRun.Shown(Left + "Item_card"));
         Assert.Equal("90/100", GameRun.Text(Progress));
         EngineHost.Click(Material("Blue Blade")); // 青锋剑: the spare one of the two goes first
@@ -212,6 +222,7 @@ public class EquipRefineTests
         Assert.Equal("star1", EngineHost.Find(Right + "Sprite_bg1/CurPro/Starts/Star0").GetComponent<UISprite>().spriteName);
         Assert.Equal("攻击+10[32CD32]+5[-]", GameRun.Text(Right + "Sprite_bg1/CurPro/Label_1"));
         Assert.Equal("攻击+10[32CD32]+10[-]", GameRun.Text(Right + "Sprite_bg1/NextPro/Label_1"));
+        Assert.Equal(new[] { "Blue Blade", "Iron Helm" }, new[] { 1, 3 }.Select(i => GameRun.Text(Left + "Item_Equipment" + i + "/Name")));
         Assert.Contains(seen, t => t.StartsWith("+") && t != "+0"); // the fight gain of the new star
 
         // Once opened and seen, the refine opens again without the new-feature report.
