@@ -159,10 +159,11 @@ public class EquipGridItem:BaseItem
 
         if (tipsLabel != null)
         {
-            // The '+' position is taken from Name except in English or Vietnam, yet the substring
-            // always comes from ForeignName, so both names need the suffix at the same offset.
-            int i = (Localization.language != "English" && Localization.language != "Vietnam") ? configVO.Name.LastIndexOf('+') : configVO.ForeignName.LastIndexOf('+');
-            tipsLabel.text = i==-1?string.Empty : configVO.ForeignName.Substring(i);
+            // The '+' suffix is taken from Name except in English or Vietnam, where it comes from
+            // ForeignName.
+            string name = (Localization.language != "English" && Localization.language != "Vietnam") ? configVO.Name : configVO.ForeignName;
+            int i = name.LastIndexOf('+');
+            tipsLabel.text = i==-1?string.Empty : name.Substring(i);
         }
 
         if (detailLabel != null)

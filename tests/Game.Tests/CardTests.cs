@@ -198,9 +198,14 @@ public class CardTests
             r.AllEquipment.Add(new EquipmentBag { Id = "e1", Name = "青锋剑", EvolutionLevel = 1, EvolutionValue = 120 });
             r.AllEquipment.Add(new EquipmentBag { Id = "e2", Name = "青锋剑" });
             r.AllEquipment.Add(new EquipmentBag { Id = "e3", Name = "铁盔" });
+            r.AllEquipment.Add(new EquipmentBag { Id = "e4", Name = "青锋剑+1" });
         });
+        // A refined sword's row; in Chinese its tip is the step that ends its name.
+        DataReader.equipmentConfig.Add(new EquipmentConfig { Name = "青锋剑+1", ForeignName = "Blue Blade+1", Desc = "攻击+12" });
+        Localization.language = "Chinese";
         const string EquipBag = "UIRoot/Center/EquipBag/";
         EngineHost.Click(Menu + "Btn_EquipBag");
+        Assert.Equal("+1", GameRun.Text(EquipBag + "Tab/0/Item1/Tips"));
         Assert.Equal("已拥有:[aaff00]2[-]", GameRun.Text(EquipBag + "Tab/0/Item0/Count"));
         // The first owned sword has a star: its bonus adds to the one the description names.
         Assert.Equal("[aaff00]攻击[-][32CD32]+15[-]\n", GameRun.Text(EquipBag + "Tab/0/Item0/Detail"));
