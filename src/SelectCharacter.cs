@@ -61,9 +61,9 @@ public class SelectCharacter : MonoBehaviour
 
             if (Physics.Raycast(ray, out hit))
             {
-                // Collider names must have at least five characters; the fifth character selects
-                // the slot 0 to 3. Shorter names throw.
-                var objName = hit.collider.name.Substring(4, 1);
+                // The fifth character of the collider's name selects the slot 0 to 3; a shorter name
+                // selects none.
+                var objName = hit.collider.name.Length > 4 ? hit.collider.name.Substring(4, 1) : string.Empty;
                 switch(objName)
                 {
                     case "0":
@@ -124,8 +124,8 @@ public class SelectCharacter : MonoBehaviour
     public void Go()
     {
         _bMove = true;
-        // Integer step, e.g. Count 4 gives 90 degrees; EndPos is truncated to whole degrees first.
-        LeanTween.rotateY(gameObject, (int)EndPos - 360 / Count, Timer)
+        // Integer step, e.g. Count 4 gives 90 degrees; EndPos is rounded to whole degrees first.
+        LeanTween.rotateY(gameObject, Mathf.RoundToInt(EndPos) - 360 / Count, Timer)
             .setOnComplete(x =>
             {
                 // Resyncs from the actual angle, which Unity keeps in 0 to 360.
@@ -137,7 +137,7 @@ public class SelectCharacter : MonoBehaviour
     void Go2()
     {
         _bMove = true;
-        LeanTween.rotateY(gameObject, (int)EndPos + 360 / Count, Timer)
+        LeanTween.rotateY(gameObject, Mathf.RoundToInt(EndPos) + 360 / Count, Timer)
             .setOnComplete(x =>
             {
                 EndPos = transform.eulerAngles.y;

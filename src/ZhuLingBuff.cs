@@ -26,9 +26,8 @@ public class ZhuLingBuff : MonoBehaviour
         gameObject.SetActive(true);
         // Takes the GameObject's own particle system, replacing the Inspector reference.
         Particle = particleSystem;
-        // Clears every LeanTween tween in the scene, not only this object's, so other running
-        // tweens stop too.
-        LeanTween.reset();
+        // Cancels this object's own LeanTween tweens; other running tweens go on.
+        LeanTween.cancel(gameObject);
         Particle.Stop();
         Particle.Clear();
         gameObject.transform.localPosition = StartPos;

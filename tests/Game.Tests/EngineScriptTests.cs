@@ -175,6 +175,12 @@ public class EngineScriptTests
         ring.SetActive(true);
         EngineHost.Run(0.8f);
         Assert.True(Yaw(90));
+        for (int i = 0; i < 8; i++) // twice round: each step ends on a slot, without drift
+        {
+            EasyTouch.Raise("swipe", Swipe(30));
+            EngineHost.Run(0.8f);
+        }
+        Assert.InRange(ring.transform.eulerAngles.y, 89.9f, 90.1f);
     }
 
     [Fact]
@@ -275,12 +281,14 @@ public class EngineScriptTests
         buff.StartPos = new Vector3(0, -50, 0);
         buff.EndPos = 100;
         buff.Time2 = buff.Time = buff.Time3 = 0.4f;
+        LeanTween.moveLocalY(card, 20, 0.4f); // another object's tween goes on
         buff.Go();
         Assert.True(buffObject.activeSelf && particle.isPlaying);
         EngineHost.Run(0.2f);
         Assert.InRange(particle.emissionRate, 50, 100);
         Assert.Equal(-50f, buffObject.transform.localPosition.y);
         EngineHost.Run(0.4f);
+        Assert.Equal(20f, card.transform.localPosition.y);
         Assert.Equal(150f, particle.emissionRate);
         Assert.InRange(buffObject.transform.localPosition.y, 0f, 99f);
         EngineHost.Run(0.4f);
