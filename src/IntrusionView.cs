@@ -102,13 +102,15 @@ public class IntrusionView:BasePanel
 			AgainstRole.SetActive(false);
 
 			// The countdown ticks only while the panel is visible; hiding removes the callback
-			// again.
+			// again, and stops the foe's reveal and the battle setup it would open.
 			TimerMgr.Instance.AddCallBack(ChangeTime,TimerMgr.RepeatType.OneSecond);
 
 		} 
 		else 
 		{
 			TimerMgr.Instance.RemoveCallBack(ChangeTime,TimerMgr.RepeatType.OneSecond);
+			TimerMgr.Instance.RemoveCallBack(ChangeEnmey,TimerMgr.RepeatType.OneTenthSecond);
+			TimerMgr.Instance.RemoveCallBack(EnterEmbattle,TimerMgr.RepeatType.OneSecond);
 
 		}
 	}
@@ -194,9 +196,8 @@ public class IntrusionView:BasePanel
 	void ChangeEnmey()
 	{
 
-		// The int overload of Random.Range excludes its upper bound, so the last base card is
-		// never picked.
-		int num=UnityEngine.Random.Range(0,DataReader.baseCards.Count-1);
+		// The int overload of Random.Range excludes its upper bound, so any base card can be picked.
+		int num=UnityEngine.Random.Range(0,DataReader.baseCards.Count);
 		CardData card=DataReader.baseCards[num];
 		HeroConfig hero=card.CardsToSimple().GetHeroConfigFromSimple();
 

@@ -92,11 +92,11 @@ public class Test : MonoBehaviour
 
     void SetFiles()
     {
-        // Lists only subfolders, not files, of this desktop folder.
-        string[] fileArray = Directory.GetDirectories(@"C:\Users\TelriRex\Desktop\Heros\");
+        // Lists the files of this desktop folder.
+        string[] fileArray = Directory.GetFiles(@"C:\Users\TelriRex\Desktop\Heros\");
         for (var v = 0; v < fileArray.Length; v++)
         {
-            // Each pair of folder and card number is passed to CopyJpg.
+            // Each pair of file and card number is passed to CopyJpg.
             foreach (var p in _fileList)
             {
                 CopyJpg(fileArray[v], @"C:\Users\TelriRex\Desktop\Cards\", p);
@@ -131,8 +131,8 @@ public class Test : MonoBehaviour
 
 
     /// <summary>
-    /// Copies the image only when srcfile is exactly one of the five variant paths C&lt;number&gt;1
-    /// to C&lt;number&gt;5.jpg; any other path is ignored.
+    /// Copies the image only when the name of srcfile is one of the five variant names
+    /// C&lt;number&gt;1 to C&lt;number&gt;5.jpg; any other file is ignored.
     /// </summary>
     void CopyJpg(string srcfile, string outputPath, int s)
     {
@@ -143,7 +143,7 @@ public class Test : MonoBehaviour
         var hero4 = "G:\\Baobao\\Assets\\_Resource\\OtherResource\\Card\\C" + s + "4.jpg";
         var hero5 = "G:\\Baobao\\Assets\\_Resource\\OtherResource\\Card\\C" + s + "5.jpg";
 
-        if (srcfile == hero1)
+        if (Path.GetFileName(srcfile) == Path.GetFileName(hero1))
         {
             if (Directory.Exists(outputPath))
             {
@@ -152,7 +152,7 @@ public class Test : MonoBehaviour
                 MonoBehaviour.print(outputPath + "C" + s + "1.jpg");
             }
         }
-        else if (srcfile == hero2)
+        else if (Path.GetFileName(srcfile) == Path.GetFileName(hero2))
         {
             if (Directory.Exists(outputPath))
             {
@@ -160,7 +160,7 @@ public class Test : MonoBehaviour
                 MonoBehaviour.print(outputPath + "C" + s + "2.jpg");
             }
         }
-        else if (srcfile == hero3)
+        else if (Path.GetFileName(srcfile) == Path.GetFileName(hero3))
         {
             if (Directory.Exists(outputPath))
             {
@@ -168,7 +168,7 @@ public class Test : MonoBehaviour
                 MonoBehaviour.print(outputPath + "C" + s + "3.jpg");
             }
         }
-        else if (srcfile == hero4)
+        else if (Path.GetFileName(srcfile) == Path.GetFileName(hero4))
         {
             if (Directory.Exists(outputPath))
             {
@@ -176,7 +176,7 @@ public class Test : MonoBehaviour
                 MonoBehaviour.print(outputPath + "C" + s + "4.jpg");
             }
         }
-        else if (srcfile == hero5)
+        else if (Path.GetFileName(srcfile) == Path.GetFileName(hero5))
         {
             if (Directory.Exists(outputPath))
             {
