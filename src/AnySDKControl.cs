@@ -6,7 +6,7 @@ using PureMVC.Patterns;
 
 /// <summary>
 /// AnySDK platform bridge: handles user and IAP callbacks by method name and, after a successful
-/// payment, polls the server until the diamond count goes up.
+/// payment, polls the server until the diamond count goes up (ten checks at most).
 /// </summary>
 public class AnySDKControl : BaseSDK
 {
@@ -213,7 +213,7 @@ public class AnySDKControl : BaseSDK
                 curDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;
                 StartCoroutine(CheckRechargeIe());
                 // One check runs at once, and the coroutine repeats it every 2 seconds until
-                // GetDiamond becomes true.
+                // GetDiamond becomes true, ten times at most.
                 CheckRechargeNew();
                 break;
             case (int)PayResultCode.kPayFail:
@@ -253,8 +253,8 @@ public class AnySDKControl : BaseSDK
                 throw new System.Exception(" Cmds1.GetNewRole 拿到的数据param.roleInfo为空:");
             }
             Log.Cly("成功拿到角色信息 元宝数为:" + param.roleInfo.Diamond, string.Empty);
-            // Only a strict increase counts; a reply with the same count keeps the polling going.
-            if (param.roleInfo.Diamond>curDiamond )
+            // Only the first strict increase counts; a reply with the same count keeps the polling going.
+            if (!GetDiamond && param.roleInfo.Diamond>curDiamond )
             {
                 UIDataManager.Instance.AddRewardData(param,false, true);
                 Debug.Log("充值数据更新成功,停止心跳检测");
@@ -271,9 +271,10 @@ public class AnySDKControl : BaseSDK
 
     IEnumerator CheckRechargeIe()
     {
-        while (true)
+        int count = 0;
+        while (count++ < 10)
         {
-            // Waits 2 seconds before each check. The loop has no limit and ends only when
+            // Waits 2 seconds before each check, ten times at most, and ends early when
             // GetDiamond is set.
             yield return new WaitForSeconds(2f);
             if (GetDiamond)
@@ -292,6 +293,7 @@ public class AnySDKControl : BaseSDK
                 CheckRechargeNew();
             }
         }
+        UITool.ShowLoading(false);
     } 
 
     /// <summary>

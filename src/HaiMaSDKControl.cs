@@ -78,16 +78,22 @@ public class HaiMaSDKControl : BaseSDK
 
     IEnumerator DologinAction(LitJson.JsonData data)
     {
-        // The JSON is put into the query string without URL-encoding.
-        string url = string.Format("{0}/api/sdk/HandleHaimaLoginCheckSid?json={1}", LoginMediator.Instance.currServer.IP, data.ToJson());
+        // The JSON is URL-encoded into the query string.
+        string url = string.Format("{0}/api/sdk/HandleHaimaLoginCheckSid?json={1}", LoginMediator.Instance.currServer.IP, Uri.EscapeDataString(data.ToJson()));
         WWW getData = new WWW(url);
         // Yields once a frame until the request completes.
         while (!getData.isDone)
         {
             yield return false;
         }
-        LitJson.JsonData json = LitJson.JsonMapper.ToObject(getData.text);
-        // The reply must contain a string "uid"; a failed request or missing key throws here.
+        LitJson.JsonData json = getData.error == null ? LitJson.JsonMapper.ToObject(getData.text) : null;
+        // A failed request or a reply without "uid" is a failed login: logged, and the login can start again.
+        if (json == null || !json.ContainsKey("uid"))
+        {
+            message = "登录失败，error：" + getData.error + ",errorMsg：" + getData.text;
+            Debug.LogError(message);
+            yield break;
+        }
         string uid = (string)json["uid"];
         DataSource.hasKKKLoginBack = true;
         string userid = uid;
@@ -118,9 +124,8 @@ public class HaiMaSDKControl : BaseSDK
         string user = payInfo[0];
         string productName = payInfo[1];
         string rolename = payInfo[2];
-        // float.Parse uses the current culture, so a decimal separator that differs from the
-        // locale can throw.
-        float productPrice = float.Parse(payInfo[3]);
+        // The price is read with a dot as the decimal separator, whatever the locale.
+        float productPrice = float.Parse(payInfo[3], System.Globalization.CultureInfo.InvariantCulture);
         string orderCode = payInfo[4];
         message = "购买 " + productName + " 成功";
     }
@@ -132,7 +137,7 @@ public class HaiMaSDKControl : BaseSDK
         string user = payInfo[0];
         string productName = payInfo[1];
         string rolename = payInfo[2];
-        float productPrice = float.Parse(payInfo[3]);
+        float productPrice = float.Parse(payInfo[3], System.Globalization.CultureInfo.InvariantCulture);
         string orderCode = payInfo[4];
         string errorCode = payInfo[5];
         string errorMsg = payInfo[6];
@@ -175,11 +180,11 @@ public class HaiMaSDKControl : BaseSDK
         int path = UIDataManager.Instance.role.RoleInfo.Level;
         string lv = path.ToString();//角色等级
         string areaid = string.Format("{0}:{1}:{2}", "haimaAndroid", LoginMediator.Instance.currServer.id, user);//区表id和角色id拼接
-        // Date parts are not zero-padded, so e.g. 1/11 and 11/1 give the same digits; the role id
+        // Date and time parts are zero-padded, so each moment gives its own digits; the role id
         // is appended after the time.
-        string orderCode = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString()
-            + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString()
-            + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + user;
+        string orderCode = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString("00")
+            + DateTime.Now.Day.ToString("00") + DateTime.Now.Hour.ToString("00")
+            + DateTime.Now.Minute.ToString("00") + DateTime.Now.Second.ToString("00") + user;
 
         // jc is only set by SDKInit on Android, so this call needs SDKInit to have run first.
         jc.CallStatic("pay", new object[] { gameObject.name, orderCode, productName, "萌萌战姬", (float)money, areaid });

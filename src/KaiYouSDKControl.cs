@@ -49,7 +49,7 @@ public class KaiYouSDKControl : BaseSDK
     }
     public override void KkkBuyItem(int _money,string id="",string _productDes="",string _productName="",string levonId = "")
     {
-        productDes = _productName;
+        productDes = _productDes;
         productName = _productName;
         money = _money;
         AskBuyItem();
@@ -112,12 +112,12 @@ public class KaiYouSDKControl : BaseSDK
 
     public IEnumerator Test(string Brandstr)
     {
-        WWW getData = new WWW(Brandstr);
+        using WWW getData = new WWW(Brandstr);
         while (getData.isDone == false)
         {
             yield return false;
         }
-        if (!string.IsNullOrEmpty(getData.text))
+        if (getData.error == null && !string.IsNullOrEmpty(getData.text))
         {
             string famatStr = getData.text.Substring(1, getData.text.Length - 2);
             int platId = int.Parse(famatStr);
@@ -129,6 +129,7 @@ public class KaiYouSDKControl : BaseSDK
         }
         else
         {
+            DataSource.hasKKKLoginBack = false;
             Debug.Log("开游验证失败:" + getData.text);
         }
     }

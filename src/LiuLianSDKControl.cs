@@ -54,6 +54,11 @@ public class LiuLianSDKControl : BaseSDK
         {
             yield return false;
         }
+        if (getData.error != null)
+        {
+            LiuLianLoginError(getData.error);
+            yield break;
+        }
         StatisticsManager.Instance.Plat_Id = 1202;
         DataSource.hasKKKLoginBack = true;
         JsonData json = JsonMapper.ToObject(getData.text);
@@ -92,7 +97,7 @@ public class LiuLianSDKControl : BaseSDK
         json["roleName"] = nike;
         json["roleLevel"] = level.ToString();
 
-        string url = string.Format("{0}/api/sdk/HandleLiulianGetRoleInfo?json={1}", LoginMediator.Instance.currServer.IP, json.ToJson());
+        string url = string.Format("{0}/api/sdk/HandleLiulianGetRoleInfo?json={1}", LoginMediator.Instance.currServer.IP, System.Uri.EscapeDataString(json.ToJson()));
         WWW getData = new WWW(url);
 
     }

@@ -165,7 +165,8 @@ public class OverseasSDKControl : BaseSDK
          int curDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;
 
           int newDiamond;
-        while (true)
+        int count = 0;
+        while (count++ < 10)
         {
             yield return new WaitForSeconds(time);
           
@@ -195,7 +196,7 @@ public class OverseasSDKControl : BaseSDK
                 });
             }
         }
-
+        UITool.ShowLoading(false,true);
     }
     public IEnumerator CheckRechargeOther()
     {
@@ -294,8 +295,8 @@ public class OverseasSDKControl : BaseSDK
         AnySDKIAP.getInstance().payForProduct(products, string.Empty);
 
         UITool.ShowLoading(true,true);
-        StopCoroutine(CloseLoading());
-        StartCoroutine(CloseLoading());
+        StopCoroutine("CloseLoading");
+        StartCoroutine("CloseLoading");
 
         Debug.Log ("KkkBuyItem---------------------------------------- Product_Id:" + products["Product_Id"]);
     }

@@ -236,8 +236,8 @@ public class SDKControl : MonoBehaviour {
         {
             yield return false;
         }
-        JsonData json = LitJson.JsonMapper.ToObject(getData.text);
-        int code = (int)json["state"]["code"];
+        JsonData json = getData.error == null ? LitJson.JsonMapper.ToObject(getData.text) : null;
+        int code = json == null ? 0 : (int)json["state"]["code"];
         if (code == 1)
         {
             Log.Print("code == 1");

@@ -51,12 +51,12 @@ public class VIVOSDKControl : BaseSDK
     }
     public override void KkkBuyItem(int _money,string id="",string _productDes="",string _productName="",string levonId = "")
     {
-        productDes = _productName;
+        productDes = _productDes;
         productName = _productName;
         money = _money;
 
         //Vivo 订单
-        string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleVivoTrade?orderAmount="+money*100+"&orderTitle=" + productName+"&orderDesc="+productDes+"&extInfo="+LoginMediator.Instance.currServer.id +","+UIDataManager.Instance.role._id+","+id;
+        string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleVivoTrade?orderAmount="+money*100+"&orderTitle=" + Uri.EscapeDataString(productName)+"&orderDesc="+Uri.EscapeDataString(productDes)+"&extInfo="+LoginMediator.Instance.currServer.id +","+UIDataManager.Instance.role._id+","+id;
         Debug.Log("请求购买" + url);
         StartCoroutine(VivoTrade(url));
 
@@ -78,6 +78,10 @@ public class VIVOSDKControl : BaseSDK
             Log.Cly("orderNumber:" + orderNumber);
            accessKey = (string)json["accessKey"];
             AskBuyItem();
+        }
+        else
+        {
+            Debug.Log("订单推送失败:" + getData.text);
         }
 
     }
@@ -128,8 +132,8 @@ public class VIVOSDKControl : BaseSDK
         }
 
         Log.Cly("getData.text:"+getData.text);
-        JsonData json = JsonMapper.ToObject(getData.text);
-        if (!getData.text.Contains("stat"))
+        JsonData json = getData.error == null ? JsonMapper.ToObject(getData.text) : null;
+        if (json != null && !getData.text.Contains("stat"))
         {
 
             string[] ppt = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);

@@ -186,7 +186,7 @@ public class VipRechargeView : BaseView
     public string UserMd5(string str)
     {
         byte[] bytes = System.Text.Encoding.Default.GetBytes(str);
-        MD5 md5 = new MD5CryptoServiceProvider();
+        using MD5 md5 = new MD5CryptoServiceProvider();
         byte[] result = md5.ComputeHash(bytes);
         string output = BitConverter.ToString(result);
         output = output.Replace("-", "");

@@ -79,7 +79,7 @@ public class ZhuoDongSDKControl : BaseSDK
     /// <returns></returns>
     public IEnumerator ZhuodongTrade(string Brandstr)
     {
-        WWW getData = new WWW(Brandstr);
+        using WWW getData = new WWW(Brandstr);
         while (!getData.isDone)
         {
             yield return false;
@@ -156,15 +156,15 @@ public class ZhuoDongSDKControl : BaseSDK
     /// <returns></returns>
     public IEnumerator Test(string Brandstr)
     {
-        WWW getData = new WWW(Brandstr);
+        using WWW getData = new WWW(Brandstr);
         while (!getData.isDone)
         {
             yield return false;
         }
 
         Debug.Log("getData.text:" + getData.text);
-        JsonData json = JsonMapper.ToObject(getData.text);
-        if ((int) json["state"]["code"] == 0)
+        JsonData json = getData.error == null ? JsonMapper.ToObject(getData.text) : null;
+        if (json != null && (int) json["state"]["code"] == 0)
         {
             StatisticsManager.Instance.Plat_Id = (int) json["PlatId"];
             DataSource.hasKKKLoginBack = true;
@@ -177,6 +177,7 @@ public class ZhuoDongSDKControl : BaseSDK
         }
         else
         {
+            hasLoginSucess = false;
             Debug.Log("登陆验证失败");
         }
     }

@@ -32,10 +32,10 @@ public class PlatformTests
 
     private static string Calls() => string.Join("\n", AnySDK.Calls.Concat(UCGameSdk.Calls).Concat(AndroidJavaObject.Calls));
 
-    private static List<string> Errors()
+    private static List<string> Errors(List<string> logs = null)
     {
         var errors = new List<string>();
-        Application.RegisterLogCallbackThreaded((text, stack, type) => { if (type is LogType.Error or LogType.Exception) lock (errors) errors.Add(text); });
+        Application.RegisterLogCallbackThreaded((text, stack, type) => { lock (errors) { logs?.Add(text); if (type is LogType.Error or LogType.Exception) errors.Add(text); } });
         return errors;
     }
 
@@ -55,6 +55,10 @@ public class PlatformTests
         game.RunUntil(() => !GameRun.Shown("UIRoot/Top/Loading"));
         Assert.Contains(AnySDK.Calls, c => c.StartsWith("AnySDKIAP.payForProduct(") && c.Contains("\"Product_Price\":\"6\""));
         Assert.Equal(diamonds, UIDataManager.Instance.role.RoleInfo.Diamond);
+        AnySDKIAP.TestPayResult = PayResultCode.kPaySuccess;
+        GameStart.Instance.sdkControl.KkkBuyItem(6, "1", "60", "60元宝", "1");
+        game.Run(21f);
+        Assert.False(GameRun.Shown("UIRoot/Top/Loading"));
         GameObject.Find("Main").SendMessage("UserExternalCall", "{\"code\":\"7\",\"msg\":\"logout\"}");
         game.RunUntil(() => GameRun.Shown(Login + "LoginStart"));
         Assert.False(DataSource.hasKKKLoginBack);
@@ -68,25 +72,40 @@ public class PlatformTests
     }
 
     /// <summary>Each bridge signs in as its native side answers (by name on "Main"; UC's stand-in
-    /// answers itself), through the server's check, to the main screen; a purchase goes to the
-    /// platform and grants nothing.</summary>
+    /// answers itself), through the server's check, to the main screen; a check that fails on the
+    /// network logs its failure and leaves the login to start again; a purchase goes to the
+    /// platform and grants nothing (Overseas: a paid answer whose diamonds never come ends its wait).</summary>
     [Theory]
-    [InlineData("UCSDKControl", null, null, 1001, "initSDK(|login(False,)|pay(False,6,|exitSDK()")]
-    [InlineData("HaiMaSDKControl", "onLoginSuccess", "10001$|.player1$|.token-1", 1, null)]
-    [InlineData("KaiYouSDKControl", "LoginCallBack", "{\"uid\":\"player1\",\"timestamp\":\"1\",\"sign\":\"s\"}", 1002, null)]
-    [InlineData("LiuLianSDKControl", "LiuLianLoginSuccess", "{\"sid\":\"player1\"}", 1202, "currentActivity.doLogin()|currentActivity.LoginFinish()|currentActivity.pay(6,")]
-    [InlineData("VIVOSDKControl", "LoginCallBack", "openid=x&access_token=player1", 1003, "GameSdk.kkkBuyItem(|\"transNo\":\"vivo-")]
-    [InlineData("ZhuoDongSDKControl", "LoginCallBack", "gameuid=player1&session=s", 1004, "GameSdk.quasaliaBuyItem(")]
-    [InlineData("OverseasSDKControl", "LoginCallBack", "uid=player1&token=t", 200002, "MainActivity.Login()|AnySDKIAP.payForProduct(")]
-    public void BridgeSignsInThroughItsCallbackAndAPurchaseGrantsNothing(string bridge, string callback, string message, int platId, string records) =>
-        Isolated.Run(typeof(PlatformTests), nameof(BridgeBody), bridge, callback, message, platId, records);
+    [InlineData("UCSDKControl", null, null, 1001, "initSDK(|login(False,)|pay(False,6,|exitSDK()", null)]
+    [InlineData("HaiMaSDKControl", "onLoginSuccess", "10001$|.player1$|.token-1", 1, null, "登录失败")]
+    [InlineData("KaiYouSDKControl", "LoginCallBack", "{\"uid\":\"player1\",\"timestamp\":\"1\",\"sign\":\"s\"}", 1002, null, "开游验证失败")]
+    [InlineData("LiuLianSDKControl", "LiuLianLoginSuccess", "{\"sid\":\"player1\"}", 1202, "currentActivity.doLogin()|currentActivity.LoginFinish()|currentActivity.pay(6,", "LiuLianLoginError")]
+    [InlineData("VIVOSDKControl", "LoginCallBack", "openid=x&access_token=player1", 1003, "GameSdk.kkkBuyItem(|\"transNo\":\"vivo-|\"productDes\":\"60\"", "获取Id失败")]
+    [InlineData("ZhuoDongSDKControl", "LoginCallBack", "gameuid=player1&session=s", 1004, "GameSdk.quasaliaBuyItem(", "登陆验证失败")]
+    [InlineData("OverseasSDKControl", "LoginCallBack", "uid=player1&token=t", 200002, "MainActivity.Login()|AnySDKIAP.payForProduct(", null)]
+    public void BridgeSignsInThroughItsCallbackAndAPurchaseGrantsNothing(string bridge, string callback, string message, int platId, string records, string failed) =>
+        Isolated.Run(typeof(PlatformTests), nameof(BridgeBody), bridge, callback, message, platId, records, failed);
 
-    private static void BridgeBody(string bridge, string callback, string message, int platId, string records)
+    private static void BridgeBody(string bridge, string callback, string message, int platId, string records, string failed)
     {
-        var errors = Errors();
+        var logs = new List<string>();
+        var errors = Errors(logs);
         using var game = Start(typeof(GameStart).Assembly.GetType(bridge));
         EngineHost.Click(GameEnter);
         game.Run(1f);
+        if (failed != null)
+        {
+            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
+            GameObject.Find("Main").SendMessage(callback, message);
+            game.RunUntil(() => { lock (errors) return logs.Any(l => l.Contains(failed)); });
+            Environment.SetEnvironmentVariable("http_proxy", proxy);
+            Assert.False(DataSource.hasKKKLoginBack);
+            Assert.DoesNotContain(errors, e => e.Contains("Exception"));
+            EngineHost.Click(GameEnter);
+            if (bridge == "ZhuoDongSDKControl") Assert.Equal(2, logs.Count(l => l.EndsWith("调用卓动登陆界面")));
+            errors.Clear();
+        }
         if (callback != null) GameObject.Find("Main").SendMessage(callback, message);
         game.RunUntil(() => DataSource.hasKKKLoginBack);
         if (bridge == "OverseasSDKControl") EngineHost.Click(GameEnter);
@@ -100,6 +119,11 @@ public class PlatformTests
         game.Run(3f);
         Assert.Equal(diamonds, UIDataManager.Instance.role.RoleInfo.Diamond);
         Assert.Empty(errors);
+        if (bridge != "OverseasSDKControl") return;
+        game.Run(12f);
+        GameObject.Find("Main").SendMessage("IAPExternalCall", "{\"code\":\"0\",\"msg\":\"pay success\"}");
+        game.Run(13f);
+        Assert.False(GameRun.Shown("UIRoot/Top/Loading"));
     }
 
     [Fact]
@@ -110,10 +134,16 @@ public class PlatformTests
         using var game = Start(null);
         var sdk = GameObject.Find("Main").AddComponent<SDKControl>();
         sdk.SDKInit();
+        string proxy = Environment.GetEnvironmentVariable("http_proxy");
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
+        GameObject.Find("Main").SendMessage("LoginCallBack2", "player1");
+        game.RunUntil(() => UCGameSdk.Calls.Contains("login(False,)"));
+        Environment.SetEnvironmentVariable("http_proxy", proxy);
+        game.RunUntil(() => DataSource.hasKKKLoginBack);
         EngineHost.Click(GameEnter);
         GameObject.Find("Main").SendMessage("KKKCheckSession", "userid=player1&session=");
         WaitMain(game);
-        Assert.Equal(new[] { "initSDK(False,2,0,0,0,,True,True)", "login(False,)" }, UCGameSdk.Calls.Where(c => c.StartsWith("initSDK") || c.StartsWith("login")));
+        Assert.Equal(new[] { "initSDK(False,2,0,0,0,,True,True)", "login(False,)", "login(False,)" }, UCGameSdk.Calls.Where(c => c.StartsWith("initSDK") || c.StartsWith("login")));
         Assert.Equal(1001, StatisticsManager.Instance.Plat_Id);
     }
 
