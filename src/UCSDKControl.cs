@@ -85,8 +85,8 @@ public class UCSDKControl : BaseSDK
             {
                 yield return false;
             }
-            JsonData json = JsonMapper.ToObject(getData.text);
-            int code = (int)json["state"]["code"];
+            JsonData json = getData.error == null ? JsonMapper.ToObject(getData.text) : null;
+            int code = json == null ? 0 : (int)json["state"]["code"];
             if (code == 1)
             {
                 Debug.Log(" Uc code == 1");

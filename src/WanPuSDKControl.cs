@@ -67,7 +67,8 @@ public class WanPuSDKControl : MonoBehaviour
     public IEnumerator CheckRecharge(float time)
     {
         var curDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;
-        while (true)
+        int count = 0;
+        while (count++ < 10)
         {
             yield return new WaitForSeconds(time);
             var newDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;
@@ -102,7 +103,8 @@ public class WanPuSDKControl : MonoBehaviour
     public IEnumerator CheckRecharge()
     {
         var curDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;
-        while (true)
+        int count = 0;
+        while (count++ < 10)
         {
             yield return new WaitForSeconds(2f);
             var newDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;

@@ -393,7 +393,8 @@ public class YiJie3899SDKControl : BaseSDK
     public IEnumerator CheckRecharge(float time)
     {
         var curDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;
-        while (true)
+        int count = 0;
+        while (count++ < 10)
         {
             yield return new WaitForSeconds(time);
             var newDiamond = UIDataManager.Instance.role.RoleInfo.Diamond;

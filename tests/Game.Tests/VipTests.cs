@@ -69,6 +69,12 @@ public class VipTests
             EngineHost.Click(Packs + "Item2");
             ServerHost.MarkPaid(UIDataManager.Instance.role._id, "3");
             game.RunUntil(() => GameRun.Text(FloatMsg) == "已获得充值的元宝");
+            // Paid at the platform, but the diamonds don't come: the client stops asking.
+            EngineHost.Click(Packs + "Item3");
+            game.Run(15f);
+            ServerHost.MarkPaid(UIDataManager.Instance.role._id, "4");
+            game.Run(5f);
+            Assert.Equal(600, Info.Diamond);
         }
         finally
         {
