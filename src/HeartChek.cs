@@ -81,9 +81,9 @@ public class HeartChek
             DateTime a = time.Date;
             DateTime b = new DateTime(UIDataManager.Instance.role.RoleInfo.LastSiginTimeSpam);
             
-            // Asks for the role again when today's date is later than the last sign-in time in
-            // local time. Failures are ignored, and the next minute asks again.
-            if(a > b.ToLocalTime())
+            // Asks for the role again when today's date is later than the last sign-in time, both
+            // shifted by the same 8 hours. Failures are ignored, and the next minute asks again.
+            if(a > b.AddHours((double)8))
             {
                 Cmds1.GetRoleInfo(UIDataManager.Instance.user._id, GetRoleInfoSuccess, 
                     delegate (string error) 

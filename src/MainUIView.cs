@@ -226,9 +226,10 @@ public class MainUIView : BasePanel
             updatySingle();
 				
 			// The charge record is fetched only once per session; after that the cached config is
-			// used and no timer is added.
+			// used and no timer is added. Until then each show starts the countdown anew.
 			if(DataReader.RoleChargeRecConfig == null)
 			{
+				time = 8;
 				TimerMgr.Instance.AddCallBack(RoleChargeRec, TimerMgr.RepeatType.OneSecond);
 			}
 
@@ -308,17 +309,16 @@ public class MainUIView : BasePanel
 					{
 						return;
 					}
-					// Month and day are compared as separate fields, not as a whole date, so a
-					// range that crosses a year or month boundary is only checked at the coarser
-					// level.
-					if (int.Parse(starTime[1]) <= tmpTime.Month && tmpTime.Month <= int.Parse(overTime[1]))
+					// Month and day are compared as separate fields; the start month counts only in
+					// the start year, and the start day only in the start month.
+					if ((tmpTime.Year > int.Parse(starTime[0]) || int.Parse(starTime[1]) <= tmpTime.Month) && tmpTime.Month <= int.Parse(overTime[1]))
 					{
 						NGUITools.SetActive(bigWheel, true);
 						if (tmpTime.Month < int.Parse(overTime[1]))
 						{
 							return;
 						}
-						if (int.Parse(starTime[2]) <= tmpTime.Day && tmpTime.Day <= int.Parse(overTime[2]))
+						if ((tmpTime.Year > int.Parse(starTime[0]) || tmpTime.Month > int.Parse(starTime[1]) || int.Parse(starTime[2]) <= tmpTime.Day) && tmpTime.Day <= int.Parse(overTime[2]))
 						{
 							NGUITools.SetActive(bigWheel, true);
                             upshow();

@@ -22,7 +22,7 @@ public class MainScreenTests
     {
         "OPEN_ACTIVITYNOTICE", "OPEN_INTRUSION", "OPEN_LOGINAWARD", "OPEN_BUYGOLD_VIEW", "OPEN_VIP_VIEW", "OPEN_BUYTILI_VIEW", "Open_Boss",
         "OPEN_NEWACTIVITY", "OPEN_Rank", "OPEN_NOTICE_VIEW", "OPEN_SINGLE", "OPEN_LEVELACTIVITY", "OPEN_FUND_VIEW", "OPEN_DJACTIVITY",
-        "OPEN_NGACTIVITY", "UPDATE_NEWSHOP",
+        "OPEN_NGACTIVITY", "UPDATE_NEWSHOP", "OPEN_BIGWHEEL_VIEW",
     };
 
     private static void Run(string body) => Isolated.Run(typeof(MainScreenTests), body);
@@ -47,8 +47,12 @@ public class MainScreenTests
 
     private static void MainScreenBody()
     {
+        // The wheel (its table in the program's data, read once signed in) runs over the new year; today is in January.
+        ServerHost.SetClock(new DateTime(2027, 1, 10, 2, 0, 0, DateTimeKind.Utc));
         using var game = GameRun.EnterMain(r =>
         {
+            string wheel = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_PATH"), "../ResControl/Res/Config/Turntable.json");
+            File.WriteAllText(wheel, File.ReadAllText(wheel).Replace("2016/3/1", "2026/12/20").Replace("2016/3/7", "2027/1/20"));
             GameState.Coin(r.RoleInfo) = 1234;
             GameState.Diamond(r.RoleInfo) = 56;
             r.RoleInfo.Level = 10;
@@ -63,7 +67,7 @@ public class MainScreenTests
             [One + "Recharge"] = "OPEN_VIP_VIEW", [One + "SignIn"] = "OPEN_LOGINAWARD", [One + "FirstRecharge"] = "OPEN_NEWACTIVITY",
             [One + "Notice"] = "OPEN_NOTICE_VIEW", [One + "Qiri"] = "OPEN_NEWACTIVITY(FOUR)", [One + "Level"] = "OPEN_LEVELACTIVITY",
             [Two + "Rank"] = "OPEN_Rank", [Two + "single"] = "OPEN_SINGLE", [Two + "fund"] = "OPEN_FUND_VIEW",
-            [Two + "doubleJoe"] = "OPEN_DJACTIVITY", [Two + "generals"] = "OPEN_NGACTIVITY", [Two + "ActivityNotice"] = "OPEN_ACTIVITYNOTICE",
+            [Two + "doubleJoe"] = "OPEN_DJACTIVITY", [Two + "generals"] = "OPEN_NGACTIVITY", [Two + "ActivityNotice"] = "OPEN_ACTIVITYNOTICE", [Two + "BigWheel"] = "OPEN_BIGWHEEL_VIEW",
             [Main + "Data/Coin"] = "OPEN_BUYGOLD_VIEW", [Main + "Data/Gold"] = "OPEN_VIP_VIEW", [Main + "Data/Strength"] = "OPEN_BUYTILI_VIEW",
         };
         foreach (var button in buttons)
@@ -72,6 +76,27 @@ public class MainScreenTests
             EngineHost.Click(button.Key);
             Assert.Equal(new[] { button.Value }, heard.Names);
         }
+    }
+
+    [Fact]
+    public void TheTopUpRecordMissedOfflineIsAskedForWhenTheMainScreenComesBack() => Run(nameof(OfflineBody));
+
+    private static void OfflineBody()
+    {
+        using var game = GameRun.Enter(r => { r.Nick = "小明"; r.RoleInfo.TutorialStep = 20; });
+        game.RunUntil(() => GameRun.Shown("UIRoot/Center/MainUI"));
+        Environment.SetEnvironmentVariable("GAME_REACHABILITY", "none"); // as the main screen comes up
+        game.Run(12);
+        Assert.False(GameRun.Shown(One + "FirstRecharge"));
+        Environment.SetEnvironmentVariable("GAME_REACHABILITY", "carrier");
+        // back from a stage's fight, the main screen asks again
+        EngineHost.Click("UIRoot/Center/MainMenu/TweenPos/Btn_Battle");
+        game.RunUntil(() => GameRun.Shown("UIRoot/Center/Battle/Level/ClipView/Panel/Chapter0/Section1"));
+        EngineHost.Click("UIRoot/Center/Battle/Level/ClipView/Panel/Chapter0/Section1");
+        game.RunUntil(() => GameRun.Shown("UIRoot/Center/MapMessage"));
+        EngineHost.Click("UIRoot/Center/MapMessage/Btn_Fight");
+        game.RunUntil(() => Application.loadedLevelName == "Fight");
+        game.RunUntil(() => Application.loadedLevelName == "MainScene" && GameRun.Shown(One + "FirstRecharge"));
     }
 
     [Fact]
@@ -221,7 +246,7 @@ public class MainScreenTests
 
     private static void QuietBody()
     {
-        ServerHost.SetClock(ServerDayAt(10, 0, 0));
+        ServerHost.SetClock(ServerDayAt(0, 30, 0)); // on a device in UTC still the day before
         using var game = GameRun.EnterMain();
         var heard = Heard.Register(Screens);
         ServerHost.EditRole("player1", r => GameState.Coin(r.RoleInfo) = 4321);
