@@ -122,14 +122,15 @@ public class ChatRenderView : BaseView
         Sort();
 
         // The six-row threshold matches the "- 6" in ScrollToBottom: up to six rows need no
-        // scrolling.
-        if (!srollView.isDragging && GameObjDic[recTab].Count > 6)
+        // scrolling. Only a row of the shown tab moves the panel.
+        if (recTab == curtab && !srollView.isDragging && GameObjDic[recTab].Count > 6)
         {
             ScrollToBottom();
         }
 
-        // The first row in a tab puts the panel back at its starting position and clip offset.
-        if (GameObjDic[recTab].Count == 1)
+        // The first row in the shown tab puts the panel back at its starting position and clip
+        // offset.
+        if (recTab == curtab && GameObjDic[recTab].Count == 1)
         {
             chatPanel.transform.localPosition = new Vector3(-9, -207.5f, -27);
             chatPanel.clipOffset = new Vector2(0, 150.5f);
@@ -182,8 +183,9 @@ public class ChatRenderView : BaseView
             item.cachedGO.SetActive(true);
             item.NeedShowBg = isbg;
             isbg = !isbg;
-            // Rows are spaced by MaxCount (50), not moveDis. Row 0 sits at y 366 and row 3 at 216.
-            item.cachedGO.transform.localPosition = new Vector3(0, 366 - count * MaxCount, 0);
+            // Rows are spaced by moveDis (53), the distance ScrollToBottom moves per row. Row 0
+            // sits at y 366 and row 3 at 207.
+            item.cachedGO.transform.localPosition = new Vector3(0, 366 - count * moveDis, 0);
             count++;
 
         }

@@ -68,6 +68,9 @@ public class LevelActivityMediator : BaseMediator
 
 	private void OnBtnClicked(string btnName)
 	{
+		// The slots have no levels until the activity list has come.
+		if (dataList == null && btnName.StartsWith("textureSprite"))
+			return;
 		switch (btnName)
 		{
 		case "Btn_Close":
@@ -131,13 +134,6 @@ public class LevelActivityMediator : BaseMediator
 	void show(List<ActivityConfig> data)
 	{
 
-		// Required levels are parsed from text such as "等级(50)" by stripping the label and both
-		// kinds of brackets; a non-numeric rest makes int.Parse throw.
-		dataList = new List<int> ();
-		foreach (var item in data) {
-			string str=item.GetForStr.Replace("等级",string.Empty).Replace("(",string.Empty).Replace(")",string.Empty).Replace("（",string.Empty).Replace("）",string.Empty);
-			dataList.Add(int.Parse(str));
-		}
 		// Sorting is descending, so reversing gives ascending level order for the slots.
 		data.Sort (SortlevelActivity);
 		data.Reverse ();
@@ -146,6 +142,13 @@ public class LevelActivityMediator : BaseMediator
 			ActivityConfig item=	data.Find(o=>o.GetForStr=="等级(50)");
 			data.Remove(item);
 
+		}
+		// Required levels are parsed from text such as "等级(50)" by stripping the label and both
+		// kinds of brackets; a non-numeric rest makes int.Parse throw. They follow the slots' order.
+		dataList = new List<int> ();
+		foreach (var item in data) {
+			string str=item.GetForStr.Replace("等级",string.Empty).Replace("(",string.Empty).Replace(")",string.Empty).Replace("（",string.Empty).Replace("）",string.Empty);
+			dataList.Add(int.Parse(str));
 		}
 		for (int i=0; i<data.Count; i++) {
 

@@ -27,6 +27,7 @@ public class NewTili : BaseView {
 		private DateTime serverTime;
 		private int cab1;
 		private int cab2;
+		private bool refetched;
 	ActivityConfig configNum ;
 
 		  public NewTili(GameObject go) : base(go) {
@@ -100,7 +101,8 @@ public class NewTili : BaseView {
 				data=configs;
 			checkedGet ();
 			
-			// Each SetVO call registers another one-second callback.
+			// The one-second callback is registered once, however often SetVO is called.
+			TimerMgr.Instance.RemoveCallBack (checkedGet, TimerMgr.RepeatType.OneSecond);
 			TimerMgr.Instance.AddCallBack (checkedGet, TimerMgr.RepeatType.OneSecond);
 		}
 	public void checkedGet()
@@ -118,14 +120,17 @@ public class NewTili : BaseView {
 			// Server time shifted by +8 hours, so the window hours below are in that offset.
 			serverTime = new DateTime (DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).AddHours (8);
 		int[] ints={11,13,17,19,21,23};
-				// At the top of a window's start or end hour the role info is refetched, and the
-				// check reruns immediately after.
-				if (ints.Contains(serverTime.Hour) && serverTime.Minute == 0){
+				// At the top of a window's start or end hour the role info is refetched once, and the
+				// check reruns immediately after; the flag clears once a later minute is seen.
+				if (ints.Contains(serverTime.Hour) && serverTime.Minute == 0 && !refetched){
+					refetched = true;
 					Cmds1.GetNewRoleInfo((data) => {
 					        UIDataManager.Instance.role.RoleInfo = data;
 					        UIDataManager.Instance.cueTimeTili=60;
 							checkedGet();
 					    });
+				} else if (serverTime.Minute > 0) {
+					refetched = false;
 				}
 				for (int i = 0; i < data.Count; i++) {
 					ActivityConfig vo = data[ i];

@@ -133,10 +133,20 @@ public class ActivityTests
 
     private static void StaminaWindowBody()
     {
-        ServerHost.SetClock(ServerTimeToday(12, 30));
+        ServerHost.SetClock(ServerTimeToday(11, 0));
         using var game = GameRun.EnterMain(r => r.RoleInfo.Fatigue = 10);
         OpenTab(game, "tili", Stamina + "Buttonbg");
         game.RunUntil(() => GameRun.Text(Stamina + "Label_time") == "11:00-13:00");
+        // In the window's first minute the role is asked for once more, not again and again.
+        RoleInfo seen = Info;
+        int asked = 0;
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        game.RunUntil(() =>
+        {
+            if (Info != seen) { asked++; seen = Info; }
+            return clock.Elapsed.TotalSeconds > 2;
+        });
+        Assert.True(asked <= 1, asked + " answers");
         Claim(game, Stamina + "Buttonbg", "体力领取成功");
         Assert.Equal(60, Info.Fatigue);
         Assert.False(GameRun.Shown(Stamina + "Buttonbg"));
@@ -200,7 +210,20 @@ public class ActivityTests
 
     private static void LevelMilestoneBody()
     {
-        using var game = GameRun.EnterMain(r => r.RoleInfo.Level = 10);
+        // The server lists the level 60 reward first: each slot still asks its own reward's level.
+        using var game = new GameRun(editServerData: folder =>
+        {
+            var rows = File.ReadAllLines(Path.Combine(folder, "Res/Server/Server.json")).ToList();
+            string last = rows.Single(l => l.Contains("\"H007\""));
+            rows.Remove(last);
+            rows.Insert(rows.FindIndex(l => l.Contains("\"H002\"")), last);
+            File.WriteAllLines(Path.Combine(folder, "Res/Server/Server.json"), rows);
+        });
+        game.RunUntil(() => GameRun.Text(GameRun.Login + "LoginStart/Btn/Server/Label") == "一区");
+        ServerHost.Activate("player1");
+        ServerHost.EditRole("player1", r => { r.Nick = "小明"; r.RoleInfo.TutorialStep = 20; r.RoleInfo.Level = 10; });
+        EngineHost.Click(GameRun.Login + "LoginStart/Btn/GameEnter");
+        game.RunUntil(() => GameRun.Shown("UIRoot/Center/MainUI") && !GameRun.Shown("UIRoot/Top/ProgressBar"));
         EngineHost.Click(Main + "Level");
         game.RunUntil(() => UIDataManager.Instance.activtyConfigList != null && GameRun.Shown(Level + "textureSprite6"));
         Assert.Equal(0, Alpha(Level + "Sprite2"));
@@ -234,6 +257,21 @@ public class ActivityTests
         game.Run(1f);
     }
 
+    /// <summary>Sends a text and shows the other channel before it comes back; the shown rows stay where they are.</summary>
+    private static void SayAndLeave(GameRun game, string text, string tab)
+    {
+        EngineHost.Type(Chat + "Input", text);
+        EngineHost.Click(Chat + "Btn_Send");
+        EngineHost.Click(Chat + tab);
+        Vector3 shown = EngineHost.Find(Chat + "Panel").transform.localPosition;
+        game.Run(1f);
+        Assert.Equal(shown, EngineHost.Find(Chat + "Panel").transform.localPosition);
+    }
+
+    /// <summary>Where the newest shown row stands in the chat's window: its place in the list plus the list's scroll.</summary>
+    private static float Newest() => EngineHost.Find(Chat + "Panel").transform.localPosition.y
+        + EngineHost.Find(Chat + "Panel/ItemRoot").transform.Cast<Transform>().Last(t => t.gameObject.activeSelf).localPosition.y;
+
     /// <summary>The texts of the shown message rows, top to bottom.</summary>
     private static List<string> Rows() => EngineHost.Find(Chat + "Panel/ItemRoot").transform.Cast<Transform>()
         .Where(t => t.gameObject.activeSelf).Select(t => t.Find("ContentLab").GetComponent<UILabel>().text).ToList();
@@ -250,6 +288,11 @@ public class ActivityTests
         // the word filter masks banned words before the line goes out
         Say(game, "找GM和客服");
         Assert.Equal(new[] { "小明:大家好", "小明:找**和**" }, Rows());
+        // past six rows the list scrolls by a row for each new one: the newest stays in place
+        for (int i = 3; i <= 7; i++) Say(game, "第" + i);
+        float newest = Newest();
+        for (int i = 8; i <= 10; i++) Say(game, "第" + i);
+        Assert.Equal(newest, Newest(), 3);
     }
 
     [Fact]
@@ -258,12 +301,17 @@ public class ActivityTests
     private static void ChannelsBody()
     {
         using var game = OpenChat();
-        Say(game, "世界");
-        EngineHost.Click(Chat + "Btn_Guild");
+        SayAndLeave(game, "世界", "Btn_Guild"); // the first row of the channel left
         Assert.Empty(Rows());
         Say(game, "公会");
         Assert.Equal(new[] { "小明:公会" }, Rows());
         EngineHost.Click(Chat + "Btn_World");
+        Assert.Equal(new[] { "小明:世界" }, Rows());
+        for (int i = 2; i <= 7; i++) // the seventh passes the six rows that fit
+        {
+            EngineHost.Click(Chat + "Btn_Guild");
+            SayAndLeave(game, "公会" + i, "Btn_World");
+        }
         Assert.Equal(new[] { "小明:世界" }, Rows());
     }
 }
