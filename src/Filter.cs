@@ -36,7 +36,7 @@ public class Filter : MonoBehaviour
 		{
 			if(string.IsNullOrEmpty(temp))
 				continue;
-			if(str.Contains(temp)||temp.Contains(str))
+			if(str.Contains(temp))
 			{
 				Debug.Log(temp);
 				return true;
