@@ -216,7 +216,7 @@ public class ChatServer : GotyeMonoBehaviour
     public override void onSendMessage(GotyeStatusCode code, GotyeMessage message)
     {
         Log.Cly("onSendMessage:" + code);
-        // Sent messages reach the view by the same path as received ones.
+        // Sent messages reach the view by the same path as received ones, once delivered.
         MessageHanlder(message,code);
     }
 
@@ -237,6 +237,9 @@ public class ChatServer : GotyeMonoBehaviour
     /// <param name="code"></param>
     void MessageHanlder(GotyeMessage message, GotyeStatusCode code = GotyeStatusCode.CodeOK)
     {
+           // A message that failed to send, or none at all, is not shown.
+           if (code != GotyeStatusCode.CodeOK || message == null)
+               return;
            if (message.Type == GotyeMessageType.Audio)
             {
                 // The audio data is downloaded so the row's play button has something to play.

@@ -168,8 +168,12 @@ public class GoldJiangView:BaseView
             UITool.chouZhuangBei.Clear();
         }
 
-        // Gold and bag checks run before the request so nothing is sent when the draw cannot
-        // succeed.
+        // Price, gold and bag checks run before the request so nothing is sent when the draw
+        // cannot succeed.
+        if (DataReader.cardPricesConfig == null)
+        {
+            return;
+        }
         GetNewCardPriceConfig priceInfo = DataReader.cardPricesConfig[GetNewCardType.GodCard];
         if (UITool.CheckGoldLack(priceInfo.Price, Localization.Get("元宝不足来一发")))
         {

@@ -90,10 +90,11 @@ public class NewActivityPakageItem : BaseItem
 		    return;
 		}
 		StatisticsManager.Instance.remain_Gold= UIDataManager.Instance.role.RoleInfo.Diamond;
-		// Only warns; the request below still goes out.
+		// Without a claim time the row only shows a message; no claim request is sent.
 		if (vo.GetTime == null)
 		{
 			UITool.ShowFloatMsg(Localization.Get("网络异常,请重新登录游戏"), 2);
+			return;
 		}
 		UITool.ShowLoading(true, true);
 		StatisticsManager.Instance.GoldType = (int)DRAWBACKTYPE.Event_pay;		

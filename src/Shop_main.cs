@@ -44,13 +44,13 @@ public class Shop_main : MonoBehaviour
                 Min = 59;
                 Hour --;
             }
-            // On reaching 0:0:0 the count restarts from 11:60:60, which the next ticks carry down
+            // On reaching 0:0:0 the count restarts from 12:0:0, which the next tick carries down
             // to 11:59:59.
             if(Hour == 0 && Min == 0 && Sec == 0)
             {
-                Hour = 11;
-                Min = 60;
-                Sec = 60;
+                Hour = 12;
+                Min = 0;
+                Sec = 0;
             }
             Lefttime.text = Localization.Get("距离自动刷新还有") + ":" +Hour + " : " +Min + " : " + Sec;
             yield return new WaitForSeconds(1);
@@ -60,7 +60,7 @@ public class Shop_main : MonoBehaviour
     void Settime()
     {
         now_time = DateTime.Now;
-        // Seconds left to the next 12-hour boundary, e.g. at 14:20:30 this gives Hour 9, Min 40,
+        // Seconds left to the next 12-hour boundary, e.g. at 14:20:30 this gives Hour 9, Min 39,
         // Sec 30.
         Hour = 23 - now_time.Hour;
         // Folds the morning hours onto the same 12-hour cycle, e.g. 03:00 gives 20, then 8.
@@ -68,7 +68,7 @@ public class Shop_main : MonoBehaviour
         {
             Hour -= 12;
         }
-        Min = 60 - now_time.Minute;
+        Min = 59 - now_time.Minute;
         Sec = 60 - now_time.Second;
     }
     

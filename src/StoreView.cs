@@ -19,6 +19,8 @@ public class StoreView : BasePanel
 
     GameObject CoinsGameobject;
     GameObject GoldGameobject;
+    Vector3 CoinsPosition;
+    Vector3 GoldPosition;
     
     public StoreView(GameObject go)
         : base(go)
@@ -45,6 +47,8 @@ public class StoreView : BasePanel
 		
 		CoinsGameobject=mTrans.Find("CoinsItem").gameObject;
 		GoldGameobject=mTrans.Find("DiamondsItem").gameObject;
+		CoinsPosition=CoinsGameobject.transform.localPosition;
+		GoldPosition=GoldGameobject.transform.localPosition;
     }
 
     protected override void AddEvent()
@@ -121,6 +125,9 @@ public class StoreView : BasePanel
         }
         else
         {
+            // The two entry items go back to where the prefab placed them.
+            CoinsGameobject.transform.localPosition = CoinsPosition;
+            GoldGameobject.transform.localPosition = GoldPosition;
             goldJiangView.Show(false);
         }
     }

@@ -142,9 +142,8 @@ public class TalkingDataFunc
         map.Add("当前步骤", LossDes[(int)type]);
 
         TalkingDataGA.OnEvent("流失统计", map);
-        // This reads a key made of the type name alone, not the role-prefixed key written above,
-        // so the logged number can differ from the stored flag.
-        Log.Cly("type................................:" + LossDes[(int)type] + " " + PlayerPrefs.GetInt(type.ToString()));
+        // The first chapter's flag is read back by the role-prefixed key written above.
+        Log.Cly("type................................:" + LossDes[(int)type] + " " + PlayerPrefs.GetInt((type == LossType.Chapter1Finish ? UIDataManager.Instance.role._id : "") + type.ToString()));
     }
 
     //记录普通关开始
