@@ -434,19 +434,19 @@ public class EngineScriptTests
     }
 
     [Fact]
-    public void ANameWithOrWithinABannedWordIsRefused() => Isolated.Run(typeof(EngineScriptTests), nameof(FilterBody));
+    public void ANameWithABannedWordIsRefusedAndAPartOfOneIsNot() => Isolated.Run(typeof(EngineScriptTests), nameof(FilterBody));
 
     private static void FilterBody()
     {
         using var game = GameRun.Enter();
         game.RunUntil(() => GameRun.Shown(Login + "RegisterName"));
-        foreach (string name in new[] { "GM小明", "客" })
-        {
-            EngineHost.Type(Login + "RegisterName/Name/Input", name);
-            EngineHost.Click(Login + "RegisterName/Btn/Login");
-            Assert.Equal("包含非法字，请重新输入", GameRun.Text("UIRoot/Top/FloatMsg"));
-            game.Run(2f);
-        }
+        EngineHost.Type(Login + "RegisterName/Name/Input", "GM小明");
+        EngineHost.Click(Login + "RegisterName/Btn/Login");
+        Assert.Equal("包含非法字，请重新输入", GameRun.Text("UIRoot/Top/FloatMsg"));
+        game.Run(2f);
         Assert.Equal("未命名", UIDataManager.Instance.role.Nick);
+        EngineHost.Type(Login + "RegisterName/Name/Input", "客"); // within 客服, but no banned word
+        EngineHost.Click(Login + "RegisterName/Btn/Login");
+        game.RunUntil(() => UIDataManager.Instance.role.Nick == "客");
     }
 }

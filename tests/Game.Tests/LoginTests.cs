@@ -132,10 +132,10 @@ public class EnterTests
         EngineHost.Click(Login + "RegisterName/Btn/Login");
         Assert.Equal("请输入名称", GameRun.Text("UIRoot/Top/FloatMsg"));
         game.Run(0.6f);
-        EngineHost.Type(Login + "RegisterName/Name/Input", "管理"); // a part of a banned word (管理员) is no banned word
+        EngineHost.Type(Login + "RegisterName/Name/Input", "小明");
         EngineHost.Click(Login + "RegisterName/Btn/Login");
         game.RunUntil(() => Application.loadedLevelName == "Fight");
-        Assert.Equal("管理", UIDataManager.Instance.role.Nick);
+        Assert.Equal("小明", UIDataManager.Instance.role.Nick);
         Assert.Equal(GameManager.GameMODE.SHOWGAME, GameManager.GAMEMODE);
     }
 
