@@ -71,9 +71,11 @@ public class VipTests
             game.RunUntil(() => GameRun.Text(FloatMsg) == "已获得充值的元宝");
             // Paid at the platform, but the diamonds don't come: the client stops asking.
             EngineHost.Click(Packs + "Item3");
-            game.Run(15f);
+            DateTime until = DateTime.UtcNow.AddSeconds(4); // some 40 s of game time, each check answered
+            game.RunUntil(() => DateTime.UtcNow > until);
             ServerHost.MarkPaid(UIDataManager.Instance.role._id, "4");
-            game.Run(5f);
+            until = DateTime.UtcNow.AddSeconds(3);
+            game.RunUntil(() => DateTime.UtcNow > until);
             Assert.Equal(600, Info.Diamond);
         }
         finally
