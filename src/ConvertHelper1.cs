@@ -30,9 +30,7 @@ public class ConvertHelper1
         };
 
 
-        string num = "登录随机数:" + UIDataManager.Instance.LoginNum;
-
-        UnityEngine.Debug.Log(num);
+        UnityEngine.Debug.Log("登录随机数:" + UIDataManager.Instance.LoginNum);
 
 
         using (MemoryStream ms = new MemoryStream())
