@@ -86,11 +86,10 @@ public class ConvertHelper1
     /// <summary>
     /// Byte反序列化为对象
     /// </summary>
-    public static T DeserializeFromBytes<T>(byte[] base64Str)
+    public static T DeserializeFromBytes<T>(byte[] bytes)
     {
-        byte[] encBytes = base64Str;
         T result;
-        using (MemoryStream ms = new MemoryStream(encBytes))
+        using (MemoryStream ms = new MemoryStream(bytes))
         {
             result = Serializer.Deserialize<T>(ms);
         }
