@@ -31,8 +31,7 @@ public class MyUiButton : MonoBehaviour
         // yet.
         step = UIDataManager.Instance.role.RoleInfo.TutorialStep;
         _uiEmbattle = NGUITools.FindInParents<UiEmbattle>(transform.parent);      
-        int currentStep = step;
-        if(currentStep != 3)
+        if(step != 3)
         {
             return;
         }
