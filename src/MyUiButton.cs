@@ -40,17 +40,17 @@ public class MyUiButton : MonoBehaviour
 
     private List<string> GetResMs()
     {
-        var b = new List<string>();
+        var ids = new List<string>();
         foreach (HeroWaveConfig heroWaveConfig in DataSource.CurrentEnemyZhen.Waves)
         {
-            b.AddRange(heroWaveConfig.Heros.Select(heroInfo => heroInfo.Value._id));
+            ids.AddRange(heroWaveConfig.Heros.Select(heroInfo => heroInfo.Value._id));
         }
         foreach (BattleConfig battleconfig in DataSource.CurrentPlyaerTeam)
         {
             string cardId = battleconfig.hero.CardId;
-            b.Add(cardId);
+            ids.Add(cardId);
         }
-        return b;
+        return ids;
     }
 
     /// <summary>
