@@ -4,7 +4,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6, jobs 6 to 8: the activity panel, the level milestone rewards and the chat.</summary>
+/// <summary>The activity panel, the level milestone rewards and the chat.</summary>
 public class ActivityTests
 {
     private const string Main = "UIRoot/Center/MainUI/Btns_Right/UIgridOne/";
@@ -201,7 +201,7 @@ public class ActivityTests
         Assert.True(GameRun.Shown(tree + "Rewards/Item2"));
     }
 
-    // Job 7: the level milestone panel.
+    // The level milestone panel.
 
     private const string Level = "UIRoot/Center/LevelActivity/SpriteCon/";
 
@@ -237,7 +237,7 @@ public class ActivityTests
         Assert.Equal(300 + 50, Info.Diamond);
     }
 
-    // Job 8: the chat, opened by the main menu's chat button.
+    // The chat, opened by the main menu's chat button.
 
     private const string Chat = "UIRoot/Center/ChatView/Sprite_Bg/";
 

@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7 job 1: the arena (opened by its main menu button).</summary>
+/// <summary>The arena (opened by its main menu button).</summary>
 public class ArenaTests
 {
     private const string Arena = "UIRoot/Center/Challenge/";

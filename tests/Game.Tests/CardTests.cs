@@ -3,7 +3,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7 jobs 3 and 4: the cards, and the equipment bag and decomposition.</summary>
+/// <summary>The cards, and the equipment bag and decomposition.</summary>
 public class CardTests
 {
     private const string Menu = "UIRoot/Center/MainMenu/TweenPos/";

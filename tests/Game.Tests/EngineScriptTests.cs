@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 8 jobs 1-3: engine scripts as Unity starts them. A test does the engine's part (objects, the
+/// Engine scripts as Unity starts them. A test does the engine's part (objects, the
 /// inspector fields a prefab sets, frames, touches: swipes through EasyTouch.Raise, drags as UICamera
 /// sends them) and, where no code of the game calls a script (the battle simulation is a stand-in),
 /// the calls that battle would make: a lesson step, a critical hit, a buff, the line-up's seating, a win.

@@ -3,7 +3,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 13: the famous-generals activity, its day's top-up targets and their claims.</summary>
+/// <summary>The famous-generals activity, its day's top-up targets and their claims.</summary>
 public class GeneralsTests
 {
     private const string Rows = "UIRoot/Center/NewGenerals/ClipView/";

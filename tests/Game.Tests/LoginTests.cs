@@ -3,7 +3,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the start, the server list and the sign-in through the platform; the account and registration tabs.</summary>
+/// <summary>The start, the server list and the sign-in through the platform; the account and registration tabs.</summary>
 public class LoginTests
 {
     private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";

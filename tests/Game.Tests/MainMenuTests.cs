@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Notice = Sollavio.Util.NoticeTypeEnum;
 
-/// <summary>Issue 7: the main menu, the invasion event (job 5) and the shop (job 6).</summary>
+/// <summary>The main menu, the invasion event and the shop.</summary>
 public class MainMenuTests
 {
     private const string Bar = "UIRoot/Center/MainMenu/TweenPos";
@@ -68,7 +68,7 @@ public class MainMenuTests
         AssertBar(true);
     }
 
-    // Job 5: the invasion
+    // The invasion
 
     /// <summary>Enters with the invasion open to the role (level 25) and 关羽 in the team, and opens it
     /// from the main screen's button while the server's clock stands at 21:00 of a Tuesday, China time.</summary>
@@ -138,7 +138,7 @@ public class MainMenuTests
         Assert.Equal("行军令: [32CD32]4/15[-]", GameRun.Text(Tokens + "Value"));
     }
 
-    // Job 6: the shop
+    // The shop
 
     private static GameRun OpenShop(Action<Role> role = null)
     {

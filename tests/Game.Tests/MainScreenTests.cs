@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 using Notice = Sollavio.Util.NoticeTypeEnum;
 
-/// <summary>Issue 6: the main screen, its stamina and news tips, the heartbeat and the analytics calls.</summary>
+/// <summary>The main screen, its stamina and news tips, the heartbeat and the analytics calls.</summary>
 public class MainScreenTests
 {
     private const string Main = "UIRoot/Center/MainUI/";

@@ -4,7 +4,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 8: the platform SDK bridges, the word filter, the card export.</summary>
+/// <summary>The platform SDK bridges, the word filter, the card export.</summary>
 public class PlatformTests
 {
     private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";

@@ -3,7 +3,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: the scene flow (the UI and fight levels, the battle stand-in and the way back) and the chapter select.</summary>
+/// <summary>The scene flow (the UI and fight levels, the battle stand-in and the way back) and the chapter select.</summary>
 public class SceneFlowTests
 {
     private const string Login = "UIRoot/Center/LoginPanel(Clone)/Tab/";

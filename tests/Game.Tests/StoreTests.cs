@@ -3,7 +3,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6 job 4: the card store (opened by its main menu button).</summary>
+/// <summary>The card store (opened by its main menu button).</summary>
 public class StoreTests
 {
     private const string Store = "UIRoot/Center/Store/";
@@ -142,7 +142,7 @@ public class StoreTests
     }
 }
 
-/// <summary>Issue 6 job 5: the equipment refine (opened by its main menu button).</summary>
+/// <summary>The equipment refine (opened by its main menu button).</summary>
 public class EquipRefineTests
 {
     private const string Refine = "UIRoot/Center/NewEquipRefine/";

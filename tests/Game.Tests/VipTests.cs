@@ -4,7 +4,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7, job 2: the VIP screen, its recharge list paid through the platform, and the privileges mall.</summary>
+/// <summary>The VIP screen, its recharge list paid through the platform, and the privileges mall.</summary>
 public class VipTests
 {
     private const string Vip = "UIRoot/Center/VipView/";
