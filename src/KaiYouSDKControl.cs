@@ -106,13 +106,13 @@ public class KaiYouSDKControl : BaseSDK
 
         string ip = "http://ws.sdk-gateway.example:10001";
         string url = string.Format("{0}/api/sdk/HandleKaiyouCheckLoginSession?uid={1}&timestamp={2}&sign={3}",ip,uid,timestamp,sign);
-        StartCoroutine(Test(url));
+        StartCoroutine(CheckLogin(url));
 
     }
 
-    public IEnumerator Test(string Brandstr)
+    public IEnumerator CheckLogin(string url)
     {
-        using WWW getData = new WWW(Brandstr);
+        using WWW getData = new WWW(url);
         while (getData.isDone == false)
         {
             yield return false;

@@ -166,12 +166,12 @@ public class SDKControl : MonoBehaviour {
     {
         string url = LoginMediator.Instance.currServer.IP + "/api/user2/CheckSession?"+data;
         Log.Garnevik(url);
-        this.StartCoroutine(Test(url,data));
+        this.StartCoroutine(CheckLogin(url,data));
     }
 
-    public IEnumerator Test(string Brandstr, string data)//发送验证
+    public IEnumerator CheckLogin(string url, string data)//发送验证
     {
-        WWW getData = new WWW(Brandstr);
+        WWW getData = new WWW(url);
         while (!getData.isDone)
         {
             yield return false;

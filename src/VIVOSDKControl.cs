@@ -120,12 +120,12 @@ public class VIVOSDKControl : BaseSDK
         Debug.Log("登陆成功回调");
         string[] ppt_temp = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
         string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleVivoLogin?access_token=" + ppt_temp[3];
-        StartCoroutine(this.Test(url));
+        StartCoroutine(this.CheckLogin(url));
     }
 
-    public IEnumerator Test(string Brandstr)
+    public IEnumerator CheckLogin(string url)
     {
-        WWW getData = new WWW(Brandstr);
+        WWW getData = new WWW(url);
         while (getData.isDone == false)
         {
             yield return false;

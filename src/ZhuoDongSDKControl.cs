@@ -143,20 +143,20 @@ public class ZhuoDongSDKControl : BaseSDK
         logincallbackData = data;
         Debug.Log("登陆成功回调" + data);
         string[] datas = logincallbackData.Split(new[] {"=", "&"}, System.StringSplitOptions.RemoveEmptyEntries);
-        string str = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleZuoDongCheckLoginSession?session=" + datas[3] +
+        string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleZuoDongCheckLoginSession?session=" + datas[3] +
                      "&gameuid=" + datas[1];
         accountId = datas[1];
-        StartCoroutine(Test(str));
+        StartCoroutine(CheckLogin(url));
     }
 
     /// <summary>
     /// 连接服务端，进行登陆验证
     /// </summary>
-    /// <param name="Brandstr"></param>
+    /// <param name="url"></param>
     /// <returns></returns>
-    public IEnumerator Test(string Brandstr)
+    public IEnumerator CheckLogin(string url)
     {
-        using WWW getData = new WWW(Brandstr);
+        using WWW getData = new WWW(url);
         while (!getData.isDone)
         {
             yield return false;
