@@ -119,8 +119,8 @@ public class KaiYouSDKControl : BaseSDK
         }
         if (getData.error == null && !string.IsNullOrEmpty(getData.text))
         {
-            string famatStr = getData.text.Substring(1, getData.text.Length - 2);
-            int platId = int.Parse(famatStr);
+            string platIdText = getData.text.Substring(1, getData.text.Length - 2);
+            int platId = int.Parse(platIdText);
             StatisticsManager.Instance.Plat_Id = platId;
             StatisticsManager.Instance.UserId = uid;
             LoginMediator.Instance.UserLogin(uid, StatisticsManager.Instance.Plat_Id);

@@ -366,8 +366,8 @@ public class OverseasSDKControl : BaseSDK
         logincallbackData = data;
 
         Debug.Log("登陆成功回调:" + data);
-		string[] ppt_temp = logincallbackData.Split (new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
-        string accountId = ppt_temp[1];
+		string[] parts = logincallbackData.Split (new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
+        string accountId = parts[1];
 		DataSource.hasKKKLoginBack = true;
 
         string userid = accountId;

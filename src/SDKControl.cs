@@ -197,9 +197,9 @@ public class SDKControl : MonoBehaviour {
             else
             {
                 Log.Garnevik("-------------------------登陆成功--------------------------------");
-                string[] ppt=data.Split(new string[] { "=", "&" }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] parts=data.Split(new string[] { "=", "&" }, System.StringSplitOptions.RemoveEmptyEntries);
                 DataSource.hasKKKLoginBack = true;
-                string userid = ppt[1];
+                string userid = parts[1];
                 Log.Fenritia("userid:"+userid);
                 StatisticsManager.Instance.AccountLogin();
                 Facade.Instance.SendNotification("INITSEVERLIST");

@@ -118,8 +118,8 @@ public class VIVOSDKControl : BaseSDK
 	{
         logincallbackData = data;
         Debug.Log("登陆成功回调");
-        string[] ppt_temp = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
-        string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleVivoLogin?access_token=" + ppt_temp[3];
+        string[] parts = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
+        string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleVivoLogin?access_token=" + parts[3];
         StartCoroutine(this.CheckLogin(url));
     }
 
@@ -136,7 +136,7 @@ public class VIVOSDKControl : BaseSDK
         if (json != null && !getData.text.Contains("stat"))
         {
 
-            string[] ppt = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
             string accountId = (string)json["uid"];
             StatisticsManager.Instance.Plat_Id = (int)json["PlatId"];
             DataSource.hasKKKLoginBack = true;
