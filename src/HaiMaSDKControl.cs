@@ -96,14 +96,13 @@ public class HaiMaSDKControl : BaseSDK
         }
         string uid = (string)json["uid"];
         DataSource.hasKKKLoginBack = true;
-        string userid = uid;
         StatisticsManager.Instance.UserId = uid;
-        Log.Garnevik("userid:" + userid);
+        Log.Garnevik("userid:" + uid);
         StatisticsManager.Instance.AccountLogin();
         Facade.Instance.SendNotification("INITSEVERLIST");
         if (DataSource.hasSelectServer)
         {
-            LoginMediator.Instance.UserLogin(userid, StatisticsManager.Instance.Plat_Id, string.Empty);
+            LoginMediator.Instance.UserLogin(uid, StatisticsManager.Instance.Plat_Id, string.Empty);
         }
     }
 

@@ -370,8 +370,7 @@ public class OverseasSDKControl : BaseSDK
         string accountId = parts[1];
 		DataSource.hasKKKLoginBack = true;
 
-        string userid = accountId;
-        Log.Cly("userid:" + userid);
+        Log.Cly("userid:" + accountId);
         
         StatisticsManager.Instance.Plat_Id = 200002;
         Login();

@@ -245,13 +245,12 @@ public class SDKControl : MonoBehaviour {
             StatisticsManager.Instance.Plat_Id = (int)json["data"]["PlatId"];
             Log.Print("获取ID成功:" + accountId);
             DataSource.hasKKKLoginBack = true;
-            string userid = accountId;
-            Log.Garnevik("userid:" + userid);
+            Log.Garnevik("userid:" + accountId);
             StatisticsManager.Instance.AccountLogin();
             Facade.Instance.SendNotification("INITSEVERLIST");
             if (DataSource.hasSelectServer)
             {
-                LoginMediator.Instance.UserLogin(userid, StatisticsManager.Instance.Plat_Id);
+                LoginMediator.Instance.UserLogin(accountId, StatisticsManager.Instance.Plat_Id);
             }
         }
         else

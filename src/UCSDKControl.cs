@@ -94,14 +94,13 @@ public class UCSDKControl : BaseSDK
                 StatisticsManager.Instance.Plat_Id = (int)json["data"]["PlatId"];
                 Debug.Log("获取ID成功:" + accountId);
                 DataSource.hasKKKLoginBack = true;          
-                string userid = accountId;
                 StatisticsManager.Instance.UserId = accountId;
-                Debug.Log("userid:" + userid);
+                Debug.Log("userid:" + accountId);
                 StatisticsManager.Instance.AccountLogin();
                 Facade.Instance.SendNotification("INITSEVERLIST");
                 if (DataSource.hasSelectServer == true)
                 {
-                    LoginMediator.Instance.UserLogin(userid, StatisticsManager.Instance.Plat_Id);
+                    LoginMediator.Instance.UserLogin(accountId, StatisticsManager.Instance.Plat_Id);
                 }
 
             }

@@ -140,14 +140,13 @@ public class VIVOSDKControl : BaseSDK
             string accountId = (string)json["uid"];
             StatisticsManager.Instance.Plat_Id = (int)json["PlatId"];
             DataSource.hasKKKLoginBack = true;
-            string userid = accountId;
-            Log.Garnevik("userid:" + userid);
+            Log.Garnevik("userid:" + accountId);
             StatisticsManager.Instance.AccountLogin();
             StatisticsManager.Instance.UserId = accountId;
             Facade.Instance.SendNotification("INITSEVERLIST");
             if (DataSource.hasSelectServer == true)
             {
-                LoginMediator.Instance.UserLogin(userid, StatisticsManager.Instance.Plat_Id);
+                LoginMediator.Instance.UserLogin(accountId, StatisticsManager.Instance.Plat_Id);
             }
         }
         else
