@@ -141,7 +141,7 @@ public class AnySDKControl : BaseSDK
                 Log.Print("登陆失败回调------------code:" + code + "----result:" + result);
                 // Code 5 with SESSION_INVALID starts a fresh login instead of just logging the
                 // failure.
-                if (code == 5 && result == "SESSION_INVALID")
+                if (code == (int)UserActionResultCode.kLoginFail && result == "SESSION_INVALID")
                 {
                     AnySDKUser.getInstance().login();
                 }

@@ -83,28 +83,28 @@ public class SDKControl : MonoBehaviour {
         Log.Print("UserExternalCall  收到回调:" + resCode);
         switch (resCode)
         {
-            case 0:
+            case (int)UserActionResultCode.kInitSuccess:
                 Log.Print("初始化SDK成功回调");
                 break;
-            case 1:
+            case (int)UserActionResultCode.kInitFail:
                 Log.Print("初始化SDK失败回调");
                 break;
-            case 2:
+            case (int)UserActionResultCode.kLoginSuccess:
                 Log.Print("登陆成功回调");
                 AnyLogin();
                 break;
-            case 3:
-            case 5:
-            case 6:
+            case (int)UserActionResultCode.kLoginNetworkError:
+            case (int)UserActionResultCode.kLoginFail:
+            case (int)UserActionResultCode.kLoginCancel:
                 Log.Print("登陆失败回调------------code:" + resCode + "----result:" + resultStr);
                 break;
-            case 7:
-            case 8:
-            case 9:
-            case 10:
-            case 11:
+            case (int)UserActionResultCode.kLogoutSuccess:
+            case (int)UserActionResultCode.kLogoutFail:
+            case (int)UserActionResultCode.kPlatformEnter:
+            case (int)UserActionResultCode.kPlatformBack:
+            case (int)UserActionResultCode.kPausePage:
                 break;
-            case 12:
+            case (int)UserActionResultCode.kExitPage:
                 Log.Print("退出游戏回调------------code:" + resCode + "----result:" + resultStr);
                
                 if (AnySDKUser.getInstance().isFunctionSupported("exit"))
@@ -119,10 +119,10 @@ public class SDKControl : MonoBehaviour {
                 Application.Quit();
                 Log.Print("收到退出游戏回调------------");
                 break;
-            case 13:
-            case 14:
-            case 15:
-            case 16:
+            case (int)UserActionResultCode.kAntiAddictionQuery:
+            case (int)UserActionResultCode.kRealNameRegister:
+            case (int)UserActionResultCode.kAccountSwitchSuccess:
+            case (int)UserActionResultCode.kAccountSwitchFail:
             case 17:
 
                 break;
