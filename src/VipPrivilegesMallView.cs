@@ -155,8 +155,8 @@ public class VipReItem : BaseItem
     private UISprite SpriteYuan;
 
     private bool isLoading = false;
-    private string num = string.Empty;
-    private int nub;
+    private string digit = string.Empty;
+    private int price;
 
     public VipReItem(GameObject go, object itemVO) : base(go, itemVO)
     {
@@ -291,79 +291,79 @@ public class VipReItem : BaseItem
             // 10000 or more match no branch and show only the currency sprite.
             if (vo.money < 10)
             {
-                nub = vo.money;
+                price = vo.money;
                 sprite4.alpha = 1;
-                for (int i = 0; i < nub.ToString().Length; i++)
+                for (int i = 0; i < price.ToString().Length; i++)
                 {
-                    sprite4.spriteName = nub.ToString();
+                    sprite4.spriteName = price.ToString();
                 }
             }
             else if (vo.money < 100)
             {
-                nub = vo.money;
+                price = vo.money;
                 sprite4.alpha = 1;
                 sprite3.alpha = 1;
-                for (int i = 0; i < nub.ToString().Length; i++)
+                for (int i = 0; i < price.ToString().Length; i++)
                 {
-                    num = nub.ToString().Substring(i, 1);
+                    digit = price.ToString().Substring(i, 1);
                     if (i == 0)
                     {
-                        sprite3.spriteName = num.ToString();
+                        sprite3.spriteName = digit;
                     }
                     else
                     {
-                        sprite4.spriteName = num.ToString();
+                        sprite4.spriteName = digit;
                     }
                 }
             }
             else if (vo.money >= 100 && vo.money < 1000)
             {
-                nub = vo.money;
+                price = vo.money;
                 sprite4.alpha = 1;
                 sprite3.alpha = 1;
                 sprite2.alpha = 1;
-                for (int i = 0; i < nub.ToString().Length; i++)
+                for (int i = 0; i < price.ToString().Length; i++)
                 {
-                    num = nub.ToString().Substring(i, 1);
+                    digit = price.ToString().Substring(i, 1);
                     if (i == 0)
                     {
-                        sprite2.spriteName = num.ToString();
+                        sprite2.spriteName = digit;
                     }
                     else if (i == 1)
                     {
-                        sprite3.spriteName = num.ToString();
+                        sprite3.spriteName = digit;
                     }
                     else if (i == 2)
                     {
-                        sprite4.spriteName = num.ToString();
+                        sprite4.spriteName = digit;
                     }
                 }
             }
             else if (vo.money >= 1000 && vo.money < 10000)
             {
-                nub = vo.money;
+                price = vo.money;
                 sprite4.alpha = 1;
                 sprite3.alpha = 1;
                 sprite2.alpha = 1;
                 sprite1.alpha = 1;
-                for (int i = 0; i < nub.ToString().Length; i++)
+                for (int i = 0; i < price.ToString().Length; i++)
                 {
-                    num = nub.ToString().Substring(i, 1);
+                    digit = price.ToString().Substring(i, 1);
                     if (i == 0)
                     {
-                        sprite1.spriteName = num.ToString();
+                        sprite1.spriteName = digit;
                     }
                     else if (i == 1)
                     {
-                        sprite2.spriteName = num.ToString();
+                        sprite2.spriteName = digit;
                     }
                     else if (i == 2)
                     {
-                        sprite3.spriteName = num.ToString();
+                        sprite3.spriteName = digit;
                     }
                     else if (i == 3)
                     {
-                        sprite4.spriteName = num.ToString();
+                        sprite4.spriteName = digit;
                     }
                 }
             }
