@@ -127,7 +127,6 @@ public class VipPrivilegesMallView : BaseView
             return;
         }
         rewardView.SetVO(vo);
-        RewardForShow rewardForShow = vo;
     }
 }
 

@@ -57,8 +57,7 @@ public class VipRechargeView : BaseView
     }
     BaseItem CreateItem(GameObject itemGO, object itemVO)
     {
-        VipReItem item = new VipReItem(itemGO, itemVO);
-        return item;
+        return new VipReItem(itemGO, itemVO);
     }
     protected override void AddEvent()
     {
