@@ -366,12 +366,11 @@ public class OverseasSDKControl : BaseSDK
         logincallbackData = data;
 
         Debug.Log("登陆成功回调:" + data);
-		string[] ppt_temp = logincallbackData.Split (new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
-        string accountId = ppt_temp[1];
+		string[] parts = logincallbackData.Split (new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
+        string accountId = parts[1];
 		DataSource.hasKKKLoginBack = true;
 
-        string userid = accountId;
-        Log.Cly("userid:" + userid);
+        Log.Cly("userid:" + accountId);
         
         StatisticsManager.Instance.Plat_Id = 200002;
         Login();

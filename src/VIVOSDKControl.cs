@@ -118,14 +118,14 @@ public class VIVOSDKControl : BaseSDK
 	{
         logincallbackData = data;
         Debug.Log("登陆成功回调");
-        string[] ppt_temp = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
-        string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleVivoLogin?access_token=" + ppt_temp[3];
-        StartCoroutine(this.Test(url));
+        string[] parts = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
+        string url = LoginMediator.Instance.currServer.IP + "/api/sdk/HandleVivoLogin?access_token=" + parts[3];
+        StartCoroutine(this.CheckLogin(url));
     }
 
-    public IEnumerator Test(string Brandstr)
+    public IEnumerator CheckLogin(string url)
     {
-        WWW getData = new WWW(Brandstr);
+        WWW getData = new WWW(url);
         while (getData.isDone == false)
         {
             yield return false;
@@ -136,18 +136,17 @@ public class VIVOSDKControl : BaseSDK
         if (json != null && !getData.text.Contains("stat"))
         {
 
-            string[] ppt = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = logincallbackData.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
             string accountId = (string)json["uid"];
             StatisticsManager.Instance.Plat_Id = (int)json["PlatId"];
             DataSource.hasKKKLoginBack = true;
-            string userid = accountId;
-            Log.Garnevik("userid:" + userid);
+            Log.Garnevik("userid:" + accountId);
             StatisticsManager.Instance.AccountLogin();
             StatisticsManager.Instance.UserId = accountId;
             Facade.Instance.SendNotification("INITSEVERLIST");
             if (DataSource.hasSelectServer == true)
             {
-                LoginMediator.Instance.UserLogin(userid, StatisticsManager.Instance.Plat_Id);
+                LoginMediator.Instance.UserLogin(accountId, StatisticsManager.Instance.Plat_Id);
             }
         }
         else
