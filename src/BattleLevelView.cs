@@ -236,13 +236,13 @@ public class BattleLevelView : BaseView
         base.Show(isShow);
         if (isShow)
         {
-            hardOpen = UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.HardStage) ? 1 == 1 : 1 == 0;
+            hardOpen = UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.HardStage);
             HardBtn.SetActive(hardOpen);
             if (hardOpen)
             {
                 // hardDouble is read as follows: below 0 means unknown and asks the server, 0
                 // means no bonus and above 0 means bonus. The first answer is cached.
-                hardDoubleTips.SetActive(UIDataManager.Instance.hardDouble > 0 ? true : false);
+                hardDoubleTips.SetActive(UIDataManager.Instance.hardDouble > 0);
                
                 if (UIDataManager.Instance.hardDouble <0)
                 {
@@ -350,8 +350,8 @@ public class BattleLevelView : BaseView
                 unlock = true;
                 // Chapters before the frontier are fully unlocked; the frontier then gets the
                 // exact stage count below.
-                view.UnlockSection(8);
-                view.ShowStar((int)UIDataManager.Instance.Battle_Type == 0 ? i + 1 : i + 51);
+                view.UnlockSection(sectionMax);
+                view.ShowStar(UIDataManager.Instance.Battle_Type == UIDataManager.BattleType.Normal ? i + 1 : i + 51);
             }
             view.Show(unlock);
 
@@ -380,7 +380,7 @@ public class BattleLevelView : BaseView
     private void ShowBtN(int lastChapter, int lastStage)
     {
         BtnLeft.SetActive((currChapter != 1));
-        BtnRight.SetActive((currChapter < lastChapter || (lastStage == sectionMax && currChapter == lastChapter)) ? true : false);
+        BtnRight.SetActive(currChapter < lastChapter || (lastStage == sectionMax && currChapter == lastChapter));
     }
     private int mychapter = -1;
 
