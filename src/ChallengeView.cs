@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Data.Scripts.Net;
 using PureMVC.Patterns;
+using Sollavio.Util;
 using UnityEngine;
 
 /// <summary>
@@ -102,18 +103,18 @@ public class ChallengeView : BasePanel
 
         recordView = new ChallengeRecordView(mTrans.Find("Center/Record").gameObject);
 
-        GameObject go1 = MainViewGO.transform.Find("Challenge/Role").gameObject;
-        Vector3 pos1 = go1.transform.localPosition;
-        ChallengeRoleItem role = new ChallengeRoleItem(go1);
+        GameObject template = MainViewGO.transform.Find("Challenge/Role").gameObject;
+        Vector3 templatePos = template.transform.localPosition;
+        ChallengeRoleItem role = new ChallengeRoleItem(template);
         ChallengeRoles.Add(role);
         // The scene holds only one opponent template; four clones are placed 170 units apart,
         // giving x offsets 0, 170, 340, 510 and 680 from the first.
         for (int i = 1; i < 5; i++)
         {
-            GameObject go2 = UnityEngine.Object.Instantiate(go1) as GameObject;
-            UITool.AddChild(go2, go1.transform.parent.gameObject);
-            go2.transform.localPosition = pos1 + new Vector3(i * 170, 0, 0);
-            role = new ChallengeRoleItem(go2);
+            GameObject clone = UnityEngine.Object.Instantiate(template);
+            UITool.AddChild(clone, template.transform.parent.gameObject);
+            clone.transform.localPosition = templatePos + new Vector3(i * 170, 0, 0);
+            role = new ChallengeRoleItem(clone);
             ChallengeRoles.Add(role);
         }
 
@@ -251,12 +252,12 @@ public class ChallengeView : BasePanel
         // Shifts local UTC by the offset recorded between server and local ticks to estimate
         // server time, then applies a fixed hour offset: 7 for Vietnamese, 8 otherwise.
         DateTime dt =new DateTime(System.DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks);
-        int size = Localization.language == "Vietnam" ? 7 : 8;
-        dt = dt.AddHours(size);
+        int hourOffset = Localization.language == "Vietnam" ? 7 : 8;
+        dt = dt.AddHours(hourOffset);
         {
-            DateTime dt1 = new DateTime(pvpFightCDConfig.LastRefurbishTick);
-            DateTime dt2 = dt1.AddMinutes(pvpFightCDConfig.CDminute);
-            timeSpan = dt2 - dt;
+            DateTime lastRefresh = new DateTime(pvpFightCDConfig.LastRefurbishTick);
+            DateTime cooldownEnd = lastRefresh.AddMinutes(pvpFightCDConfig.CDminute);
+            timeSpan = cooldownEnd - dt;
             // Once the cooldown is over the timer stops; the next SetChallgeLeftTime restarts it.
             if (timeSpan.Ticks < 0)
             {
@@ -364,8 +365,8 @@ public class ChallengeView : BasePanel
             });
         }
         // News key 3 drives the red dot on the record button; a missing key hides it.
-        if (MainSceneManager.HasNews.ContainsKey(3))
-            setRecordTips = MainSceneManager.HasNews[3] ? 1 : 0;
+        if (MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.Enemy))
+            setRecordTips = MainSceneManager.HasNews[(int)NoticeTypeEnum.Enemy] ? 1 : 0;
         else
             setRecordTips = 0;
     }
