@@ -67,7 +67,7 @@ public class IntrusionView:BasePanel
 		MouseClickEvent.Get(CloseRuleBtn).onClick=OnBtnClicked;
 		foreach(var item in items)
 		{
-			MouseClickEvent.Get(item).onClick=OnBtnClicked2;
+			MouseClickEvent.Get(item).onClick=OnSectionClicked;
 		}
 	}
 
@@ -82,7 +82,7 @@ public class IntrusionView:BasePanel
 			onClickBtn(source.name);
 		}
 	}
-	void OnBtnClicked2(GameObject source)
+	void OnSectionClicked(GameObject source)
 	{
 		
 		if (onIntClickBtn != null) 
@@ -151,10 +151,10 @@ public class IntrusionView:BasePanel
 		// Current server time is estimated by shifting local UTC by the offset between stored
 		// local and server ticks.
 		DateTime serverTime=new DateTime(DateTime.UtcNow.Ticks-UIDataManager.Instance.localTicks+UIDataManager.Instance.serverTicks);
-		DateTime day1=serverTime.ToLocalTime();
-		DateTime time1=new DateTime(TimeNick);
-		DateTime day2=time1.ToLocalTime();
-		tspan= day2-day1;
+		DateTime localNow=serverTime.ToLocalTime();
+		DateTime endTime=new DateTime(TimeNick);
+		DateTime localEnd=endTime.ToLocalTime();
+		tspan= localEnd-localNow;
 		// Only the hours, minutes and seconds of the span are shown, so days are dropped and a
 		// past end time shows negative parts.
 		TimeLab.text =Localization.Get("活动倒计时")+": [32CD32]"+ string.Format("{0:00}:{1:00}:{2:00}",tspan.Hours,tspan.Minutes,tspan.Seconds)+"[-]";
@@ -197,8 +197,8 @@ public class IntrusionView:BasePanel
 	{
 
 		// The int overload of Random.Range excludes its upper bound, so any base card can be picked.
-		int num=UnityEngine.Random.Range(0,DataReader.baseCards.Count);
-		CardData card=DataReader.baseCards[num];
+		int index=UnityEngine.Random.Range(0,DataReader.baseCards.Count);
+		CardData card=DataReader.baseCards[index];
 		HeroConfig hero=card.CardsToSimple().GetHeroConfigFromSimple();
 
 		EnemyCardGrid.ResetItemVO(hero);
