@@ -167,13 +167,13 @@ public class SelectCharacter : MonoBehaviour
         {
             // Angle for card j, e.g. Count 4 and j 1 gives 90 degrees, placing it at (0, 0,
             // Round).
-            var d1 = 360f / Count * j;
+            var angle = 360f / Count * j;
             // Sine and cosine are rounded to 3 places so cards at the axes land on exact
             // coordinates.
-            var x1 = (float)System.Math.Round(System.Math.Sin(d1 * 3.1415 / 180), 3) * Round;
-            var z1 = (float)System.Math.Round(System.Math.Cos(d1 * 3.1415 / 180), 3) * Round;
+            var z = (float)System.Math.Round(System.Math.Sin(angle * 3.1415 / 180), 3) * Round;
+            var x = (float)System.Math.Round(System.Math.Cos(angle * 3.1415 / 180), 3) * Round;
             // Cosine goes to x and sine to z.
-            trans.localPosition = new Vector3(z1, 0, x1);
+            trans.localPosition = new Vector3(x, 0, z);
             j++;
         }
     }
