@@ -59,7 +59,7 @@ public class ClipView : BaseView
             }
             else
             {
-                GameObject itemGO = Object.Instantiate(template) as GameObject;
+                GameObject itemGO = Object.Instantiate(template);
                 itemGO.name = "Item" + i;
                 itemGO.transform.SetParent(mTrans, false);
                 itemGO.SetActive(true);
