@@ -114,8 +114,7 @@ public class NewEquipRefineView : BasePanel
 
 	private BaseItem CreateItem(GameObject itemGO, object itemVO)
 	{
-		EquipGridItem equipGridItem = new EquipGridItem(itemGO, itemVO);
-		return equipGridItem;
+		return new EquipGridItem(itemGO, itemVO);
 	}
 
 	protected override void AddEvent()
@@ -159,17 +158,12 @@ public class NewEquipRefineView : BasePanel
 	private void SlectUpdate()
 	{
 		addvalue = 0;
-		using (List<EquipGridItem>.Enumerator enumerator = SelectMatriasItem.GetEnumerator())
+		foreach (EquipGridItem material in SelectMatriasItem)
 		{
-			while (enumerator.MoveNext())
-			{
-				EquipGridItem current = enumerator.Current;
-				int num = 0;
-				// A material's own EvolutionValue wins when it is nonzero. Otherwise the config's
-				// base value is used.
-				num = (((current.configVO.bagList != null) && (current.configVO.bagList.Count > 0)) && (current.configVO.bagList[0].EvolutionValue != 0) ? current.configVO.bagList[0].EvolutionValue : current.configVO.EvolutionValue);
-				addvalue += num;
-			}
+			// A material's own EvolutionValue wins when it is nonzero. Otherwise the config's
+			// base value is used.
+			int materialValue = (((material.configVO.bagList != null) && (material.configVO.bagList.Count > 0)) && (material.configVO.bagList[0].EvolutionValue != 0) ? material.configVO.bagList[0].EvolutionValue : material.configVO.EvolutionValue);
+			addvalue += materialValue;
 		}
 		if (addvalue != 0)
 		{
@@ -183,13 +177,9 @@ public class NewEquipRefineView : BasePanel
 
 	public void ClearSelect()
 	{
-		using (List<EquipGridItem>.Enumerator enumerator = SelectMatriasItem.GetEnumerator())
+		foreach (EquipGridItem material in SelectMatriasItem)
 		{
-			while (enumerator.MoveNext())
-			{
-				EquipGridItem current = enumerator.Current;
-				current.Select = false;
-			}
+			material.Select = false;
 		}
 		SelectMatrias.Clear();
 		SelectMatriasItem.Clear();
@@ -259,25 +249,25 @@ public class NewEquipRefineView : BasePanel
 					{
 						EvenltionEffect.SetActive(true);
 					}
-					int num = 0;
+					int i = 0;
 					int count = SelectMatrias.Count;
 					// Consumed materials are dropped from the local inventory by Id. Ones no
 					// longer present are skipped.
-					while (num < count)
+					while (i < count)
 					{
-						EquipmentBag eq = SelectMatrias[num];
+						EquipmentBag eq = SelectMatrias[i];
 						EquipmentBag equipmentBag = UIDataManager.Instance.role.AllEquipment.Find((EquipmentBag a) => a.Id == eq.Id);
 						if (equipmentBag != null)
 						{
 							UIDataManager.Instance.role.AllEquipment.Remove(equipmentBag);
 						}
-						num++;
+						i++;
 					}
 					// The returned bag replaces the local entry, but it takes the owner hero from
 					// the old entry first so the equipment stays linked.
-					EquipmentBag equipmentBag2 = UIDataManager.Instance.role.AllEquipment.Find((EquipmentBag a) => a.Id == data.Id);
-					HeroConfig userCard = equipmentBag2.UserCard;
-					UIDataManager.Instance.role.AllEquipment.Remove(equipmentBag2);
+					EquipmentBag oldBag = UIDataManager.Instance.role.AllEquipment.Find((EquipmentBag a) => a.Id == data.Id);
+					HeroConfig userCard = oldBag.UserCard;
+					UIDataManager.Instance.role.AllEquipment.Remove(oldBag);
 					data.UserCard = userCard;
 					UIDataManager.Instance.role.AllEquipment.Add(data);
 					// The slot must hold the new bag before ShowSelecEquip reads its vo.
@@ -368,17 +358,17 @@ public class NewEquipRefineView : BasePanel
 					CurStarts[i].alpha = 0f;
 				}
 			}
-			bool flag = bag.EvolutionLevel == config.EvolutionLimit;
-			// num is the star level shown as "next". For example, with a limit of 5 and level 2,
-			// num is 3. At max level, num falls back to limit-1, which is the last valid index
-			// into EvolutionStars.
-			int num = (evolutionLevel + 1 <= config.EvolutionLimit && !flag) ? (evolutionLevel + 1) : (config.EvolutionLimit - 1);
+			bool isMaxLevel = bag.EvolutionLevel == config.EvolutionLimit;
+			// nextLevel is the star level shown as "next". For example, with a limit of 5 and level
+			// 2, nextLevel is 3. At max level, nextLevel falls back to limit-1, which is the last
+			// valid index into EvolutionStars.
+			int nextLevel = (evolutionLevel + 1 <= config.EvolutionLimit && !isMaxLevel) ? (evolutionLevel + 1) : (config.EvolutionLimit - 1);
 			for (int j = 0; j < 5; j++)
 			{
 				if (j < config.EvolutionLimit)
 				{
 					NextStarts[j].alpha = 1f;
-					NextStarts[j].spriteName = ((j >= num || flag) ? "stardesat" : "star1");
+					NextStarts[j].spriteName = ((j >= nextLevel || isMaxLevel) ? "stardesat" : "star1");
 				}
 				else
 				{
@@ -407,162 +397,162 @@ public class NewEquipRefineView : BasePanel
 				progresslab.text = curEvolutionValue.ToString() + "/" + curEvolutionValue.ToString();
 			}
 			AddEffectConfig addEffectConfig = null;
-			AddEffectConfig addEffectConfig2 = null;
+			AddEffectConfig nextAddEffectConfig = null;
 			// The current bonus comes from star index level-1. At level 0 it is clamped to index
 			// 0, and the lines below show the plain description text for that level.
-			int num2 = (evolutionLevel == 0) ? 0 : (evolutionLevel - 1);
-			addEffectConfig = GetAddEffect(config.EvolutionStars[num2].EffectAddList);
-			if (flag)
+			int currentStarIndex = (evolutionLevel == 0) ? 0 : (evolutionLevel - 1);
+			addEffectConfig = GetAddEffect(config.EvolutionStars[currentStarIndex].EffectAddList);
+			if (isMaxLevel)
 			{
-				// At max level, num is limit-1, so this reads the last star's bonuses.
-				addEffectConfig2 = GetAddEffect(config.EvolutionStars[num].EffectAddList);
+				// At max level, nextLevel is limit-1, so this reads the last star's bonuses.
+				nextAddEffectConfig = GetAddEffect(config.EvolutionStars[nextLevel].EffectAddList);
 			}
 			else
 			{
-				// Below max, num-1 equals the current level, so this is the next star's entry.
-				addEffectConfig2 = GetAddEffect(config.EvolutionStars[num - 1].EffectAddList);
+				// Below max, nextLevel-1 equals the current level, so this is the next star's entry.
+				nextAddEffectConfig = GetAddEffect(config.EvolutionStars[nextLevel - 1].EffectAddList);
 			}
 			for (int m = 0; m < 2; m++)
 			{
 				CurProtyLabs[m].text = string.Empty;
 				NextProtyLabs[m].text = string.Empty;
 			}
-			int num3 = 0;
+			int labelIndex = 0;
 			// Desc parts are matched by position to the stats that have a bonus, in the fixed
 			// order below. The description must list the stats in that same order.
-			string[] array = config.Desc.Split(';');
+			string[] descParts = config.Desc.Split(';');
 			if (addEffectConfig.AddAttack > 0.0)
 			{
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddAttack + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddAttack + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddAttack + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddAttack + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
 			if (addEffectConfig.AddLife > 0.0)
 			{
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddLife + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddLife + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddLife + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddLife + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
 			if (addEffectConfig.AddCrit > 0.0)
 			{
 				// Only two stat labels exist, so any third bonus stops the method here. The
 				// max-level label and the star clearing below are then skipped as well.
-				if (num3 > CurProtyLabs.Count - 1)
+				if (labelIndex > CurProtyLabs.Count - 1)
 				{
 					return;
 				}
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddCrit + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddCrit + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddCrit + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddCrit + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
 			if (addEffectConfig.AddDefense > 0.0)
 			{
-				if (num3 > CurProtyLabs.Count - 1)
+				if (labelIndex > CurProtyLabs.Count - 1)
 				{
 					return;
 				}
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddDefense + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddDefense + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddDefense + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddDefense + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
 			if (addEffectConfig.AddDodge > 0.0)
 			{
-				if (num3 > CurProtyLabs.Count - 1)
+				if (labelIndex > CurProtyLabs.Count - 1)
 				{
 					return;
 				}
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddDodge + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddDodge + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddDodge + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddDodge + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
 			if (addEffectConfig.AddHit > 0.0)
 			{
-				if (num3 > CurProtyLabs.Count - 1)
+				if (labelIndex > CurProtyLabs.Count - 1)
 				{
 					return;
 				}
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddHit + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddHit + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddHit + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddHit + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
 			if (addEffectConfig.AddMethod > 0.0)
 			{
-				if (num3 > CurProtyLabs.Count - 1)
+				if (labelIndex > CurProtyLabs.Count - 1)
 				{
 					return;
 				}
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddMethod + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddMethod + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddMethod + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddMethod + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
 			if (addEffectConfig.AddAntiknock > 0.0)
 			{
-				if (num3 > CurProtyLabs.Count - 1)
+				if (labelIndex > CurProtyLabs.Count - 1)
 				{
 					return;
 				}
-				CurProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig.AddAntiknock + "[-]");
+				CurProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + addEffectConfig.AddAntiknock + "[-]");
 				if (evolutionLevel == 0)
 				{
-					CurProtyLabs[num3].text = array[num3];
+					CurProtyLabs[labelIndex].text = descParts[labelIndex];
 				}
-				if (!flag)
+				if (!isMaxLevel)
 				{
-					NextProtyLabs[num3].text = (array[num3] + "[32CD32]+" + addEffectConfig2.AddAntiknock + "[-]");
+					NextProtyLabs[labelIndex].text = (descParts[labelIndex] + "[32CD32]+" + nextAddEffectConfig.AddAntiknock + "[-]");
 				}
-				num3++;
+				labelIndex++;
 			}
-			MaxlevelLab.alpha = (float)(flag ? 1 : 0);
-			if (flag)
+			MaxlevelLab.alpha = isMaxLevel ? 1 : 0;
+			if (isMaxLevel)
 			{
 				for (int k = 0; k < 2; k++)
 				{
@@ -584,15 +574,11 @@ public class NewEquipRefineView : BasePanel
 	{
 		AddEffectConfig addEffectConfig = new AddEffectConfig();
 		Type type = addEffectConfig.GetType();
-		using (List<EffectAdd>.Enumerator enumerator = EffectAddList.GetEnumerator())
+		foreach (EffectAdd effectAdd in EffectAddList)
 		{
-			while (enumerator.MoveNext())
-			{
-				EffectAdd current = enumerator.Current;
-				// Each EffectAdd enum name must exactly match a field name on AddEffectConfig. An
-				// unmatched name makes GetField return null and the call throws.
-				type.GetField(current.AddEffect.ToString()).SetValue(addEffectConfig, current.Value);
-			}
+			// Each EffectAdd enum name must exactly match a field name on AddEffectConfig. An
+			// unmatched name makes GetField return null and the call throws.
+			type.GetField(effectAdd.AddEffect.ToString()).SetValue(addEffectConfig, effectAdd.Value);
 		}
 		return addEffectConfig;
 	}
