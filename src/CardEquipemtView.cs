@@ -242,8 +242,8 @@ public class CardEquipemtView : BaseView
 
 		taleObj.SetActive (true);
 		// The integer Range excludes its upper bound, so any quote can be chosen.
-		int num = UnityEngine.Random.Range(0,heroTalks.Length);
-		talkLab.text = heroTalks[num];
+		int talkIndex = UnityEngine.Random.Range(0,heroTalks.Length);
+		talkLab.text = heroTalks[talkIndex];
 
 		// Each tap schedules its own hide after 3 seconds. Rapid taps can hide a newer quote
 		// early.

@@ -146,8 +146,8 @@ public class CardItemView : BaseItem
     {
         if(vo != null)
         { 
-        var vo2 = vo.LvData;
-        var quality = vo2.Quality;//品阶值
+        var lvData = vo.LvData;
+        var quality = lvData.Quality;//品阶值
         // Two quality steps make one star, rounding up: quality 3 gives 2 stars, quality 4 gives
         // 2, quality 5 gives 3.
         var starCount = (quality + 1) / 2;
@@ -206,10 +206,10 @@ public class CardItemView : BaseItem
         else if (names.Count > 0)
         {
             var len = vo.Name.Length;
-            var len2 = names.Count;
+            var slotCount = names.Count;
             // Each character of the name goes to one sprite slot, up to the number of slots found
             // (4). Longer names are cut off and unused slots are cleared.
-            for (var i = 0; i < len2; i++)
+            for (var i = 0; i < slotCount; i++)
             {
                 if (i < len)
                 {
@@ -290,7 +290,7 @@ public class CardItemView : BaseItem
         {
             NGUITools.SetActive(leaderShipLabel.cachedGameObject, true);
 
-            leaderShipLabel.text = vo2.Leadership.ToString();
+            leaderShipLabel.text = lvData.Leadership.ToString();
         }
 
 

@@ -36,19 +36,19 @@ public class DefendCardItemView : BaseView
         for (int i = 1; i < MaxDefendNum; i++)
         {
             
-            GameObject go1;
+            GameObject iconGO;
             if (autoNew)
             {
-                go1=UnityEngine.Object.Instantiate(icon1) as GameObject;
-                go1.name = "Icon" + i;
-                UITool.AddChild(go1, icon1.transform.parent.gameObject);
-                go1.transform.localPosition = pos1 + new Vector3(i * 125, 0, 0);
+                iconGO=UnityEngine.Object.Instantiate(icon1) as GameObject;
+                iconGO.name = "Icon" + i;
+                UITool.AddChild(iconGO, icon1.transform.parent.gameObject);
+                iconGO.transform.localPosition = pos1 + new Vector3(i * 125, 0, 0);
             }
             else
             {
-                go1 = mTrans.Find("Cards/Icon" + i).gameObject;
+                iconGO = mTrans.Find("Cards/Icon" + i).gameObject;
             }
-            cardGridItem = new CardGridItem(go1);
+            cardGridItem = new CardGridItem(iconGO);
             cardGridItem.Show(false);//全部不显示
             defendCards.Add(cardGridItem);
         }
@@ -82,11 +82,11 @@ public class DefendCardItemView : BaseView
         if (role != null && role.Heros != null)
         {
             // Keys are copied first because entries are removed from role.Heros inside the loop.
-            List<int> temp12 = role.Heros.Keys.ToList();
+            List<int> posKeys = role.Heros.Keys.ToList();
 
-            for (int i = 0; i < temp12.Count; i++)
+            for (int i = 0; i < posKeys.Count; i++)
             {
-                int posKey = temp12[i];
+                int posKey = posKeys[i];
                 string id = role.Heros[posKey];
                 if (isMine)
                 {
@@ -94,9 +94,9 @@ public class DefendCardItemView : BaseView
                 }
                 else if (Bag != null)
                 {
-                    HeroSimpleConfig temp1 = Bag.Find(a => a._id == id);
-                    if (temp1 != null)
-                        config = temp1.GetHeroConfigFromSimple(false, TalentLevel);
+                    HeroSimpleConfig simpleHero = Bag.Find(a => a._id == id);
+                    if (simpleHero != null)
+                        config = simpleHero.GetHeroConfigFromSimple(false, TalentLevel);
                 }
 
                 // Duplicate CardIds and heroes that can't be resolved are dropped from both the

@@ -61,10 +61,10 @@ public class NGItem : BaseItem
 
         // The request key is "day,id", e.g. day 3 and target 2 give "3,2".
         string coderword = UIDataManager.Instance.NGDay.ToString() + "," + vo.Id.ToString();
-        Cmds1.GetDurationActReward(coderword, (List) =>
+        Cmds1.GetDurationActReward(coderword, (data) =>
         {
             UITool.ShowLoading(false, true, string.Empty);
-            UIDataManager.Instance.AddRewardData(List, false, true);
+            UIDataManager.Instance.AddRewardData(data, false, true);
             // Only Id 1 maps to RewardOne; every other Id writes RewardTwo, so this view supports
             // two targets per day.
             if (vo.Id==1)

@@ -81,18 +81,18 @@ public class NewEquipSelectView : BasePanel
 				}
 				else
 				{
-					bool flag = false;
+					bool wearsEquipment = false;
 					for (int j = 0; j < 6; j++)
 					{
 						if ((heroConfig.UseEquipment != null) && heroConfig.UseEquipment.ContainsKey((EquipmentType)j))
 						{
-							flag = true;
+							wearsEquipment = true;
 							break;
 						}
 					}
 					// Only heroes wearing at least one of the six equipment types stay in the
 					// list.
-					if (!flag)
+					if (!wearsEquipment)
 					{
 						data.RemoveAt(i);
 						i--;
