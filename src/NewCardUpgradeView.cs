@@ -124,8 +124,7 @@ public class NewCardUpgradeView : BaseView
 
     private BaseItem CreateItem(GameObject itemGO, object itemVO)
     {
-        CardGridItem baseItem = new CardGridItem(itemGO, itemVO);
-        return baseItem;
+        return new CardGridItem(itemGO, itemVO);
     }
 
     protected override void AddEvent()
@@ -617,12 +616,12 @@ public class NewCardUpgradeView : BaseView
             // Coin before the request is recorded so the coin log can compare it after.
             StatisticsManager.Instance.remain_Coin = UIDataManager.Instance.role.RoleInfo.Coin;
             StatisticsManager.Instance.CoinType=53;
-            UseCards1 d = new UseCards1();
+            UseCards1 request = new UseCards1();
 
-            d.Type = upgradeMode;
-            d.MajorCard = mainID;
-            d.MaterialCards = materialID;
-            Cmds1.UpgradeCard(d, delegate(RewardConfig data)
+            request.Type = upgradeMode;
+            request.MajorCard = mainID;
+            request.MaterialCards = materialID;
+            Cmds1.UpgradeCard(request, delegate(RewardConfig data)
             {
 
                 // Effects must play before Reset, which empties the slots this check relies on.
@@ -691,7 +690,7 @@ public class NewCardUpgradeView : BaseView
                 newY=PropertyPanel.transform.localPosition.y + moveDistance;
             }
             LeanTween.moveLocalY(PropertyPanel, newY, 0.4f);
-            LeanTween.value(PropertyPanel, value, PropertyPanel.GetComponent<UIPanel>().clipOffset.y, -moveDistance, 0.4f);
+            LeanTween.value(PropertyPanel, SetClipOffsetY, PropertyPanel.GetComponent<UIPanel>().clipOffset.y, -moveDistance, 0.4f);
             // Flipping the button vertically turns its arrow; the collider centre is mirrored to
             // match.
             MoveBtn.transform.localScale = new Vector3(1, -1, 1);
@@ -708,7 +707,7 @@ public class NewCardUpgradeView : BaseView
                 newY=PropertyPanel.transform.localPosition.y - moveDistance;
             }
             LeanTween.moveLocalY(PropertyPanel, newY, 0.4f);
-            LeanTween.value(PropertyPanel, value, PropertyPanel.GetComponent<UIPanel>().clipOffset.y, 0, 0.4f);
+            LeanTween.value(PropertyPanel, SetClipOffsetY, PropertyPanel.GetComponent<UIPanel>().clipOffset.y, 0, 0.4f);
             isUp = true;
             MoveBtn.transform.localScale = new Vector3(1, 1, 1);
             MoveBtn.GetComponent<BoxCollider>().center = new Vector3(-237.6f, 30.8f, 0);
@@ -719,7 +718,7 @@ public class NewCardUpgradeView : BaseView
     /// <summary>
     /// Tween callback that writes the animated clip offset to the panel.
     /// </summary>
-    private void value(float val)
+    private void SetClipOffsetY(float val)
     {
         PropertyPanel.GetComponent<UIPanel>().clipOffset = new Vector2(0, val);
     }
