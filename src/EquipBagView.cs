@@ -69,8 +69,7 @@ public class EquipBagView : BasePanel
 
 	BaseItem CreateItem(GameObject itemGO, object itemVO)
 	{
-		EquipGridItem item = new EquipGridItem(itemGO, itemVO);
-		return item;
+		return new EquipGridItem(itemGO, itemVO);
     }
 
     /// <summary>

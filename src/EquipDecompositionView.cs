@@ -71,7 +71,7 @@ public class EquipDecompositionView : BasePanel
         }
 
         LeftshowEquip = new ClipView(mTrans.Find("Right/List").gameObject);
-        LeftshowEquip.createItem = CreateItem2;
+        LeftshowEquip.createItem = CreateDecomItem;
         LeftshowEquip.Padding = new Vector2(8, 10);
         LeftshowEquip.MaxPerLine = 1;
 
@@ -99,10 +99,9 @@ public class EquipDecompositionView : BasePanel
 
     ClipView LeftshowEquip;
 
-    BaseItem CreateItem2(GameObject itemGO, object itemVO)
+    BaseItem CreateDecomItem(GameObject itemGO, object itemVO)
     {
-        EquipDecomItem item = new EquipDecomItem(itemGO, itemVO);
-        return item;
+        return new EquipDecomItem(itemGO, itemVO);
     }
 
     /// <summary>

@@ -264,10 +264,9 @@ public class EquipGridItem:BaseItem
         {
             if (vo != null)
             {
-                EquipmentBag temp = vo;
                 // The star row shows EvolutionLimit slots (at most five); the first EvolutionLevel
                 // of them are lit.
-                int EvolutionLevel = temp == null ? 0 : temp.EvolutionLevel;
+                int EvolutionLevel = vo == null ? 0 : vo.EvolutionLevel;
                 for (int i = 0; i < 5; i++)
                 {
                     if (i < configVO.EvolutionLimit)
@@ -301,9 +300,9 @@ public class EquipGridItem:BaseItem
     {
         AddEffectConfig t = new AddEffectConfig();
         System.Type _type = t.GetType();
-        foreach (EffectAdd temp in EffectAddList)
+        foreach (EffectAdd effectAdd in EffectAddList)
         {
-            _type.GetField(temp.AddEffect.ToString()).SetValue(t, temp.Value);
+            _type.GetField(effectAdd.AddEffect.ToString()).SetValue(t, effectAdd.Value);
 
         }
         return t;

@@ -53,8 +53,8 @@ public class EquipRefineMainView : BasePanel
         SpriteBg = mTrans.Find("MainChoice/Sprite_Bg").gameObject;
 
         equipDecompositionView = new EquipDecompositionView(mTrans.Find("EquipDecomposition").gameObject);
-        equipSelectView = new global::EquipSelectView(mTrans.Find("BagSelect").gameObject);
-        equipRefineView = new global::EquipRefineView(mTrans.Find("RefiningEquipment").gameObject);
+        equipSelectView = new EquipSelectView(mTrans.Find("BagSelect").gameObject);
+        equipRefineView = new EquipRefineView(mTrans.Find("RefiningEquipment").gameObject);
     }
     
     protected override void AddEvent()

@@ -218,15 +218,14 @@ public class NewEquipRefineMediator : BaseMediator {
 
         void OnClickBtn(string btnName)
         {
-            string name = btnName;
-            if (name != null)
+            if (btnName != null)
             {
-                if (name == "Btn_Close")
+                if (btnName == "Btn_Close")
                 {
                     this.Close();
                     return;
                 }
-                if (name == "GeneralBtn")
+                if (btnName == "GeneralBtn")
                 {
                     return;
                 }
