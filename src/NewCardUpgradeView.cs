@@ -463,7 +463,7 @@ public class NewCardUpgradeView : BaseView
 
             bool reachMaxLv = level < levelData.MaxLv;
 
-            double nxtExp = (double)(lvUpExp - totalExp);
+            double nxtExp = lvUpExp - totalExp;
 
             // reachMaxLv is true while still below MaxLv, so the bar is zeroed only once max level
             // is reached.
