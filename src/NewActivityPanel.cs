@@ -44,14 +44,14 @@ public class NewActivityPanel : BasePanel
 
     public GameObject panel;
 
-    private GameObject go1;
-    private GameObject go2;
-    private GameObject go3;
-    private GameObject go4;
-    private GameObject go5;
-    private GameObject go6;
-    private GameObject go7;
-    private GameObject go8;
+    private GameObject firstPunchGO;
+    private GameObject activationGO;
+    private GameObject tiliGO;
+    private GameObject levelbgGO;
+    private GameObject qiriGO;
+    private GameObject leijiGO;
+    private GameObject singleGO;
+    private GameObject wishTreeGO;
     private int curTime;
     public bool uiGridBool = true;
 
@@ -107,28 +107,28 @@ public class NewActivityPanel : BasePanel
 		leftBtn = mTrans.Find("Button_Left").gameObject;
 		rightBtn = mTrans.Find("Button_Right").gameObject;
 
-		go1 = mTrans.Find("firstPunch").gameObject;
-		go2 = mTrans.Find("Activation").gameObject;
-		go3 = mTrans.Find("tili").gameObject;
-        go4 = mTrans.Find("levelbg").gameObject;
-        go5 = mTrans.Find("qiri").gameObject;
-		go6 = mTrans.Find("leiji").gameObject;
-        go7 = mTrans.Find("single").gameObject;
-        go8 = mTrans.Find("wishTree").gameObject;
+		firstPunchGO = mTrans.Find("firstPunch").gameObject;
+		activationGO = mTrans.Find("Activation").gameObject;
+		tiliGO = mTrans.Find("tili").gameObject;
+        levelbgGO = mTrans.Find("levelbg").gameObject;
+        qiriGO = mTrans.Find("qiri").gameObject;
+		leijiGO = mTrans.Find("leiji").gameObject;
+        singleGO = mTrans.Find("single").gameObject;
+        wishTreeGO = mTrans.Find("wishTree").gameObject;
         panel = mTrans.Find("Panel").gameObject;
         uiGrid = mTrans.Find("Panel").GetComponent<UIGrid>();
         sprite_red = mTrans.Find("Panel/item_tili/Btn_tili/Sprite_red").gameObject;
 
         // Sub-views must exist before showVipTapy(0) below, because it calls Show on every one of
         // them.
-        newActivityActivation = new NewActivityActivation(go2);
-        newfirstPunch = new NewfirstPunch(go1);
-        newLevelbg = new NewLevelbg(go4);
-        newQiRi = new NewQiRi(go5);
-        newTili = new NewTili(go3);
-        newLeiJi = new NewLeiJi(go6);
-        newSingView = new NewSingView(go7);
-        wishTreeView = new WishTreeView(go8);
+        newActivityActivation = new NewActivityActivation(activationGO);
+        newfirstPunch = new NewfirstPunch(firstPunchGO);
+        newLevelbg = new NewLevelbg(levelbgGO);
+        newQiRi = new NewQiRi(qiriGO);
+        newTili = new NewTili(tiliGO);
+        newLeiJi = new NewLeiJi(leijiGO);
+        newSingView = new NewSingView(singleGO);
+        wishTreeView = new WishTreeView(wishTreeGO);
         // Hands the stamina tab its red-dot sprite so it can toggle the marker itself.
         newTili.SetTIleTIps(mTrans.Find("Panel/item_tili/Btn_tili/Sprite_red").gameObject);
 
@@ -267,9 +267,9 @@ public class NewActivityPanel : BasePanel
     {
         // Refetches role info before checking stamina, so checkedGet reads fresh data; the tili
         // timer is reset to 60 at the same time.
-        Cmds1.GetNewRoleInfo((RoleInfo data1) =>
+        Cmds1.GetNewRoleInfo((RoleInfo roleInfo) =>
         {
-            UIDataManager.Instance.role.RoleInfo = data1;
+            UIDataManager.Instance.role.RoleInfo = roleInfo;
             UIDataManager.Instance.cueTimeTili = 60;
             newTili.checkedGet();
         });
