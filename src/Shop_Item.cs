@@ -54,17 +54,17 @@ public class Shop_Item : MonoBehaviour {
     /// <summary>
     /// Argument order is Tong, Gold, Lilian, Win, not the field declaration order.
     /// </summary>
-    public void ItemCost(int a,int b,int c,int d)
+    public void ItemCost(int tong,int gold,int lilian,int win)
     {
-        Cost_Tong = a;
-        Cost_Gold = b;
-        Cost_Lilian = c;
-        Cost_Win = d;
+        Cost_Tong = tong;
+        Cost_Gold = gold;
+        Cost_Lilian = lilian;
+        Cost_Win = win;
     }
 
-    public void ItemID(int a)
+    public void ItemID(int picId)
     {
-        Pic_ID = a;
+        Pic_ID = picId;
     }
 
     private void SetCost()
