@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;
 using Model;
+using GameCmd;
 
 /// <summary>
 /// Mediator for the level-milestone reward panel; opens and closes on OPEN_LEVELACTIVITY and
@@ -51,8 +52,8 @@ public class LevelActivityMediator : BaseMediator
 		base.Init ();
 		// The activity list is fetched once and cached; later opens reuse it.
 		if (UIDataManager.Instance.activtyConfigList == null) {
-			Cmds1.GetActivityList (checkforCost=>{
-				UIDataManager.Instance.activtyConfigList = checkforCost;
+			Cmds1.GetActivityList (activityList=>{
+				UIDataManager.Instance.activtyConfigList = activityList;
 				this.show (UIDataManager.Instance.activtyConfigList.FindAll(a=>a.Type==2||a.Type==-1));
 				
 			});
@@ -106,7 +107,7 @@ public class LevelActivityMediator : BaseMediator
 					
 		}
 	}
-	void OnBtnClicked(int num,string id,int level)
+	void OnBtnClicked(int slot,string id,int level)
 	{
 		// Rewards above the player's level are refused locally, before any server call.
 		if (level > UIDataManager.Instance.role.RoleInfo.Level) {
@@ -114,12 +115,12 @@ public class LevelActivityMediator : BaseMediator
 			return;
 		}
 		UITool.ShowLoading(true, true,string.Empty);
-		StatisticsManager.Instance.GoldType = 6;
+		StatisticsManager.Instance.GoldType = (int)DRAWBACKTYPE.Event_pay;
 		Cmds1.AcitivtyReward(id,list=>{
 			// On success the slot is greyed and its claimed sprite shown, matching what show draws
 			// for claimed rewards.
-			view.vociltextureList[num-1].color=Color.gray;
-			view.SpriteList[num-1].alpha=1;
+			view.vociltextureList[slot-1].color=Color.gray;
+			view.SpriteList[slot-1].alpha=1;
 			UITool.ShowLoading(false, true,string.Empty);
 			UIDataManager.Instance.AddRewardData(list);
 			UITool.ShowFloatMsg(Localization.Get("奖励领取成功"),2f);
@@ -176,13 +177,13 @@ public class LevelActivityMediator : BaseMediator
 
 		if(a!=null&&b!=null)
 		{
-			string[] data = a.GetForStr.Split(new String[] { "（", "）","(",")"},StringSplitOptions.RemoveEmptyEntries);
-			string[] data1 = b.GetForStr.Split(new String[] { "（", "）","(",")"},StringSplitOptions.RemoveEmptyEntries);
-			if(int.Parse(data[1])<int.Parse(data1[1]))
+			string[] partsA = a.GetForStr.Split(new String[] { "（", "）","(",")"},StringSplitOptions.RemoveEmptyEntries);
+			string[] partsB = b.GetForStr.Split(new String[] { "（", "）","(",")"},StringSplitOptions.RemoveEmptyEntries);
+			if(int.Parse(partsA[1])<int.Parse(partsB[1]))
 			{
 				return 1;
 			}
-			else if(int.Parse(data[1])>int.Parse(data1[1]))
+			else if(int.Parse(partsA[1])>int.Parse(partsB[1]))
 			{
 				return -1;
 			}

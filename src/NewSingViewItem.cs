@@ -1,5 +1,7 @@
 using UnityEngine;
 using System;
+using GameCmd;
+using Sollavio.Util;
 
 /// <summary>
 /// One row of the single top-up event: unlocked once the role's single recharge reaches the amount
@@ -64,7 +66,7 @@ public class NewSingViewItem : BaseItem {
                 UITool.ShowFloatMsg(Localization.Get("网络异常,请重新登录游戏"), 2f);
             }
             UITool.ShowLoading (true, true);
-            StatisticsManager.Instance.GoldType = 6;
+            StatisticsManager.Instance.GoldType = (int)DRAWBACKTYPE.Event_pay;
 			Cmds1.AcitivtyReward (vo._id, list => {
 				// Marked claimed locally before Update runs, so the row redraws as claimed without
 				// a refetch.
@@ -73,7 +75,7 @@ public class NewSingViewItem : BaseItem {
 				UIDataManager.Instance.AddRewardData (list, false, true);
                 UITool.ShowFloatMsg(Localization.Get("奖励领取成功"), 2f);
 
-                if (MainSceneManager.HasNews[33])
+                if (MainSceneManager.HasNews[(int)NoticeTypeEnum.SingleChargeTask])
                 {
                     NewActivityMediator.Instance.view.sprite_redSingle.SetActive(true);
                 }else
@@ -98,13 +100,13 @@ public class NewSingViewItem : BaseItem {
 		public override void Update ()
 		{
 			if (vo != null) {
-				DateTime a, b;
+				DateTime now, openTime;
 				TimeSpan span;
 				// Server "now": local UTC shifted by the recorded local/server tick offset, then
 				// converted to local time to compare with OpenTime.
-				a = new DateTime (DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime ();
-				b = Convert.ToDateTime (vo.OpenTime);
-				span = a - b;
+				now = new DateTime (DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime ();
+				openTime = Convert.ToDateTime (vo.OpenTime);
+				span = now - openTime;
         // Strips both ASCII and full-width parentheses around the amount, e.g. "单笔充值(100)" gives
         // 100; any other text makes int.Parse throw.
         getLevel=int.Parse(vo.GetForStr.Replace("单笔充值(", string.Empty).Replace(")", string.Empty).Replace("单笔充值（", string.Empty).Replace("）", string.Empty));
