@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
+using Sollavio.Util;
 using PureMVC.Patterns;
 using UnityEngine;
 
@@ -61,7 +62,7 @@ public class MainUIMediator : BaseMediator
             // starts at 1.
             if(index>0&&index<view.tipsSprite.Count)
                 view.tipsSprite[index].alpha = isShow ? 1 : 0;
-            else if (index == 31)
+            else if (index == (int)NoticeTypeEnum.GradeTask)
             {
                 view.tipsSprite[3].alpha = isShow ? 1 : 0;
             }
@@ -196,10 +197,10 @@ public class MainUIMediator : BaseMediator
 
                     // If key 30 is missing from HasNews, the click does nothing at all, with no
                     // message shown.
-                    if (MainSceneManager.HasNews.ContainsKey(30))
+                    if (MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.NanManIcon))
                     {
 				
-                        if (MainSceneManager.HasNews[30])
+                        if (MainSceneManager.HasNews[(int)NoticeTypeEnum.NanManIcon])
                         {
                             SendNotification("OPEN_INTRUSION");
                             MainSceneManager.Instance.CloseAllTips();
@@ -215,7 +216,7 @@ public class MainUIMediator : BaseMediator
                                 UITool.ShowLoading(false, true, String.Empty);
                                 // Indexing without ContainsKey here assumes that key 30 is still
                                 // present when the callback runs.
-                                if (MainSceneManager.HasNews[30])
+                                if (MainSceneManager.HasNews[(int)NoticeTypeEnum.NanManIcon])
                                 {
                                     SendNotification("OPEN_INTRUSION");
                                     MainSceneManager.Instance.CloseAllTips();

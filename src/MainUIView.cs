@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Sollavio.Util;
 using UnityEngine;
 
 public class MainUIView : BasePanel
@@ -195,9 +196,9 @@ public class MainUIView : BasePanel
 		{
 			// Convert.ToDateTime parses using the current culture and throws on text it cannot
 			// parse.
-			DateTime time1 = Convert.ToDateTime(DataReader.holidayListConfig[0].OpenTime);
-			DateTime time2 = Convert.ToDateTime(DataReader.holidayListConfig[0].EndTime);
-			if (tmpTime < time1 || tmpTime > time2)
+			DateTime openTime = Convert.ToDateTime(DataReader.holidayListConfig[0].OpenTime);
+			DateTime endTime = Convert.ToDateTime(DataReader.holidayListConfig[0].EndTime);
+			if (tmpTime < openTime || tmpTime > endTime)
 			{
 				NGUITools.SetActive(single,false);
                 upshow();
@@ -221,7 +222,7 @@ public class MainUIView : BasePanel
 			{
                 tipsSprite[i].alpha = MainSceneManager.HasNews.ContainsKey(16 + i) && MainSceneManager.HasNews[16 + i] ? 1 : 0;
 			}
-		    tipsSprite[3].alpha = MainSceneManager.HasNews.ContainsKey(31) && MainSceneManager.HasNews[31] ? 1 : 0;
+		    tipsSprite[3].alpha = MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.GradeTask) && MainSceneManager.HasNews[(int)NoticeTypeEnum.GradeTask] ? 1 : 0;
 
             updatySingle();
 				
@@ -243,7 +244,7 @@ public class MainUIView : BasePanel
             }
 
 
-            if (MainSceneManager.HasNews.ContainsKey(39) && MainSceneManager.HasNews[39])
+            if (MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.FlashSales) && MainSceneManager.HasNews[(int)NoticeTypeEnum.FlashSales])
             {
                 NGUITools.SetActive(flashSale, false);
             }
@@ -251,7 +252,7 @@ public class MainUIView : BasePanel
             {
                 NGUITools.SetActive(flashSale, false);
             }
-            if (MainSceneManager.HasNews.ContainsKey(40) && MainSceneManager.HasNews[40])
+            if (MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.ShowSevenTask) && MainSceneManager.HasNews[(int)NoticeTypeEnum.ShowSevenTask])
             {
                 NGUITools.SetActive(qiriActivity, true);
             }
@@ -259,7 +260,7 @@ public class MainUIView : BasePanel
             {
                 NGUITools.SetActive(qiriActivity, false);
             }
-            if (MainSceneManager.HasNews.ContainsKey(41) && MainSceneManager.HasNews[41])
+            if (MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.DurationAct) && MainSceneManager.HasNews[(int)NoticeTypeEnum.DurationAct])
             {
                 NGUITools.SetActive(newGenerals, true);
             }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using Sollavio.Util;
 
 /// <summary>
 /// Stamina claim panel with three daily windows; state is re-evaluated by a one-second timer.
@@ -25,10 +26,10 @@ public class NewTili : BaseView {
 		private List<ActivityConfig> data;
 		private int labtimeA, labtimeB;
 		private DateTime serverTime;
-		private int cab1;
-		private int cab2;
+		private int windowIndex;
+		private int passCount;
 		private bool refetched;
-	ActivityConfig configNum ;
+	ActivityConfig curConfig ;
 
 		  public NewTili(GameObject go) : base(go) {
 			
@@ -71,7 +72,7 @@ public class NewTili : BaseView {
 			switch (source.name) {
 			case "Buttonbg":
 			{
-				setInfo(configNum);
+				setInfo(curConfig);
 				break;
 			}
 			}
@@ -88,7 +89,7 @@ public class NewTili : BaseView {
 				UITool.ShowLoading (false, true);
 				UIDataManager.Instance.AddRewardData (list, false, true);
 				UITool.ShowFloatMsg (Localization.Get ("体力领取成功"), 2f);
-				if (MainSceneManager.HasNews [34]) {
+				if (MainSceneManager.HasNews [(int)NoticeTypeEnum.ManualTask]) {
 					NewActivityMediator.Instance.view.sprite_red.SetActive (true);
 				} else {
 					NewActivityMediator.Instance.view.sprite_red.SetActive (false);
@@ -119,10 +120,10 @@ public class NewTili : BaseView {
 			serverTime = default(DateTime);
 			// Server time shifted by +8 hours, so the window hours below are in that offset.
 			serverTime = new DateTime (DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).AddHours (8);
-		int[] ints={11,13,17,19,21,23};
+		int[] windowHours={11,13,17,19,21,23};
 				// At the top of a window's start or end hour the role info is refetched once, and the
 				// check reruns immediately after; the flag clears once a later minute is seen.
-				if (ints.Contains(serverTime.Hour) && serverTime.Minute == 0 && !refetched){
+				if (windowHours.Contains(serverTime.Hour) && serverTime.Minute == 0 && !refetched){
 					refetched = true;
 					Cmds1.GetNewRoleInfo((data) => {
 					        UIDataManager.Instance.role.RoleInfo = data;
@@ -164,15 +165,15 @@ public class NewTili : BaseView {
 					if (1700 <= date && date <= 1900) {
 						labtimeA = 1700;
 						labtimeB = 1900;
-						cab1=2;
+						windowIndex=2;
 					} else if (1100 <= date && date <= 1300) {
 						labtimeA = 1100;
 						labtimeB = 1300;
-						cab1=1;
+						windowIndex=1;
 					} else if (2100 <= date && date <= 2300) {
 						labtimeA = 2100;
 						labtimeB = 2300;
-						cab1=3;
+						windowIndex=3;
 					} else {
 						labtimeA = 0;
 						labtimeB = 0;
@@ -198,11 +199,11 @@ public class NewTili : BaseView {
 						if(vo.IsRewardCanGet == 2){
 							buttonSet.defaultColor = Color.white;
 							btnSprite.color=Color.white;
-					configNum=data[i];
+					curConfig=data[i];
 						}else{
 							buttonSet.defaultColor = Color.gray;
 							btnSprite.color=Color.gray;
-							configNum=data[i];
+							curConfig=data[i];
 						}
 
 
@@ -210,10 +211,10 @@ public class NewTili : BaseView {
 
 						buttonSet.defaultColor = Color.gray;
 						btnSprite.color=Color.gray;
-						configNum=data[i];
+						curConfig=data[i];
 					return;
 					}
-				if (MainSceneManager.HasNews [34]) {
+				if (MainSceneManager.HasNews [(int)NoticeTypeEnum.ManualTask]) {
 					NewActivityMediator.Instance.view.sprite_red.SetActive (true);
 					buttonSet.defaultColor = Color.white;
 					btnSprite.color=Color.white;
@@ -226,11 +227,11 @@ public class NewTili : BaseView {
 					btnSprite.color=Color.gray;
 				}
 					
-				// cab2 counts passes through the loop and ends it once it equals the window index
-				// in cab1, then resets.
-				cab2++;
-				if(cab2==cab1){
-					cab2=0;
+				// passCount counts passes through the loop and ends it once it equals windowIndex, then
+				// resets.
+				passCount++;
+				if(passCount==windowIndex){
+					passCount=0;
 				return;
 				}
 				}

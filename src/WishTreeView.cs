@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Sollavio.Util;
 
 /// <summary>
 /// Wish tree panel: reward plus up to four stage markers lit by the wish config's level.
@@ -64,7 +65,7 @@ public class WishTreeView : BaseView
                             UIDataManager.Instance.AddRewardData(_data, false, true);
                             UITool.ShowLoading(false, true);
                             UITool.ShowFloatMsg(Localization.Get("领取成功"), 2f);
-                            if (MainSceneManager.HasNews[37])
+                            if (MainSceneManager.HasNews[(int)NoticeTypeEnum.WishTree])
                             {
                                 NewActivityMediator.Instance.view.sprite_redXuYuan.SetActive(true);
                             }
