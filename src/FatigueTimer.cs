@@ -34,9 +34,8 @@ public class FatigueTimer : MonoBehaviour
         TimeSpan spTime = now - recordTime;
         // Whole minutes divided by 4: 9 minutes gives 2 points, and a negative gap is clamped to 0
         // below.
-        int DeltaFatigue = (int)spTime.TotalMinutes/4;
-        var curFitague = Mathf.Clamp(DeltaFatigue, 0, maxFatigue - oldFatigue) + oldFatigue;
-        return curFitague;
+        int DeltaFatigue = (int)spTime.TotalMinutes/StrengthTime.StrengthBackTime;
+        return Mathf.Clamp(DeltaFatigue, 0, maxFatigue - oldFatigue) + oldFatigue;
     }
 
 	void Update () {

@@ -12,7 +12,7 @@ public class StrengthTime : MonoBehaviour
     /// </summary>
     public const int StrengthBackTime = 4;
 
-    public TimeSpan tspan3;
+    public TimeSpan timeLeft;
     public TimeSpan famouTimeSpan1;
     private int dist;
     private int dis;
@@ -63,7 +63,7 @@ public class StrengthTime : MonoBehaviour
         long moment = UIDataManager.Instance.role.RoleInfo.RecordFatigueTime;
         // This counts how many whole 4-minute periods have passed since RecordFatigueTime, using
         // the estimated server time. For example, 10 minutes gives 2.
-        long distance = (serverTicks - moment) / TimeSpan.FromMinutes(4).Ticks;
+        long distance = (serverTicks - moment) / TimeSpan.FromMinutes(StrengthBackTime).Ticks;
         return (int)distance;
     }
 
@@ -79,8 +79,8 @@ public class StrengthTime : MonoBehaviour
             return;
         }
         //获得tips需要显示的体力数量
-        var tmp = UIDataManager.Instance.role.RoleInfo.MaxFatigue - FatigueTimer.GetCurrFatigue();
-        if (tmp <= 0)
+        var toRecover = UIDataManager.Instance.role.RoleInfo.MaxFatigue - FatigueTimer.GetCurrFatigue();
+        if (toRecover <= 0)
         {
             time += "\n" + Localization.Get("体力已回满");
         }
@@ -92,15 +92,15 @@ public class StrengthTime : MonoBehaviour
             // The next point arrives at the end of the current period. For example, with a record
             // time of 12:00 and dist=2, that is 12:12.
             day1 = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime).ToLocalTime().AddMinutes((dist + 1) * StrengthBackTime);
-            tspan3 = day1 - serverTime;
+            timeLeft = day1 - serverTime;
             // Only the hours, minutes and seconds parts are shown, so any whole days in the span
             // are left out of the text.
-            time += "\n" + Localization.Get("下点体力恢复:") + string.Format("{0:00}:{1:00}:{2:00}", tspan3.Hours, tspan3.Minutes, tspan3.Seconds);
-            // Full recovery comes tmp periods after the start of the current period. For example,
-            // with dist=2 and tmp=3, that is record time plus 20 minutes.
-            day2 = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime).ToLocalTime().AddMinutes((dist + tmp) * StrengthBackTime);
-            tspan3 = day2 - serverTime;
-            time += "\n" +Localization.Get("恢复全部体力:")+ string.Format("{0:00}:{1:00}:{2:00}", tspan3.Hours, tspan3.Minutes, tspan3.Seconds);
+            time += "\n" + Localization.Get("下点体力恢复:") + string.Format("{0:00}:{1:00}:{2:00}", timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
+            // Full recovery comes toRecover periods after the start of the current period. For
+            // example, with dist=2 and toRecover=3, that is record time plus 20 minutes.
+            day2 = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime).ToLocalTime().AddMinutes((dist + toRecover) * StrengthBackTime);
+            timeLeft = day2 - serverTime;
+            time += "\n" +Localization.Get("恢复全部体力:")+ string.Format("{0:00}:{1:00}:{2:00}", timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
 
         }
         // Each refresh registers the tooltip again with the new text, at a fixed offset to the
