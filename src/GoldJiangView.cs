@@ -139,7 +139,6 @@ public class GoldJiangView:BaseView
 							// The fetched list is cached globally so other screens and later shows
 							// skip the request.
 							DataReader.RoleList=_data;
-							int num=_data.Count;
 							
 							RuleConfig oneRuleConfig = _data.Find(a=>a._id == "1");
 								ShowRole(oneRuleConfig);

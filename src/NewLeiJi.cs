@@ -143,7 +143,7 @@ public class NewLeiJiItem : BaseItem
             // 100. Any other text makes int.Parse throw.
             getLevel = int.Parse(vo.GetForStr.Replace("累计充值数(", string.Empty).
                 Replace(")", string.Empty).Replace("累计充值数（", string.Empty).Replace("）", string.Empty));
-            Label_level.text = vo.Title.ToString();
+            Label_level.text = vo.Title;
 
             if (vo.IsRewardCanGet == 1)
             {

@@ -31,8 +31,7 @@ namespace DordeFen
         /// <param name="word"></param>
         public static string FilterForStr(string word)
         {
-            var result = Ks.FilterKeywords(word);
-            return result;
+            return Ks.FilterKeywords(word);
         }
     }
 
