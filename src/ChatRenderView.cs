@@ -82,7 +82,7 @@ public class ChatRenderView : BaseView
         }
 
         //生成render
-        ChatRenderItem chatItem = new ChatRenderItem(GameObject.Instantiate(Itemprefap) as GameObject);
+        ChatRenderItem chatItem = new ChatRenderItem(GameObject.Instantiate(Itemprefap));
         chatItem.SerVo(message);
         UITool.AddChild(chatItem.cachedGO, Parent);
         bool needShow = CurKey == (int)message.Receiver.ID;
@@ -156,13 +156,13 @@ public class ChatRenderView : BaseView
 
         var destroptY = 150.7f;
         var srcroptY = mTrans.GetComponent<UIPanel>().clipOffset.y;
-        LeanTween.value(mTrans.gameObject, value, srcroptY, destroptY - moveY, 0.4f);
+        LeanTween.value(mTrans.gameObject, SetClipOffsetY, srcroptY, destroptY - moveY, 0.4f);
     }
 
     /// <summary>
     /// LeanTween calls this every tween step and writes the value into the vertical clip offset.
     /// </summary>
-    void value(float val)
+    void SetClipOffsetY(float val)
     {
         mTrans.GetComponent<UIPanel>().clipOffset = new Vector2(0, val);
     }

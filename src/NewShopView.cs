@@ -68,7 +68,7 @@ public class NewShopView : BasePanel
         foreach (ShopItemConfig config in goods.Values)
         {
             ShopConfig good = DataReader.GetShopConfig(config._id);
-            GameObject go = Object.Instantiate(template) as GameObject;
+            GameObject go = Object.Instantiate(template);
             UITool.AddChild(go, grid.gameObject);
             go.name = "Item" + items.Count;
             go.tag = "Shop_Item";
