@@ -49,14 +49,14 @@ public class NewBoxMoveAnimator : MonoBehaviour
 		icon.alpha = 0f;
 		gameObject.transform.Find("MoveBox").gameObject.SetActive(true);
 		Mask.SetActive(true);
-		SkeletonAnimation component = gameObject.transform.Find("MoveBox").GetComponent<SkeletonAnimation>();
-		component.skeleton.SetSlotsToSetupPose();
+		SkeletonAnimation boxAnimation = gameObject.transform.Find("MoveBox").GetComponent<SkeletonAnimation>();
+		boxAnimation.skeleton.SetSlotsToSetupPose();
 		Log.Cly("is goldbix:" + isGoldBox, string.Empty);
-		component.state.SetAnimation(0, "A", false);
+		boxAnimation.state.SetAnimation(0, "A", false);
 		// The queued tracks start one second apart after A. The coroutine below cuts them off at
 		// three seconds.
-		component.state.AddAnimation(0, "B", true, 1f);
-		component.state.AddAnimation(0, "C", true, 1f);
+		boxAnimation.state.AddAnimation(0, "B", true, 1f);
+		boxAnimation.state.AddAnimation(0, "C", true, 1f);
 		// The box hides and the prize view opens once this timer finishes, not when an animation
 		// completes.
 		StartCoroutine(WaitAndPrint(3f));

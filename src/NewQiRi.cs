@@ -200,11 +200,11 @@ public class NewSevenItem : BaseItem
         DateTime creatDate = new DateTime(UIDataManager.Instance.role.CreateDate);//获取创建时间（毫秒）
         DateTime day1 = creatDate.ToLocalTime();//将创建时间转换为本地时间格式
         // Whole calendar days since creation: created yesterday gives 1, which is day 2.
-        TimeSpan ts3 = currentDate.Date - day1.Date;//当前天数-创建日期，得到开服天数
+        TimeSpan sinceCreation = currentDate.Date - day1.Date;//当前天数-创建日期，得到开服天数
         day = UIDataManager.Instance.qiRiDay;
 
         // Day N can be claimed only on calendar offset N-1; a later offset is expired.
-        if (ts3.Days > day - 1)//判断是否过期，如果开服天数 比传入的第几天（开服后）大
+        if (sinceCreation.Days > day - 1)//判断是否过期，如果开服天数 比传入的第几天（开服后）大
         {
             UITool.ShowFloatMsg(Localization.Get("任务已过期"), 2);
 
