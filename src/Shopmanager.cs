@@ -46,21 +46,21 @@ public class Shopmanager : MonoBehaviour
         // Server time is estimated as UTC now plus the server/local tick offset recorded by
         // UIDataManager.
         System.DateTime time = new System.DateTime(System.DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks  + UIDataManager.Instance.serverTicks );
-        System.DateTime tTime = time.ToLocalTime();//加上时区
+        System.DateTime localTime = time.ToLocalTime();//加上时区
 
-        int currTime = tTime.Hour;//当前所处时间（小时）
+        int currTime = localTime.Hour;//当前所处时间（小时）
 
 
 
         // Defaults to the first hour so that after the last restock (21:00 or later) the label
         // wraps to tomorrow's 9.
         int nextFlashTime = flashtimes[0];
-        foreach (var v in flashtimes)
+        foreach (var hour in flashtimes)
         {
             // Strictly less than: at exactly 12:xx the next restock is 18, not 12.
-            if (currTime < v)
+            if (currTime < hour)
             {
-                nextFlashTime = v;
+                nextFlashTime = hour;
                 break;
             }
         }
