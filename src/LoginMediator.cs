@@ -234,11 +234,11 @@ public class LoginMediator : BaseMediator
 				string account = view.registerVietnamView.account.value;
 				string password = view.registerVietnamView.password.value;
 				string email  = view.registerVietnamView.email.value;
-				string fxllname = view.registerVietnamView.fullName.value;
+				string fullName = view.registerVietnamView.fullName.value;
 				bool acountIsEmpty = string.IsNullOrEmpty(account);
 				bool passwordIsEmpty = string.IsNullOrEmpty(password);
 				bool emailIsEmpty = string.IsNullOrEmpty(email);
-				bool fullIsEmpty = string.IsNullOrEmpty(fxllname);
+				bool fullIsEmpty = string.IsNullOrEmpty(fullName);
 				if( acountIsEmpty || passwordIsEmpty || emailIsEmpty || fullIsEmpty )                          
 				{   
 					UITool.ShowFloatMsg(Localization.Get("用户信息不完整"));
@@ -254,7 +254,7 @@ public class LoginMediator : BaseMediator
 				}
 				// 注册到越南服务器
 				string md5pwd = view.registerVietnamView.UserMd5(password).ToLower();
-				string all    = account + md5pwd + email + fxllname + "<REGISTER_API_SALT>";
+				string all    = account + md5pwd + email + fullName + "<REGISTER_API_SALT>";
 				string allmd5 = view.registerVietnamView.UserMd5(all).ToLower();
 
 				string url = string.Format("http://api.register.example/create.json?username={0}&password={1}&api_key={2}&email={3}&fullname={4}",
@@ -262,7 +262,7 @@ public class LoginMediator : BaseMediator
 					Uri.EscapeDataString(md5pwd),
 					Uri.EscapeDataString(allmd5),
 					Uri.EscapeDataString(email),
-					Uri.EscapeDataString(fxllname));
+					Uri.EscapeDataString(fullName));
 				var request = new BestHTTP.HTTPRequest(new Uri(url), onRegisterFinished);
 				request.Send();
 				UITool.ShowLoading(true,true,string.Empty);
@@ -278,8 +278,8 @@ public class LoginMediator : BaseMediator
 			return;
 		}
 		Debug.Log("Request Finished! Text received: " + response.DataAsText);
-		JsonData obj = JsonMapper.ToObject(response.DataAsText);
-		int code =  (int)obj["code"];
+		JsonData json = JsonMapper.ToObject(response.DataAsText);
+		int code =  (int)json["code"];
 		// 注册成功
 		if(code == 201)
 		{                      
@@ -307,9 +307,9 @@ public class LoginMediator : BaseMediator
 	{
 		UITool.ShowLoading(false,true,string.Empty);
 		Debug.Log("登陆回调! Text received: " + response.DataAsText);
-		JsonData obj = JsonMapper.ToObject(response.DataAsText);
-		var code =  obj.Keys.ToList();
-		if(code.Contains("data"))
+		JsonData json = JsonMapper.ToObject(response.DataAsText);
+		var keys =  json.Keys.ToList();
+		if(keys.Contains("data"))
 		{
 			// 请求国内服务器登陆成功
             Debug.Log("登陆成功!");
@@ -317,7 +317,7 @@ public class LoginMediator : BaseMediator
 
 		} 
 
-		if(code.Contains("error"))
+		if(keys.Contains("error"))
 		{
             UITool.ShowFloatMsg(Localization.Get("注册失败!用户名已存在"));
             
@@ -705,13 +705,13 @@ public class LoginMediator : BaseMediator
 
     private void GameEnter()
     {
-        var Role = UIDataManager.Instance.role;
-        TalkingDataFunc.InitAccount(Role._id, Role.RoleInfo.Level, currServer.name);
+        var role = UIDataManager.Instance.role;
+        TalkingDataFunc.InitAccount(role._id, role.RoleInfo.Level, currServer.name);
         if (GameStart.Instance.sdkControl != null)
         {
             string _severName = currServer == null ? String.Empty : currServer.name;
             string _severId = currServer == null ? String.Empty : currServer.id;
-            GameStart.Instance.sdkControl.KKKSendMsg(_severName, Role._id, Role.Nick, Role.RoleInfo.Level, _severId);
+            GameStart.Instance.sdkControl.KKKSendMsg(_severName, role._id, role.Nick, role.RoleInfo.Level, _severId);
         }   
         if (!DataReader.hasRead)
             SceneControl.Instance.StartCoroutine(DataReader.ReadDataByVersion());
