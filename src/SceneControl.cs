@@ -207,7 +207,7 @@ public class SceneControl : MonoBehaviour
 		}
 		Cmds1.HandleGetRoleHolidayTask(delegate(List<RoleHolidayTask> data)
 		{
-			data.Sort(new Comparison<RoleHolidayTask>(SceneControl.SortHeroByLevel));
+			data.Sort(new Comparison<RoleHolidayTask>(SceneControl.SortByHolidayId));
 			UIDataManager.Instance.role.HolidayTask = data;
 		}, null);
 		PreLoadData.Instance.Init();
@@ -224,7 +224,7 @@ public class SceneControl : MonoBehaviour
 	/// <summary>
 	/// Orders holiday tasks by ascending HolidayId. A null entry compares equal to everything.
 	/// </summary>
-	private static int SortHeroByLevel(RoleHolidayTask a, RoleHolidayTask b)
+	private static int SortByHolidayId(RoleHolidayTask a, RoleHolidayTask b)
 	{
 		if(a != null && b != null)
 		{
