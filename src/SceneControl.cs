@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Patterns;
+using Sollavio.Util;
 using UnityEngine;
 
 public class SceneControl : MonoBehaviour
@@ -520,7 +521,7 @@ public class SceneControl : MonoBehaviour
 			case SceneControl.BattleType.INTRUSION:
 				// HasNews key 30 gates the intrusion view. A missing key counts as the event
 				// having ended.
-				if(MainSceneManager.HasNews.ContainsKey(30) && MainSceneManager.HasNews[30])
+				if(MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.NanManIcon) && MainSceneManager.HasNews[(int)NoticeTypeEnum.NanManIcon])
 				{
 					Facade.Instance.SendNotification("OPEN_INTRUSION");
 				}
