@@ -57,9 +57,9 @@ public class SceneControl : MonoBehaviour
 		{
 			if(SceneControl.instance == null)
 			{
-				GameObject gameObject = new GameObject("SceneController");
-				DontDestroyOnLoad(gameObject);
-				SceneControl.instance = gameObject.AddComponent<SceneControl>();
+				GameObject controller = new GameObject("SceneController");
+				DontDestroyOnLoad(controller);
+				SceneControl.instance = controller.AddComponent<SceneControl>();
 			}
 			return SceneControl.instance;
 		}
@@ -145,9 +145,9 @@ public class SceneControl : MonoBehaviour
 		// The stored guide step is the larger of the local and server values. Steps 8 to 19 are
 		// skipped forward to 20, which ends the new-player guide, e.g. a server step of 12 becomes
 		// 20.
-		int num = Mathf.Max(UIDataManager.Instance.localGuideStep, UIDataManager.Instance.role.RoleInfo.TutorialStep);
-		UIDataManager.Instance.localGuideStep = num;
-		if(num >= 8 && num < 20)
+		int guideStep = Mathf.Max(UIDataManager.Instance.localGuideStep, UIDataManager.Instance.role.RoleInfo.TutorialStep);
+		UIDataManager.Instance.localGuideStep = guideStep;
+		if(guideStep >= 8 && guideStep < 20)
 		{
 			UIDataManager.Instance.localGuideStep = 20;
 			Cmds1.SetTutorialStep(20, delegate(int step)
@@ -308,10 +308,9 @@ public class SceneControl : MonoBehaviour
 	private void OnLevelWasLoaded(int level)
 	{
 		this.currLevel = Application.loadedLevelName;
-		string text = currLevel;
-        if (text != null)
+        if (currLevel != null)
         {
-            if (text == "MainScene")
+            if (currLevel == "MainScene")
             {
                 Facade.Instance.SendNotification("OPEN_ANOTICE_VIEW");
                 // On the first entry after login, Enter is reached through loadLevelCallBack.
@@ -351,11 +350,11 @@ public class SceneControl : MonoBehaviour
             }
             else
             {
-                if (text != "Load")
+                if (currLevel != "Load")
                 {
-                    if (text != "Fight")
+                    if (currLevel != "Fight")
                     {
-                        if (text == "GameStart")
+                        if (currLevel == "GameStart")
                         {
                             GameStart.Instance.Init();
                         }
@@ -373,19 +372,19 @@ public class SceneControl : MonoBehaviour
                             AssetBundle assetBundle = ResManager.Instance.GetRes(this.sceneRes).assetBundle;
                             if (assetBundle.Contains(Config.GetScenePrefab(this.stage)))
                             {
-                                GameObject gameObject = UnityEngine.Object.Instantiate(assetBundle.Load(Config.GetScenePrefab(this.stage))) as GameObject;
-                                if (gameObject != null)
+                                GameObject stageObject = UnityEngine.Object.Instantiate(assetBundle.Load(Config.GetScenePrefab(this.stage))) as GameObject;
+                                if (stageObject != null)
                                 {
-                                    gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
+                                    stageObject.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
                                 }
                             }
                         }
                         else
                         {
-                            GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("DefaultScene/Stage")) as GameObject;
-                            if (gameObject2 != null)
+                            GameObject stageObject = UnityEngine.Object.Instantiate(Resources.Load("DefaultScene/Stage")) as GameObject;
+                            if (stageObject != null)
                             {
-                                gameObject2.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
+                                stageObject.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
                             }
                         }
                     }
