@@ -41,7 +41,7 @@ public class HeartChek
         curTime++;
         // Server time is the local UTC now moved by the server-minus-local tick gap, then shifted
         // by 8 hours before hours are compared.
-        DateTime time = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).AddHours((double)8);
+        DateTime time = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).AddHours(8);
         // The flag makes each listed hour fire once during its minute 0. It is cleared only when a
         // later minute is seen.
         if ((time.Hour == 12 || time.Hour == 9 || time.Hour == 18 || time.Hour == 21) && time.Minute == 0 && refreshshop == false)
@@ -50,19 +50,19 @@ public class HeartChek
             Cmds1.UpdateShopItemListByTime(delegate (ShopItemListConfig param)
             {
                 Log.Cly("请求商店列表刷新", string.Empty);
-                UIDataManager.Instance.ShopItemListConfig = param as ShopItemListConfig;
+                UIDataManager.Instance.ShopItemListConfig = param;
                 // All four shop configs share one response, and each dictionary is the entry for
                 // one ShopItemType, so a missing key throws here.
-                UIDataManager.Instance.NewShopItemConfigDictionary = (param as ShopItemListConfig).ShopItemList[ShopItemType.DiamondNum];
+                UIDataManager.Instance.NewShopItemConfigDictionary = param.ShopItemList[ShopItemType.DiamondNum];
 
-                UIDataManager.Instance.FriendShopItemListConfig = param as ShopItemListConfig;
-                UIDataManager.Instance.FriendnShopItemConfigDictionary = (param as ShopItemListConfig).ShopItemList[ShopItemType.PointNum];
+                UIDataManager.Instance.FriendShopItemListConfig = param;
+                UIDataManager.Instance.FriendnShopItemConfigDictionary = param.ShopItemList[ShopItemType.PointNum];
 
-                UIDataManager.Instance.LilianShopItemListConfig = param as ShopItemListConfig;
-                UIDataManager.Instance.LilianShopItemConfigDictionary = (param as ShopItemListConfig).ShopItemList[ShopItemType.LilianNum];
+                UIDataManager.Instance.LilianShopItemListConfig = param;
+                UIDataManager.Instance.LilianShopItemConfigDictionary = param.ShopItemList[ShopItemType.LilianNum];
 
-                UIDataManager.Instance.WinShopItemListConfig = param as ShopItemListConfig;
-                UIDataManager.Instance.WinShopItemConfigDictionary = (param as ShopItemListConfig).ShopItemList[ShopItemType.WinNum];
+                UIDataManager.Instance.WinShopItemListConfig = param;
+                UIDataManager.Instance.WinShopItemConfigDictionary = param.ShopItemList[ShopItemType.WinNum];
 
                 Facade.Instance.SendNotification("UPDATE_NEWSHOP");
             },
@@ -83,7 +83,7 @@ public class HeartChek
             
             // Asks for the role again when today's date is later than the last sign-in time, both
             // shifted by the same 8 hours. Failures are ignored, and the next minute asks again.
-            if(a > b.AddHours((double)8))
+            if(a > b.AddHours(8))
             {
                 Cmds1.GetRoleInfo(UIDataManager.Instance.user._id, GetRoleInfoSuccess, 
                     delegate (string error) 
