@@ -78,12 +78,12 @@ public class HeartChek
         {
             curTime = 0;
 
-            DateTime a = time.Date;
-            DateTime b = new DateTime(UIDataManager.Instance.role.RoleInfo.LastSiginTimeSpam);
+            DateTime today = time.Date;
+            DateTime lastSignIn = new DateTime(UIDataManager.Instance.role.RoleInfo.LastSiginTimeSpam);
             
             // Asks for the role again when today's date is later than the last sign-in time, both
             // shifted by the same 8 hours. Failures are ignored, and the next minute asks again.
-            if(a > b.AddHours(8))
+            if(today > lastSignIn.AddHours(8))
             {
                 Cmds1.GetRoleInfo(UIDataManager.Instance.user._id, GetRoleInfoSuccess, 
                     delegate (string error) 
