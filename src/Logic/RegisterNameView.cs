@@ -63,8 +63,7 @@ if(Localization.language == "English" || Localization.language == "Vietnam")
 
 		void OnBtnClicked(GameObject source)
 		{
-			string tempStr = source.name;
-			switch(tempStr)
+			switch(source.name)
 			{
 			case "Man":
 				changeSex(true);
