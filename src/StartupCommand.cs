@@ -143,14 +143,14 @@ public class StartupCommand : SimpleCommand
         this.RegisterMediator(new NewGeneralsMediator());
     }
 
-	private void RegisterMediator(BaseMediator t)
+	private void RegisterMediator(BaseMediator mediator)
 	{
 		// Contains compares instances, and each call passes a new mediator, so this check does not
 		// stop a second RegisterOtherMediators call from registering more.
-		if(!this.registerMediatorList.Contains(t))
+		if(!this.registerMediatorList.Contains(mediator))
 		{
-			this.registerMediatorList.Add(t);
-			Facade.RegisterMediator(t);
+			this.registerMediatorList.Add(mediator);
+			Facade.RegisterMediator(mediator);
 		}
 	}
 
