@@ -271,7 +271,7 @@ public class ExchangeHelper<T, TU> : ExchangeBase
             var info = ConvertHelper1.SerializeToBytes(fieldInfo.GetValue(resultConfig));
             if (info.Length > 0)
             {
-                Log.Garnevik(string.Format("methor:{0}  size:{1}  fieldtype:{2}",method,info.Length*1,fieldInfo.Name));
+                Log.Garnevik(string.Format("methor:{0}  size:{1}  fieldtype:{2}",method,info.Length,fieldInfo.Name));
             }
         }
 

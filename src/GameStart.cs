@@ -269,7 +269,7 @@ public class GameStart : MonoBehaviour {
 
     int GetUIRootHeight()
     {
-        return (int)( 1280f * (float)Screen.height / Screen.width );
+        return (int)( 1280f * Screen.height / Screen.width );
     }
 
     private void InitResManager()
