@@ -58,10 +58,10 @@ namespace Logic
 
 		public string UserMd5(string str)
 		{
-			byte[] b = Encoding.Default.GetBytes(str);
+			byte[] bytes = Encoding.Default.GetBytes(str);
 			System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();  
-			byte[] _b = md5.ComputeHash(b);  
-			string ret = System.BitConverter.ToString(_b);  
+			byte[] hash = md5.ComputeHash(bytes);  
+			string ret = System.BitConverter.ToString(hash);  
 			ret = ret.Replace("-","");  
 			return ret;
 		}
