@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Patterns;
+using Sollavio.Util;
 using UnityEngine;
 
 public class SceneControl : MonoBehaviour
@@ -56,9 +57,9 @@ public class SceneControl : MonoBehaviour
 		{
 			if(SceneControl.instance == null)
 			{
-				GameObject gameObject = new GameObject("SceneController");
-				DontDestroyOnLoad(gameObject);
-				SceneControl.instance = gameObject.AddComponent<SceneControl>();
+				GameObject controller = new GameObject("SceneController");
+				DontDestroyOnLoad(controller);
+				SceneControl.instance = controller.AddComponent<SceneControl>();
 			}
 			return SceneControl.instance;
 		}
@@ -144,9 +145,9 @@ public class SceneControl : MonoBehaviour
 		// The stored guide step is the larger of the local and server values. Steps 8 to 19 are
 		// skipped forward to 20, which ends the new-player guide, e.g. a server step of 12 becomes
 		// 20.
-		int num = Mathf.Max(UIDataManager.Instance.localGuideStep, UIDataManager.Instance.role.RoleInfo.TutorialStep);
-		UIDataManager.Instance.localGuideStep = num;
-		if(num >= 8 && num < 20)
+		int guideStep = Mathf.Max(UIDataManager.Instance.localGuideStep, UIDataManager.Instance.role.RoleInfo.TutorialStep);
+		UIDataManager.Instance.localGuideStep = guideStep;
+		if(guideStep >= 8 && guideStep < 20)
 		{
 			UIDataManager.Instance.localGuideStep = 20;
 			Cmds1.SetTutorialStep(20, delegate(int step)
@@ -207,7 +208,7 @@ public class SceneControl : MonoBehaviour
 		}
 		Cmds1.HandleGetRoleHolidayTask(delegate(List<RoleHolidayTask> data)
 		{
-			data.Sort(new Comparison<RoleHolidayTask>(SceneControl.SortHeroByLevel));
+			data.Sort(new Comparison<RoleHolidayTask>(SceneControl.SortByHolidayId));
 			UIDataManager.Instance.role.HolidayTask = data;
 		}, null);
 		PreLoadData.Instance.Init();
@@ -224,7 +225,7 @@ public class SceneControl : MonoBehaviour
 	/// <summary>
 	/// Orders holiday tasks by ascending HolidayId. A null entry compares equal to everything.
 	/// </summary>
-	private static int SortHeroByLevel(RoleHolidayTask a, RoleHolidayTask b)
+	private static int SortByHolidayId(RoleHolidayTask a, RoleHolidayTask b)
 	{
 		if(a != null && b != null)
 		{
@@ -307,10 +308,9 @@ public class SceneControl : MonoBehaviour
 	private void OnLevelWasLoaded(int level)
 	{
 		this.currLevel = Application.loadedLevelName;
-		string text = currLevel;
-        if (text != null)
+        if (currLevel != null)
         {
-            if (text == "MainScene")
+            if (currLevel == "MainScene")
             {
                 Facade.Instance.SendNotification("OPEN_ANOTICE_VIEW");
                 // On the first entry after login, Enter is reached through loadLevelCallBack.
@@ -350,11 +350,11 @@ public class SceneControl : MonoBehaviour
             }
             else
             {
-                if (text != "Load")
+                if (currLevel != "Load")
                 {
-                    if (text != "Fight")
+                    if (currLevel != "Fight")
                     {
-                        if (text == "GameStart")
+                        if (currLevel == "GameStart")
                         {
                             GameStart.Instance.Init();
                         }
@@ -372,19 +372,19 @@ public class SceneControl : MonoBehaviour
                             AssetBundle assetBundle = ResManager.Instance.GetRes(this.sceneRes).assetBundle;
                             if (assetBundle.Contains(Config.GetScenePrefab(this.stage)))
                             {
-                                GameObject gameObject = UnityEngine.Object.Instantiate(assetBundle.Load(Config.GetScenePrefab(this.stage))) as GameObject;
-                                if (gameObject != null)
+                                GameObject stageObject = UnityEngine.Object.Instantiate(assetBundle.Load(Config.GetScenePrefab(this.stage))) as GameObject;
+                                if (stageObject != null)
                                 {
-                                    gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
+                                    stageObject.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
                                 }
                             }
                         }
                         else
                         {
-                            GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("DefaultScene/Stage")) as GameObject;
-                            if (gameObject2 != null)
+                            GameObject stageObject = UnityEngine.Object.Instantiate(Resources.Load("DefaultScene/Stage")) as GameObject;
+                            if (stageObject != null)
                             {
-                                gameObject2.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
+                                stageObject.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
                             }
                         }
                     }
@@ -520,7 +520,7 @@ public class SceneControl : MonoBehaviour
 			case SceneControl.BattleType.INTRUSION:
 				// HasNews key 30 gates the intrusion view. A missing key counts as the event
 				// having ended.
-				if(MainSceneManager.HasNews.ContainsKey(30) && MainSceneManager.HasNews[30])
+				if(MainSceneManager.HasNews.ContainsKey((int)NoticeTypeEnum.NanManIcon) && MainSceneManager.HasNews[(int)NoticeTypeEnum.NanManIcon])
 				{
 					Facade.Instance.SendNotification("OPEN_INTRUSION");
 				}
