@@ -22,9 +22,9 @@ public class StrengthTime : MonoBehaviour
     /// </summary>
     private DateTime serverTime;
     //tips第一个显示时间
-    private DateTime day1;
+    private DateTime nextPointTime;
     //tips最后显示时间
-    private DateTime day2;
+    private DateTime fullTime;
 
 
     void Start()
@@ -91,15 +91,15 @@ public class StrengthTime : MonoBehaviour
             serverTime = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime();
             // The next point arrives at the end of the current period. For example, with a record
             // time of 12:00 and dist=2, that is 12:12.
-            day1 = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime).ToLocalTime().AddMinutes((dist + 1) * StrengthBackTime);
-            timeLeft = day1 - serverTime;
+            nextPointTime = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime).ToLocalTime().AddMinutes((dist + 1) * StrengthBackTime);
+            timeLeft = nextPointTime - serverTime;
             // Only the hours, minutes and seconds parts are shown, so any whole days in the span
             // are left out of the text.
             time += "\n" + Localization.Get("下点体力恢复:") + string.Format("{0:00}:{1:00}:{2:00}", timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
             // Full recovery comes toRecover periods after the start of the current period. For
             // example, with dist=2 and toRecover=3, that is record time plus 20 minutes.
-            day2 = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime).ToLocalTime().AddMinutes((dist + toRecover) * StrengthBackTime);
-            timeLeft = day2 - serverTime;
+            fullTime = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime).ToLocalTime().AddMinutes((dist + toRecover) * StrengthBackTime);
+            timeLeft = fullTime - serverTime;
             time += "\n" +Localization.Get("恢复全部体力:")+ string.Format("{0:00}:{1:00}:{2:00}", timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
 
         }
